@@ -1,0 +1,5 @@
+using Protocol;
+using UnityEngine;
+namespace Protocol
+{    
+}

@@ -1,0 +1,112 @@
+namespace Protocol {
+public class CSResGetPlayerVisibleInfoPara
+{
+    public PromptInfo stResultInfo;
+    public uint dwUID;
+    public byte bHasInfo;
+    public PlayerVisibleBaseInfo stInfo;
+
+    public CSResGetPlayerVisibleInfoPara()
+    {
+        stResultInfo = new PromptInfo();
+        stInfo = new PlayerVisibleBaseInfo();
+    }
+
+    public static readonly uint BASEVERSION = 1;
+    public static readonly uint CURRVERSION = 7;
+
+    public tsf4g_tdr_csharp.TdrError.ErrorType construct()
+    {
+        tsf4g_tdr_csharp.TdrError.ErrorType iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR;
+        return iRet;
+    }
+
+    public tsf4g_tdr_csharp.TdrError.ErrorType pack(ref tsf4g_tdr_csharp.TdrWriteBuf destBuf, uint cutVer)
+    {
+        tsf4g_tdr_csharp.TdrError.ErrorType iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR;
+
+        if ((0 == cutVer) || (CURRVERSION < cutVer))
+        {
+            cutVer = CURRVERSION;
+        }
+
+        if (BASEVERSION > cutVer)
+        {
+            return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+        }
+
+        iRet = stResultInfo.pack(ref destBuf, cutVer);
+        if (tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR != iRet)
+        {
+            return iRet;
+        }
+
+        iRet = destBuf.writeUInt32(dwUID);
+        if (tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR != iRet)
+        {
+            return iRet;
+        }
+
+        iRet = destBuf.writeUInt8(bHasInfo);
+        if (tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR != iRet)
+        {
+            return iRet;
+        }
+
+        if (1 == bHasInfo)
+        {
+            iRet = stInfo.pack(ref destBuf, cutVer);
+            if (tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+        }
+
+        return iRet;
+    }
+
+    public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBuf srcBuf, uint cutVer)
+    {
+        tsf4g_tdr_csharp.TdrError.ErrorType iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR;
+
+        if ((0 == cutVer) || (CURRVERSION < cutVer))
+        {
+            cutVer = CURRVERSION;
+        }
+
+        if (BASEVERSION > cutVer)
+        {
+            return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+        }
+
+        iRet = stResultInfo.unpack(ref srcBuf, cutVer);
+        if (tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR != iRet)
+        {
+            return iRet;
+        }
+
+        iRet = srcBuf.readUInt32(ref dwUID);
+        if (tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR != iRet)
+        {
+            return iRet;
+        }
+
+        iRet = srcBuf.readUInt8(ref bHasInfo);
+        if (tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR != iRet)
+        {
+            return iRet;
+        }
+
+        if (1 == bHasInfo)
+        {
+            iRet = stInfo.unpack(ref srcBuf, cutVer);
+            if (tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+        }
+
+        return iRet;
+    }
+}
+}

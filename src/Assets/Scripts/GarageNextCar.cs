@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class GarageNextCar : MonoBehaviour {
+	
+	public ssShowRoomCamera mainCamera;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnClick()
+	{
+		mainCamera.GetNextCar(1);	
+	}
+}

@@ -1,0 +1,68 @@
+using tsf4g_tdr_csharp;
+namespace Protocol {
+    public class CSReqUpgradeVehiclePara {
+        
+        public uint dwVehicleID;
+        
+        public byte bPayType;
+        
+        public uint dwVehicleParamVersion;
+        
+        public static readonly uint BASEVERSION = 1;
+        
+        public static readonly uint CURRVERSION = 1;
+        
+        public TdrError.ErrorType construct() {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            return ret;
+        }
+        
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer) {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if ((0 == cutVer) 
+                        || (CSReqUpgradeVehiclePara.CURRVERSION < cutVer)) {
+                cutVer = CSReqUpgradeVehiclePara.CURRVERSION;
+            }
+            if ((CSReqUpgradeVehiclePara.BASEVERSION > cutVer)) {
+                return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+            ret = destBuf.writeUInt32(this.dwVehicleID);
+            if ((ret != TdrError.ErrorType.TDR_NO_ERROR)) {
+                return ret;
+            }
+            ret = destBuf.writeUInt8(this.bPayType);
+            if ((ret != TdrError.ErrorType.TDR_NO_ERROR)) {
+                return ret;
+            }
+            ret = destBuf.writeUInt32(this.dwVehicleParamVersion);
+            if ((ret != TdrError.ErrorType.TDR_NO_ERROR)) {
+                return ret;
+            }
+            return ret;
+        }
+        
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer) {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if ((0 == cutVer) 
+                        || (CSReqUpgradeVehiclePara.CURRVERSION < cutVer)) {
+                cutVer = CSReqUpgradeVehiclePara.CURRVERSION;
+            }
+            if ((CSReqUpgradeVehiclePara.BASEVERSION > cutVer)) {
+                return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+            ret = srcBuf.readUInt32(ref this.dwVehicleID);
+            if ((ret != TdrError.ErrorType.TDR_NO_ERROR)) {
+                return ret;
+            }
+            ret = srcBuf.readUInt8(ref this.bPayType);
+            if ((ret != TdrError.ErrorType.TDR_NO_ERROR)) {
+                return ret;
+            }
+            ret = srcBuf.readUInt32(ref this.dwVehicleParamVersion);
+            if ((ret != TdrError.ErrorType.TDR_NO_ERROR)) {
+                return ret;
+            }
+            return ret;
+        }
+    }
+}

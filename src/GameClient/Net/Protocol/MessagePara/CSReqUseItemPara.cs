@@ -1,0 +1,74 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+public class CSReqUseItemPara
+{
+        public uint dwItemID;
+
+        public CSReqUseItemPara ()
+        {
+        }
+
+        public static readonly uint BASEVERSION = 1;
+        public static readonly uint CURRVERSION = 1;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(
+            ref TdrWriteBuf destBuf, /* in */
+            uint cutVer
+        )
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+
+            if (0 == cutVer || CURRVERSION < cutVer)
+            {
+                cutVer = CURRVERSION;
+            }
+
+            if (BASEVERSION > cutVer)
+            {
+                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            ret = destBuf.writeUInt32(dwItemID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != ret)
+            {
+                return ret;
+            }
+
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(
+            ref TdrReadBuf srcBuf,    /* in */
+            uint cutVer
+        )
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+
+            if (0 == cutVer || CURRVERSION < cutVer)
+            {
+                cutVer = CURRVERSION;
+            }
+
+            if (BASEVERSION > cutVer)
+            {
+                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            ret = srcBuf.readUInt32 (ref dwItemID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != ret)
+            {
+                return ret;
+            }
+
+            return ret;
+        }
+}
+}

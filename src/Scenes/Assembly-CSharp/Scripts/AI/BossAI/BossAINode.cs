@@ -1,0 +1,9 @@
+using UnityEngine;
+
+abstract class BossAINode
+{
+    public abstract void Update();
+    public virtual void EnterNode() { }
+
+    public virtual void LeaveNode() { }
+}

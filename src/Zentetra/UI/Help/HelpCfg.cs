@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HelpCfg :MonoBehaviour
+{
+    public string[] helpNames;
+}
