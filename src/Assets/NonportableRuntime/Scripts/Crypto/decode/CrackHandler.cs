@@ -1,0 +1,2 @@
+// called when a crypto value finds its checksum broken
+public delegate void CrackHandler();
