@@ -33,11 +33,6 @@ namespace tsf4g_tdr_csharp
             return position;
         }
 
-        public int getTotalSize()
-        {
-            return length;
-        }
-
         public int getLeftSize()
         {
             return length - position;
@@ -75,10 +70,8 @@ namespace tsf4g_tdr_csharp
         public TdrError.ErrorType readUInt16(ref ushort dest) { ulong v = 0; TdrError.ErrorType ret = take(ref v, 2); dest = (ushort)v; return ret; }
         public TdrError.ErrorType readInt32(ref int dest) { ulong v = 0; TdrError.ErrorType ret = take(ref v, 4); dest = (int)v; return ret; }
         public TdrError.ErrorType readUInt32(ref uint dest) { ulong v = 0; TdrError.ErrorType ret = take(ref v, 4); dest = (uint)v; return ret; }
-        public TdrError.ErrorType readInt64(ref long dest) { ulong v = 0; TdrError.ErrorType ret = take(ref v, 8); dest = (long)v; return ret; }
         public TdrError.ErrorType readUInt64(ref ulong dest) { return take(ref dest, 8); }
         public TdrError.ErrorType readFloat(ref float dest) { ulong v = 0; TdrError.ErrorType ret = take(ref v, 4); dest = BitConverter.Int32BitsToSingle((int)v); return ret; }
-        public TdrError.ErrorType readDouble(ref double dest) { ulong v = 0; TdrError.ErrorType ret = take(ref v, 8); dest = BitConverter.Int64BitsToDouble((long)v); return ret; }
 
         // reads at a given position without moving on
         public TdrError.ErrorType readUInt32(ref uint dest, int pos) { ulong v = 0; TdrError.ErrorType ret = readBytes(ref v, 4, pos); dest = (uint)v; return ret; }

@@ -18,13 +18,6 @@ namespace tsf4g_tdr_csharp
             length = len;
         }
 
-        public TdrWriteBuf(int len)
-        {
-            beginPtr = new byte[len];
-            position = 0;
-            length = len;
-        }
-
         public void disableEndian()
         {
             isNetEndian = false;
@@ -38,11 +31,6 @@ namespace tsf4g_tdr_csharp
         public int getUsedSize()
         {
             return position;
-        }
-
-        public int getTotalSize()
-        {
-            return length;
         }
 
         public int getLeftSize()
@@ -91,15 +79,10 @@ namespace tsf4g_tdr_csharp
         public TdrError.ErrorType writeUInt16(ushort src) { return append(src, 2); }
         public TdrError.ErrorType writeInt32(int src) { return append((uint)src, 4); }
         public TdrError.ErrorType writeUInt32(uint src) { return append(src, 4); }
-        public TdrError.ErrorType writeInt64(long src) { return append((ulong)src, 8); }
         public TdrError.ErrorType writeUInt64(ulong src) { return append(src, 8); }
         public TdrError.ErrorType writeFloat(float src) { return append((uint)BitConverter.SingleToInt32Bits(src), 4); }
-        public TdrError.ErrorType writeDouble(double src) { return append((ulong)BitConverter.DoubleToInt64Bits(src), 8); }
 
         // writes at a position already passed, as the generated code does for its length fields
-        public TdrError.ErrorType writeUInt8(byte src, int pos) { return writeBytes(src, 1, pos); }
-        public TdrError.ErrorType writeUInt16(ushort src, int pos) { return writeBytes(src, 2, pos); }
-        public TdrError.ErrorType writeInt32(int src, int pos) { return writeBytes((uint)src, 4, pos); }
         public TdrError.ErrorType writeUInt32(uint src, int pos) { return writeBytes(src, 4, pos); }
 
         public TdrError.ErrorType writeCString(byte[] src, int count)
