@@ -34,11 +34,6 @@ namespace UnityEngine
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
 
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return Euler(euler.x, euler.y, euler.z);
-        }
-
         public Vector3 eulerAngles
         {
             get
@@ -62,7 +57,7 @@ namespace UnityEngine
             }
             set
             {
-                this = Euler(value);
+                this = Euler(value.x, value.y, value.z);
             }
         }
 
@@ -70,11 +65,6 @@ namespace UnityEngine
         {
             float deg = (float)(rad * Mathf.Rad2Deg);
             return Mathf.Repeat(deg, 360f);
-        }
-
-        public static Quaternion Inverse(Quaternion q)
-        {
-            return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
 
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
@@ -102,11 +92,6 @@ namespace UnityEngine
             Vector3 u = new Vector3(q.x, q.y, q.z);
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
         }
     }
 }
