@@ -34,6 +34,38 @@ namespace UnityEngine
             return m_GameObject.tag == tag;
         }
 
+        // ---- the components Unity 4 reaches by name ----
+
+        public Animation animation
+        {
+            get { return GetComponent<Animation>(); }
+        }
+
+        public Camera camera
+        {
+            get { return GetComponent<Camera>(); }
+        }
+
+        public Collider collider
+        {
+            get { return GetComponent<Collider>(); }
+        }
+
+        public Renderer renderer
+        {
+            get { return GetComponent<Renderer>(); }
+        }
+
+        public Rigidbody rigidbody
+        {
+            get { return GetComponent<Rigidbody>(); }
+        }
+
+        public AudioSource audio
+        {
+            get { return GetComponent<AudioSource>(); }
+        }
+
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();

@@ -224,6 +224,33 @@ namespace UnityEngine
             return list.ToArray();
         }
 
+        // ---- the components Unity 4 reaches by name ----
+
+        public Animation animation
+        {
+            get { return GetComponent<Animation>(); }
+        }
+
+        public Camera camera
+        {
+            get { return GetComponent<Camera>(); }
+        }
+
+        public Collider collider
+        {
+            get { return GetComponent<Collider>(); }
+        }
+
+        public Renderer renderer
+        {
+            get { return GetComponent<Renderer>(); }
+        }
+
+        public Rigidbody rigidbody
+        {
+            get { return GetComponent<Rigidbody>(); }
+        }
+
         // ---- messages ----
 
         public void SendMessage(string methodName)

@@ -59,12 +59,14 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Input.BeginFrame();
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (Runs(mb) && !mb.m_Started)
                 {
                     mb.m_Started = true;
                     Lifecycle.Send(mb, "Start");
                 }
+            Physics.Step();
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (Runs(mb) && mb.m_Started)
                     Lifecycle.Send(mb, "Update");
@@ -183,7 +185,7 @@ namespace UnityEngine
             return (GameObject)Cloner.Clone(view, null, null, false);
         }
 
-        // Forgets the scene, the time and every pending call (between tests).
+        // Forgets the scene, the time, every pending call and the player preferences (between tests).
         public static void Reset()
         {
             Scene.Clear();
@@ -196,6 +198,7 @@ namespace UnityEngine
             Application.s_LoadedLevel = 0;
             Time.Reset();
             PlayerPrefs.DeleteAll();
+            Physics.Reset();
         }
     }
 }

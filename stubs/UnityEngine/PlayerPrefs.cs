@@ -99,7 +99,7 @@ namespace UnityEngine
             foreach (KeyValuePair<string, string> pair in Values)
                 sb.Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value)).Append('\n');
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
         }
 
         // Forgets every key, in memory and in the file (between tests).

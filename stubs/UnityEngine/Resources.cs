@@ -1,5 +1,6 @@
-// Stand-in of the Unity engine (UnityEngine): Resources.Load reads views and text assets from Assets/Resources
-// (src/Assets/Resources, copied beside the assemblies by the build); see View.cs for the view format.
+// Stand-in of the Unity engine (UnityEngine): Resources.Load reads views (.view, see View.cs), text assets (.txt,
+// .bytes, …) and placeholders of art and sound (.png, .wav, … : any content) from Assets/Resources, that is
+// src/Assets/Resources copied beside the assemblies by the build.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +11,8 @@ namespace UnityEngine
     {
         static Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
         static readonly string[] TextExtensions = { ".txt", ".bytes", ".xml", ".json", ".csv", ".html", ".htm", ".yaml" };
+        static readonly string[] ImageExtensions = { ".png", ".jpg", ".tga", ".psd" };
+        static readonly string[] SoundExtensions = { ".wav", ".ogg", ".mp3" };
 
         internal static string Root
         {
@@ -50,6 +53,11 @@ namespace UnityEngine
                 return View.Load(file);
             if (Array.IndexOf(TextExtensions, ext) >= 0)
                 return new TextAsset(File.ReadAllBytes(file));
+            // art and sound: placeholders (nothing is drawn or played)
+            if (Array.IndexOf(ImageExtensions, ext) >= 0)
+                return new Texture2D(4, 4, TextureFormat.RGB24, false);
+            if (Array.IndexOf(SoundExtensions, ext) >= 0)
+                return new AudioClip();
             throw new NotSupportedException("Resources.Load: no reader for " + file);
         }
 

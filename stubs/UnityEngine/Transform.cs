@@ -71,6 +71,11 @@ namespace UnityEngine
             get { return m_Children.Count; }
         }
 
+        public int GetChildCount()
+        {
+            return m_Children.Count;
+        }
+
         public Transform GetChild(int index)
         {
             return m_Children[index];
@@ -243,6 +248,14 @@ namespace UnityEngine
             float yaw = (float)(Math.Atan2(dir.x, dir.z) * 180.0 / Math.PI);
             float pitch = (float)(-Math.Atan2(dir.y, Math.Sqrt(dir.x * dir.x + dir.z * dir.z)) * 180.0 / Math.PI);
             rotation = Quaternion.Euler(pitch, yaw, 0f);
+        }
+
+        // Turns about the world axis through point: position and rotation.
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
         }
 
         public void Rotate(Vector3 axis, float angle)
