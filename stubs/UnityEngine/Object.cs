@@ -118,7 +118,7 @@ namespace UnityEngine
                 if (type.IsAssignableFrom(typeof(GameObject)))
                     found.Add(go);
                 foreach (Component c in go.m_Components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled))
+                    if (type.IsInstanceOfType(c))
                         found.Add(c);
             }
             return found.ToArray();
