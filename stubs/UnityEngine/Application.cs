@@ -9,7 +9,6 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         internal static LogCallback s_LogCallback;
-        internal static int s_LoadedLevel;
         internal static bool s_QuitRequested;
 
         public static int targetFrameRate = -1;

@@ -9,14 +9,9 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
-        {
-            return Clone(original, position, rotation, true);
-        }
-
         // Copies the game object (of a component too) with its children and components; serialized fields
         // are copied and references inside the copied tree point at the copies. The copy is a new root.
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, bool cloneName)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (!(original is GameObject) && !(original is Component))
                 throw new ArgumentException("Instantiate: cannot copy " + original);
@@ -26,8 +21,7 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component)
                     CopyFields(pair.Key, pair.Value, map);
-            if (cloneName)
-                copy.name = source.name + "(Clone)";
+            copy.name = source.name + "(Clone)";
             if (position.HasValue)
             {
                 copy.transform.localPosition = position.Value;

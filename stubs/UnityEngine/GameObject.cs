@@ -16,18 +16,8 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
         }
 
         internal GameObject(string name, bool asset)
@@ -51,12 +41,7 @@ namespace UnityEngine
             get { return this; }
         }
 
-        public bool activeSelf
-        {
-            get { return m_ActiveSelf; }
-        }
-
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get
             {
@@ -118,7 +103,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component AddComponent(Type componentType)
+        internal Component AddComponent(Type componentType)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(req.m_Type) == null)
@@ -131,17 +116,12 @@ namespace UnityEngine
             return c;
         }
 
-        public Component AddComponent(string className)
-        {
-            return AddComponent(TypeNames.Resolve(className));
-        }
-
         public T GetComponent<T>()
         {
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in m_Components)
                 if (type.IsInstanceOfType(c))
@@ -158,16 +138,7 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in m_Components)
-                if (c is T)
-                    list.Add((T)(object)c);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
+        internal Component[] GetComponents(Type type)
         {
             List<Component> list = new List<Component>();
             foreach (Component c in m_Components)
@@ -181,7 +152,7 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T));
         }
 
-        public Component GetComponentInChildren(Type type)
+        internal Component GetComponentInChildren(Type type)
         {
             if (!activeInHierarchy)
                 return null;
@@ -199,28 +170,11 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
             List<T> list = new List<T>();
-            foreach (Component c in GetComponentsInChildren(typeof(T), includeInactive))
-                list.Add((T)(object)c);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
             foreach (GameObject go in Subtree())
-                if (includeInactive || go.activeInHierarchy)
-                    list.AddRange(go.GetComponents(type));
+                if (go.activeInHierarchy)
+                    foreach (Component c in go.GetComponents(typeof(T)))
+                        list.Add((T)(object)c);
             return list.ToArray();
         }
 
@@ -258,11 +212,6 @@ namespace UnityEngine
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
@@ -272,15 +221,6 @@ namespace UnityEngine
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (GameObject go in Subtree())
-                received |= go.Deliver(methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
         // Calls the method on every script of this (active) object; true if one had it.
@@ -305,26 +245,21 @@ namespace UnityEngine
 
         // ---- finding ----
 
+        // An active object by name, or by a path of names ("A/B": B under A; "/A/B": A a root).
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string path = name.TrimStart('/');
-                int slash = path.IndexOf('/');
-                string rootName = slash < 0 ? path : path.Substring(0, slash);
-                foreach (GameObject go in Scene.Objects())
-                {
-                    if (go.m_Transform.m_Parent != null || go.name != rootName)
-                        continue;
-                    Transform t = slash < 0 ? go.m_Transform : go.m_Transform.Find(path.Substring(slash + 1));
-                    if (t != null && t.gameObject.activeInHierarchy)
-                        return t.gameObject;
-                }
-                return null;
-            }
+            string[] parts = name.TrimStart('/').Split('/');
             foreach (GameObject go in Scene.Objects())
-                if (go.name == name && go.activeInHierarchy)
+            {
+                if (!go.activeInHierarchy)
+                    continue;
+                Transform t = go.m_Transform;
+                int i = parts.Length - 1;
+                for (; i >= 0 && t != null && t.name == parts[i]; i--)
+                    t = t.m_Parent;
+                if (i < 0 && (t == null || !name.StartsWith("/")))
                     return go;
+            }
             return null;
         }
 

@@ -14,17 +14,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return StartCoroutine(routine, null);
-        }
-
-        internal Coroutine StartCoroutine(IEnumerator routine, string methodName)
-        {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine(this, routine, methodName);
+            Coroutine c = new Coroutine(this, routine);
             PlayerLoop.s_Coroutines.Add(c);
             c.Step();
             return c;
@@ -39,14 +34,7 @@ namespace UnityEngine
         {
             MethodInfo m = Lifecycle.FindMessage(GetType(), methodName, value);
             object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-            return StartCoroutine((IEnumerator)m.Invoke(this, args), methodName);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in PlayerLoop.s_Coroutines)
-                if (c.m_Owner == this && c.m_MethodName == methodName)
-                    c.m_Done = true;
+            return StartCoroutine((IEnumerator)m.Invoke(this, args));
         }
 
         public void StopAllCoroutines()
@@ -76,10 +64,6 @@ namespace UnityEngine
             PlayerLoop.s_Invokes.RemoveAll(delegate(PlayerLoop.DelayedCall d) { return d.m_Owner == this && d.m_Method == methodName; });
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return PlayerLoop.s_Invokes.Exists(delegate(PlayerLoop.DelayedCall d) { return d.m_Owner == this && d.m_Method == methodName; });
-        }
     }
 
     public class YieldInstruction
@@ -100,20 +84,10 @@ namespace UnityEngine
     {
     }
 
-    // What a loading call returns: a coroutine that yields it waits until isDone.
+    // What a loading call returns: a coroutine that yields it waits until it is done.
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_IsDone;
-
-        public bool isDone
-        {
-            get { return m_IsDone; }
-        }
-
-        public float progress
-        {
-            get { return m_IsDone ? 1f : 0f; }
-        }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -121,7 +95,6 @@ namespace UnityEngine
         enum Wait { NextFrame, Seconds, EndOfFrame, Child, Async }
 
         internal MonoBehaviour m_Owner;
-        internal string m_MethodName;
         internal bool m_Done;
         readonly IEnumerator m_Routine;
         Wait m_Wait;
@@ -131,11 +104,10 @@ namespace UnityEngine
         Coroutine m_Parent;
         AsyncOperation m_Async;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
             m_Routine = routine;
-            m_MethodName = methodName;
         }
 
         // Whether it may go on in this phase of the frame (endOfFrame: after LateUpdate).
@@ -147,7 +119,7 @@ namespace UnityEngine
                 case Wait.Seconds: return !endOfFrame && Time.time >= m_Until;
                 case Wait.EndOfFrame: return endOfFrame;
                 case Wait.Child: return !endOfFrame && m_Child.m_Done;
-                default: return !endOfFrame && m_Async.isDone;
+                default: return !endOfFrame && m_Async.m_IsDone;
             }
         }
 
@@ -215,23 +187,20 @@ namespace UnityEngine
             MethodInfo found;
             if (s_Methods.TryGetValue(key, out found))
                 return found;
-            for (Type t = type; t != null && found == null; t = t.BaseType)
-            {
+            MethodInfo none = null, one = null;
+            for (Type t = type; t != null; t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (m.Name != name)
                         continue;
                     ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 0 && found == null)
-                        found = m;
-                    else if (ps.Length == 1 && (arg == null || ps[0].ParameterType.IsInstanceOfType(arg)))
-                    {
-                        found = m;
-                        if (arg != null)
-                            break;
-                    }
+                    if (ps.Length == 0 && none == null)
+                        none = m;
+                    else if (ps.Length == 1 && one == null && (arg == null || ps[0].ParameterType.IsInstanceOfType(arg)))
+                        one = m;
                 }
-            }
+            // with an argument the method taking it comes first, without one the method taking none
+            found = arg != null ? one ?? none : none ?? one;
             s_Methods[key] = found;
             return found;
         }

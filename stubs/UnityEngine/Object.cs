@@ -124,12 +124,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-
         // Called at the moment of destruction (end of frame for Destroy, at once for DestroyImmediate).
         internal virtual void DestroyNow()
         {

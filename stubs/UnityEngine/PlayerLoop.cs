@@ -173,16 +173,9 @@ namespace UnityEngine
             }
             s_RequestedLevel = -1;
             SceneBuilder(index);
-            Application.s_LoadedLevel = index;
             s_LevelOp.m_IsDone = true;
             foreach (GameObject go in Scene.Objects())
                 go.Deliver("OnLevelWasLoaded", index);
-        }
-
-        // Puts a copy of a loaded view into the scene under the view's own name (for the player's scenes).
-        public static GameObject PlaceInScene(Object view)
-        {
-            return (GameObject)Cloner.Clone(view, null, null, false);
         }
 
         // Forgets the scene, the time, every pending call and the player preferences (between tests).
@@ -195,7 +188,8 @@ namespace UnityEngine
             s_Destroys.Clear();
             s_EndOfFrameOps.Clear();
             s_RequestedLevel = -1;
-            Application.s_LoadedLevel = 0;
+            Application.s_LogCallback = null;
+            Application.s_QuitRequested = false;
             Time.Reset();
             PlayerPrefs.DeleteAll();
             Physics.Reset();

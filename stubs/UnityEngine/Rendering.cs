@@ -160,7 +160,7 @@ namespace UnityEngine
                 List<Camera> list = new List<Camera>();
                 foreach (GameObject go in Scene.Objects())
                     if (go.activeInHierarchy)
-                        foreach (Camera c in go.GetComponents<Camera>())
+                        foreach (Camera c in go.GetComponents(typeof(Camera)))
                             if (c.enabled)
                                 list.Add(c);
                 return list.ToArray();

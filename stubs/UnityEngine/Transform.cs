@@ -86,14 +86,6 @@ namespace UnityEngine
             return m_Children.ToArray().GetEnumerator();
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-                if (t == parent)
-                    return true;
-            return false;
-        }
-
         // A child by name, or a path of names separated by '/', among inactive children too.
         public Transform Find(string name)
         {
