@@ -24,7 +24,7 @@ namespace UnityEngine
             get { return Path.Combine(dataPath, "StreamingAssets"); }
         }
 
-        internal static string persistentDataPath
+        public static string persistentDataPath
         {
             get { return Path.Combine(AppContext.BaseDirectory, "Persistent"); }
         }

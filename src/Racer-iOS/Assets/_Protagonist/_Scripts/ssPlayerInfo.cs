@@ -786,7 +786,7 @@ public class ssPlayerInfo
 				ssPlayerProfile.CheckFileAndUpdate(
 					ssPlayerProfile.NetTaskType.languageCfg, 
 					para.stCDNFileInfo.dwVersion, 
-					Protocol.StringUtility.UTF8BytesToString(ref para.stCDNFileInfo.szURL));
+					StringUtility.UTF8BytesToString(ref para.stCDNFileInfo.szURL));
 			}			
 			
 			if (ssUtil.IsSuccessfulResponse(para.stResultInfo))
@@ -827,13 +827,13 @@ public class ssPlayerInfo
 				{
 					for (int i = 0; i < para.bURLNum; ++i)
 					{
-						string url = Protocol.StringUtility.UTF8BytesToString(ref para.astStURL[i].szStrURL);
+						string url = StringUtility.UTF8BytesToString(ref para.astStURL[i].szStrURL);
 						MenuWebView.Instance.ShowURL(url);
 	                }
 	                
 	                for (int i = 0; i < para.bContentNum; ++i)
 	                {
-	                    string content = Protocol.StringUtility.UTF8BytesToString(ref para.astStContent[i].szStrContent);
+	                    string content = StringUtility.UTF8BytesToString(ref para.astStContent[i].szStrContent);
 	                    MenuAnnouncement.Create(Localization.instance.Get("Announcement"), content, string.Empty);
 	                }
 	                FinishCurrentTask();
