@@ -125,6 +125,7 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool mute;
+        public float volume = 1f;
         public float pitch = 1f;
         bool m_Playing;
 

@@ -14,6 +14,11 @@ namespace UnityEngine
         {
             get { return 720; }
         }
+
+        public static float dpi
+        {
+            get { return 96f; }
+        }
     }
 
     public static class SystemInfo

@@ -190,7 +190,7 @@ public class BoomTarget : MotionObject
 	
 	public void HitByMissile()
 	{
-		if (ssGFXQuality.Instance.CurrentLevel < EGFXLevel.GL_MID_HIGH)
+		if (ssGFXQuality.Instance.CurrentLevel < ssGFXQuality.EQualityLevel.QL_MidHigh)
 		{
 			if(!EffectPool) 
 			{
