@@ -28,6 +28,8 @@ namespace UnityPlayer
 
         public static void Start()
         {
+            // The device's Java side: the game's platform plugin answers the AndroidJNI calls.
+            SSGamePlugin.SSGamePluginManager.Register();
             PlayerLoop.SceneNames = Scenes;
             PlayerLoop.SceneBuilder = BuildScene;
             BuildScene(0);
