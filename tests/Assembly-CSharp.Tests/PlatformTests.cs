@@ -1,0 +1,49 @@
+using SSGamePlugin;
+using UnityEngine;
+using Xunit;
+
+// Sign-in and billing through the game's WGPlatform and RechargeManager, answered by the Java plugin's stand-in
+// (registered here as the host registers it).
+[Collection("engine")]
+public class PlatformTests
+{
+    static WGPlatform.AuthRet SignIn()
+    {
+        PlayerLoop.Reset();
+        SSGamePluginManager.Register();
+        WGPlatform platform = new GameObject(SSGamePluginManager.PlatformObject).AddComponent<WGPlatform>();
+        WGPlatform.AuthRet answer = null;
+        platform.AuthRequest(WGPlatform.ePlat.WXPLATID, delegate(WGPlatform.AuthRet ret) { answer = ret; });
+        PlayerLoop.RunFrame(0.02f);
+        return answer;
+    }
+
+    [Fact]
+    public void AuthRequestSignsInTheStandInAccount()
+    {
+        WGPlatform.AuthRet answer = SignIn();
+        Assert.Equal((int)WGPlatform.eFlag.eFlag_Succ, answer.flag);
+        Assert.Equal(SSGamePluginManager.OpenId, answer.open_id);
+        Assert.NotEqual(string.Empty, answer.GetWXRefresh());
+        Assert.Same(answer, LoginInfo.Instance.GetAuthRet());
+    }
+
+    [Fact]
+    public void PurchaseStaysUnpaid()
+    {
+        SignIn();
+        GameObject uiCamera = new GameObject("UICamera");
+        uiCamera.AddComponent<Camera>();
+        uiCamera.tag = "UICamera";
+        RechargeManager.Instance.Init();
+        ProductInfo[] products = null;
+        RechargeManager.Instance.RequestProductData(delegate(ProductInfo[] p) { products = p; });
+        PlayerLoop.RunFrame(0.02f);
+        Assert.Equal("diamond60", products[0].ProductId);
+
+        RechargeManager.Instance.BuyProduct(products[0].ProductId);
+        PlayerLoop.RunFrame(0.02f);
+        MenuPopUp failure = GameObject.Find("MenuPopUp(Clone)").GetComponent<MenuPopUp>();
+        Assert.Equal(Localization.instance.Get("WGPayPaymentFailue") + "(3)", failure.m_MsgCenter.text);
+    }
+}
