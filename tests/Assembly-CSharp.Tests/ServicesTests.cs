@@ -147,3 +147,15 @@ public class CoroutineManagerTests
         count += n;
     }
 }
+
+public class SsUtilTests
+{
+    [Fact]
+    public void FmtNumGroupsThousandsAsTheLabelsShowThem()
+    {
+        Assert.Equal("0", ssUtil.FmtNum(0));
+        Assert.Equal("999", ssUtil.FmtNum(999));
+        Assert.Equal("1,234,567", ssUtil.FmtNum(1234567));
+        Assert.Equal("-12,000", ssUtil.FmtNum(-12000));
+    }
+}
