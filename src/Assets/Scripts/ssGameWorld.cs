@@ -17,7 +17,8 @@ public class ssGameWorld : MonoBehaviour {
         PLAY,
         ASK_GAS,
         AFTER_ASK_GAS,
-        GAME_REFRESHTOKEN
+        GAME_REFRESHTOKEN,
+        PRE_ASK_GAS
     }
 
     public delegate void UpdateCompassDelegate(Transform oldCompass, Transform newCompass);

@@ -520,7 +520,7 @@ public class ssRockFallMode : CommonMethodInterface
             playerTrans.position, 0, Instance.ColliderRockCount);
 
         rockSetting.SnowRockAnimation.Play(rockSetting.rockFallLeaveAnimation);
-        GameWorld.SmoothBackToPreviouCamera(time:0, delay:2.0f);       // 2s 延迟之后再加速度飞机的速度。
+        GameWorld.SmoothBackToPreviouCamera(smoothTime:0, delay:2.0f);       // 2s 延迟之后再加速度飞机的速度。
         rockSetting.DisableRocks();
         ClearRocks();
         player.ResumeGasConsume();

@@ -41,9 +41,9 @@ public class AccelBandingBuffer : BufferItem
 		return 0.0f;
 	}
 	
-	public override ssBufferMgr.EBufferType Type {
+	public override EBufferType Type {
 		get {
-			return ssBufferMgr.EBufferType.EBT_ACCEL_BANDING;
+			return EBufferType.EBT_ACCEL_BANDING;
 		}
 	}
 	

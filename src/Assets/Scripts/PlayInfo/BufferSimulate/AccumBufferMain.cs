@@ -184,7 +184,7 @@ public class AccumBoostBuffer : BufferItem
 		    }
 
             
-		    (ssBufferMgr.Instance.GetBufferItem(ssBufferMgr.EBufferType.EBT_MINIBOOST) as MiniBoostBuffer).DisableCoolDown = true;
+		    (ssBufferMgr.Instance.GetBufferItem(EBufferType.EBT_MINIBOOST) as MiniBoostBuffer).DisableCoolDown = true;
 
 			if (effectLevel == maxEffectLevel)
 			{

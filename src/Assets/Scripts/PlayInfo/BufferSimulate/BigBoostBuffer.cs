@@ -17,11 +17,11 @@ public class BigBoostBuffer : BufferItem
     public float nomralBoostEffectPlayTime = 0.667f;
     
     private float lastTileZ = 0.0f;
-	public override ssBufferMgr.EBufferType Type
+	public override EBufferType Type
 	{
 		get
 		{
-			return ssBufferMgr.EBufferType.EBT_BIGBOOST;
+			return EBufferType.EBT_BIGBOOST;
 		}
 	}
 	
@@ -43,7 +43,7 @@ public class BigBoostBuffer : BufferItem
             ssGameWorld.Instance.uiBufferAdded.BigBoostAct = true;
             
 			// 氮气的加速到点的时候，禁止掉迷你加速的冷却
-			(BufferMgr.GetBufferItem(ssBufferMgr.EBufferType.EBT_MINIBOOST) as MiniBoostBuffer).DisableCoolDown = true;
+			(BufferMgr.GetBufferItem(EBufferType.EBT_MINIBOOST) as MiniBoostBuffer).DisableCoolDown = true;
             
             CancelInvoke();
             Invoke("SecondEffect", 1.0f);

@@ -1017,7 +1017,7 @@ public class GameDataStaticMgr : CommonMethodInterface
             fJumpUpTotalTime += Time.deltaTime * 1000;
         }
 
-        if (GameWorld.m_GameTimeLineState != GameTimeLineStateType.MissionReady
+        if (GameWorld.m_GameTimeLineState != ssGameWorld.GameTimelineState.COUNT_DOWN
             && !player.PossessData.bPossessNPC && !ssPlayerVehicle.InAwardLevelStatus
             && !BossMgr.ExcludeMileage())
         {

@@ -905,7 +905,7 @@ public class ssPlayerVehicle : ssVehicle
 			{
 				StopSideCollisionEffect();
 				
-				if(Dir == Direction.Top)
+				if(Dir == Direction.Front)
 				{
 					frontBackColParticle.transform.localPosition = frontBackCollisionEffectPos;
 					if(!frontBackColParticle.isPlaying)
@@ -1059,7 +1059,7 @@ public class ssPlayerVehicle : ssVehicle
 	{		
 		bool Result = false;
 		Direction Dir = GetCollisionDir(HitInfo);
-		if(Dir == Direction.Top && Velocity.z < 20.0f)	
+		if(Dir == Direction.Front && Velocity.z < 20.0f)	
 		{ // 当前车被对方车辆从后方撞击
 			Velocity.z = 20.0f;
 			Vehicle.Velocity.z = 10;
@@ -1082,6 +1082,7 @@ public class ssPlayerVehicle : ssVehicle
 	#endregion
 	
 	#region 控制
+	private bool mBeInCtrlRotation = false;
 	public bool IsCtrlRotating
 	{
 		get { return mBeInCtrlRotation; }
