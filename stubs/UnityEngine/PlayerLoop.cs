@@ -59,12 +59,14 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Input.BeginFrame();
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (Runs(mb) && !mb.m_Started)
                 {
                     mb.m_Started = true;
                     Lifecycle.Send(mb, "Start");
                 }
+            Physics.Step();
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (Runs(mb) && mb.m_Started)
                     Lifecycle.Send(mb, "Update");
@@ -171,19 +173,12 @@ namespace UnityEngine
             }
             s_RequestedLevel = -1;
             SceneBuilder(index);
-            Application.s_LoadedLevel = index;
             s_LevelOp.m_IsDone = true;
             foreach (GameObject go in Scene.Objects())
                 go.Deliver("OnLevelWasLoaded", index);
         }
 
-        // Puts a copy of a loaded view into the scene under the view's own name (for the player's scenes).
-        public static GameObject PlaceInScene(Object view)
-        {
-            return (GameObject)Cloner.Clone(view, null, null, false);
-        }
-
-        // Forgets the scene, the time and every pending call (between tests).
+        // Forgets the scene, the time, every pending call and the player preferences (between tests).
         public static void Reset()
         {
             Scene.Clear();
@@ -193,9 +188,11 @@ namespace UnityEngine
             s_Destroys.Clear();
             s_EndOfFrameOps.Clear();
             s_RequestedLevel = -1;
-            Application.s_LoadedLevel = 0;
+            Application.s_LogCallback = null;
+            Application.s_QuitRequested = false;
             Time.Reset();
             PlayerPrefs.DeleteAll();
+            Physics.Reset();
         }
     }
 }

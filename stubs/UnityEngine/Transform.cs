@@ -71,6 +71,11 @@ namespace UnityEngine
             get { return m_Children.Count; }
         }
 
+        public int GetChildCount()
+        {
+            return m_Children.Count;
+        }
+
         public Transform GetChild(int index)
         {
             return m_Children[index];
@@ -79,14 +84,6 @@ namespace UnityEngine
         public IEnumerator GetEnumerator()
         {
             return m_Children.ToArray().GetEnumerator();
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-                if (t == parent)
-                    return true;
-            return false;
         }
 
         // A child by name, or a path of names separated by '/', among inactive children too.
@@ -243,6 +240,14 @@ namespace UnityEngine
             float yaw = (float)(Math.Atan2(dir.x, dir.z) * 180.0 / Math.PI);
             float pitch = (float)(-Math.Atan2(dir.y, Math.Sqrt(dir.x * dir.x + dir.z * dir.z)) * 180.0 / Math.PI);
             rotation = Quaternion.Euler(pitch, yaw, 0f);
+        }
+
+        // Turns about the world axis through point: position and rotation.
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
         }
 
         public void Rotate(Vector3 axis, float angle)

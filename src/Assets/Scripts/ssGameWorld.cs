@@ -1128,7 +1128,7 @@ public class ssGameWorld : MonoBehaviour {
         newVehicle.selfTransform.parent = Compass;
         newVehicle.ResetActivity();
         newVehicle.CopyStateFrom(OldVehicle, speedFactor);
-        OldVehicle.Reset();
+        OldVehicle.Reset(null);
         OldVehicle.gameObject.SetActiveRecursively(false);
         OldVehicle.selfTransform.parent = null;
         PlayerVehicleInstance = newVehicle;

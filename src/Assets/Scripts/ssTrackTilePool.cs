@@ -33,8 +33,8 @@ public class ssTrackTilePool : ssObjectPool
 	[System.NonSerialized]
 	public bool bNearGasStation = false;
 
-	// 从对象池重新取出时清除上一次在赛道上的状态
-	public void Reset(GameObject Prefab)
+	// 从对象池重新取出（激活）时清除上一次在赛道上的状态
+	void OnEnable()
 	{
 		bNearCorner = false;
 		bGenerateCarAndItems = false;

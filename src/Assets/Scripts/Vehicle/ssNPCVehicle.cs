@@ -164,7 +164,7 @@ public class ssNPCVehicle : ssVehicle
 
 	private void EnterRace(GameObject Tile, int Channel)
 	{
-		ResetNPCState();
+		Reset(gameObject);
 		CurrentSubTrack = Mathf.Clamp(Channel, -2, 2);
 		TargetSubTrack = CurrentSubTrack;
 		Acceleration = EditorAcceleration;
@@ -231,10 +231,10 @@ public class ssNPCVehicle : ssVehicle
 		}
 	}
 
+	// 每次生成时重置（子类重置各自的状态）
 	public virtual void Reset(GameObject Prefab)
 	{
 		ResetNPCState();
-		bPlayerNPC = false;
 		enabled = true;
 	}
 

@@ -1680,7 +1680,7 @@ public class ssPlayerVehicle : ssVehicle
 		{
 			mWeaponSystem = gameObject.AddComponent<WeaponSystem>();
 		}
-		mWeaponSystem.AttackTarget(ssBossManager.Instance.CurrentBoss.GetGameObject().transform);
+		mWeaponSystem.AttackTarget(ssBossManager.Instance.CurrentBoss.GetGameObject().transform, 0);
 
 		if(!HGetMissileFinished && ssHelpManager.HelpRootCom != null)
 		{
