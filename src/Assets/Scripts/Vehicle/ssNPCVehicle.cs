@@ -190,7 +190,7 @@ public class ssNPCVehicle : ssVehicle
 		}
 	}
 
-	// 离开赛道（回收、被抢夺）：不再计入NPC数量，风驰停止
+	// 离开赛道（回收、被抢夺）：不再计入NPC数量，风驰停止，漂移中的弯道根节点还给弯道
 	private void LeaveRace()
 	{
 		if (!bInRace)
@@ -198,6 +198,12 @@ public class ssNPCVehicle : ssVehicle
 			return;
 		}
 		bInRace = false;
+		if (RootMotionObject)
+		{
+			DriftCfg.Recycle();
+			RootMotionObject = null;
+			rootMotion = null;
+		}
 		ssNPCVehicleManager.totalNPCCount--;
 		ssNPCVehicleManager manager = ssNPCVehicleManager.Instance;
 		if (manager != null)
