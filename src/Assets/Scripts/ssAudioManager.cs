@@ -49,17 +49,10 @@ public enum VoiceType
     VOICE_CHA9,
 }
 
-// 落石模式的音效 (Sounds/RockFall/名字)
-public enum RockModeSoundEffect
-{
-    RockFall,
-    RockPass,
-}
-
 /// <summary>
 /// 声音: 一个背景音乐源和一组音效源, 开关存在 PlayerPrefs; ssGame.Update 每帧调 Update (背景音乐淡入)
 /// </summary>
-public class ssAudioManager
+public partial class ssAudioManager
 {
     private const int MaxSfxSources = 12;
     private const float BGMFadeInTime = 1.0f;
@@ -91,7 +84,6 @@ public class ssAudioManager
 
     private Dictionary<SoundEffectType, AudioClip> mEffects = new Dictionary<SoundEffectType, AudioClip>();
     private Dictionary<VoiceType, AudioClip> mVoices = new Dictionary<VoiceType, AudioClip>();
-    private Dictionary<RockModeSoundEffect, AudioClip> mRockFallEffects = new Dictionary<RockModeSoundEffect, AudioClip>();
 
     private ssAudioManager()
     {
@@ -337,30 +329,13 @@ public class ssAudioManager
         }
     }
 
-    public void LoadRockFallEffect()
-    {
-        foreach (RockModeSoundEffect type in Enum.GetValues(typeof(RockModeSoundEffect)))
-        {
-            mRockFallEffects[type] = Resources.Load("Sounds/RockFall/" + type.ToString()) as AudioClip;
-        }
-    }
-
-    public static void PlayRockFallEffect(RockModeSoundEffect type)
-    {
-        AudioClip clip;
-        if (Instance.mRockFallEffects.TryGetValue(type, out clip))
-        {
-            PlaySfx(clip, false, 1f);
-        }
-    }
-
     // 离开比赛: 放掉语音和音效
     public void UnLoadVoicesAndEffects()
     {
         StopAllSoundSfx();
         List<AudioClip> clips = new List<AudioClip>(mEffects.Values);
         clips.AddRange(mVoices.Values);
-        clips.AddRange(mRockFallEffects.Values);
+        UnLoadRockFallEffects(clips);
         foreach (AudioClip clip in clips)
         {
             if (clip != null)
@@ -370,8 +345,10 @@ public class ssAudioManager
         }
         mEffects.Clear();
         mVoices.Clear();
-        mRockFallEffects.Clear();
     }
+
+    // 落石模式的音效 (ssAudioManagerRockFall.cs)
+    partial void UnLoadRockFallEffects(List<AudioClip> clips);
 
     // 下载的音效 (赛车的声音)
     public static void LoadClip(string url, ResManagerEventDelegate callback, ThreadPriority priority)
