@@ -273,6 +273,7 @@ namespace Protocol
         EACT_ITEM = 2,
         EACT_EXP = 3,
         EACT_TROPHY = 4,
+        EACT_MAIL = 5,
     }
 
     public enum ENMENDGAMEFLAG

@@ -312,11 +312,11 @@ public class LoginInfo
                 switch (loginRes.stResultInfo.wID)
                 {
                     // Refresh token.
-                    case (ushort)ERROR_CODE.ERR_INVALID_ACCESS_TOKEN:
+                    case (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_PAYTOKEN_EXPIRED:
                         Instance.RefreshToken();
                         break;
                     // Need update game client.
-                    case (ushort)ERROR_CODE.ERR_INVALID_CLIENT_VERSION:
+                    case (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_MUST_UPGRADE_CLIENT_VERSION:
                         // Tips to player.
                         if (loginRes.stResultInfo.stArgs.bNum > 0)
                         {
@@ -332,7 +332,7 @@ public class LoginInfo
                         );
                         break;
                     // System is busy, need to retry now.
-                    case (ushort)ERROR_CODE.ERR_SYSTEM_BUSY:
+                    case (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_LOGIN_NEED_WAIT:
                         if (InternalLoginbErrorProcess)
                         {
                             InternalLoginbErrorProcess = false;

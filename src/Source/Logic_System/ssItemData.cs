@@ -147,7 +147,7 @@ public class ssItemData
                 SystemUtil.MTAPerfReportEnd(MTAPERFEVENT.MTAPE_BUY_HEARTS, -1);
 				
 				
-				if(para.stResultInfo.wID == (ushort)Protocol.ENMCLIENTERRORCODE.ERR_CLIENT_VIP_EXPIRED)
+				if(para.stResultInfo.wID == (ushort)Protocol.ENMCLIENTERRORCODE.ERR_VIP_OUT_TIME)
             	{
    		        	ssVipData.m_VipLevel = 0;
         			ssVipData.m_VipEndTime = 0;  

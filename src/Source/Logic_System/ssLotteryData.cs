@@ -175,7 +175,7 @@ public class ssLotteryData
             }
             else
             {
-                if (para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_VIP_EXPIRED)
+                if (para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_VIP_OUT_TIME)
                 {
                     ssVipData.m_VipLevel = 0;
                     ssVipData.m_VipEndTime = 0;
@@ -183,13 +183,13 @@ public class ssLotteryData
                     MenuPopUp.Create(MenuPopUp.eStyle.Done, null, string.Empty, string.Empty,
                         ssUtil.GetTipsString(para.stResultInfo));
                 }
-                else if (para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_NOT_ENOUGH_MONEY
-                    || para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_NOT_ENOUGH_TROPHY)
+                else if (para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_GOLD_NOT_ENOUGH
+                    || para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_TROPHY_NOT_ENOUGH)
                 {
                     MenuPopUp.Create(MenuPopUp.eStyle.Done, null, string.Empty, string.Empty,
                         ssUtil.GetTipsString(para.stResultInfo));
                 }
-                else if (para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_LOTTERY_UPDATED)
+                else if (para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_LOTTERY_INFO_NEED_UPDATE)
                 {
                     if (MenuComponent<MenuLottery>.HasInstance == true)
                     {
@@ -197,7 +197,7 @@ public class ssLotteryData
                             "OkUpdate", string.Empty, Localization.instance.Get("Lottery_Update"));
                     }
                 }
-                else if (para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_WGPAY_LOGIN_EXPIRY)
+                else if (para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_PAYTOKEN_EXPIRED)
                 {
                     MenuPopUp.Create(MenuPopUp.eStyle.Done, ssGame.Instance.gameObject,
                         "RefreshToken", null, Localization.instance.Get("WGPayLoginExpiry"));

@@ -11,7 +11,7 @@ public class ssMailData
     public static Dictionary<string, MailInfo> m_MailList = new Dictionary<string, MailInfo>();
 	
 	private static bool enableMenuloading = true;
-    public static void RequestGetMail(ENMMAILTYPE mailType = ENMMAILTYPE.EMT_NORMAL,CSMsgDelegate callback = null)
+    public static void RequestGetMail(ENMMAILTYPE mailType = ENMMAILTYPE.EMT_TIRE_GIFT,CSMsgDelegate callback = null)
     {
 
 		if(ssGameWorld.Instance != null)
@@ -121,7 +121,7 @@ public class ssMailData
         }
     }
 
-    public static void RequestDelMail(uint major, uint minor, ENMMAILTYPE type = ENMMAILTYPE.EMT_NORMAL, CSMsgDelegate callback = null)
+    public static void RequestDelMail(uint major, uint minor, ENMMAILTYPE type = ENMMAILTYPE.EMT_TIRE_GIFT, CSMsgDelegate callback = null)
     {
         MenuLoading.Create(string.Empty);
 
@@ -150,7 +150,7 @@ public class ssMailData
             CSResDeleteMailPara para = msg.stMsgPara.stResDeleteMailPara;
             if (ssUtil.IsSuccessfulResponse(para.stResultInfo))
             {
-                if (para.bType == (byte)ENMMAILTYPE.EMT_NORMAL || para.bType == (byte)ENMMAILTYPE.EMT_RETURN)
+                if (para.bType == (byte)ENMMAILTYPE.EMT_TIRE_GIFT || para.bType == (byte)ENMMAILTYPE.EMT_SYSTEM_MSG)
                 {
                     AwardInfo award = para.astAttachAward[0];
                     AddAwardToMe(award);

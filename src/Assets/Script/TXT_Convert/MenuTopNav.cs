@@ -148,7 +148,7 @@ public class MenuTopNav : MenuComponent<MenuTopNav> {
         {
             if (ViewGarage.m_CurrentUIState == ViewGarage.UIState.HOME)
             {
-                if (MenuFriend.m_PanelType == MenuFriend.PanelType.NumberOne && !MenuFriend.m_IsShowPVP)
+                if (MenuFriend.m_PanelType == MenuFriend.PanelType.Friend && !MenuFriend.m_IsShowPVP)
                 {
                     m_TopBackButton.SetActiveRecursively(false);
                     m_HomeButton.SetActiveRecursively(true);
@@ -329,12 +329,12 @@ public class MenuTopNav : MenuComponent<MenuTopNav> {
         }
         else if (ViewGarage.m_CurrentUIState == ViewGarage.UIState.HOME)
         {
-            if (MenuFriend.m_PanelType == MenuFriend.PanelType.NumberOne && MenuFriend.m_IsShowPVP)
+            if (MenuFriend.m_PanelType == MenuFriend.PanelType.Friend && MenuFriend.m_IsShowPVP)
             {
                 MenuFriend.m_IsShowPVP = false;
                 ViewGarage.Instance.SetUIState(ViewGarage.UIState.HOME);
             }
-            else if (MenuFriend.m_PanelType != MenuFriend.PanelType.NumberOne)
+            else if (MenuFriend.m_PanelType != MenuFriend.PanelType.Friend)
             {
                 MenuFriend.m_PanelType = MenuFriend.PanelType.Friend;
                 ViewGarage.Instance.SetUIState(ViewGarage.UIState.HOME);

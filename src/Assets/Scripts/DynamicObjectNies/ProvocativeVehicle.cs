@@ -309,7 +309,7 @@ public class ProvocativeVehicle : ssNPCVehicle
 			GameDataStaticMgr.IncProvCarNum();
 
 			if(MenuComponent<MenuInGame>.HasInstance)
-				MenuComponent<MenuInGame>.Instance.Show(EnemyType.dragRacer, EnemyBehavor.appear, 1.5f);
+				MenuComponent<MenuInGame>.Instance.Show(EnemyType.dragRacer, EnemyBehavor.begin, 1.5f);
 
 
 			AppearedInScreen = true;

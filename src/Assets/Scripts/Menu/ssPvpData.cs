@@ -120,7 +120,7 @@ public class ssPvpData
 	{
 		CSMsg sendMsg = ssProtocolUtility.BuildCSMsg(CSMSGIDS.CS_MSG_REQ_DELETE_MAIL);
 		CSReqDeleteMailPara para = sendMsg.stMsgPara.stReqDeleteMailPara;
-		para.bType = (byte)DELETE_MAIL_TYPE.DMT_SINGLE;
+		para.bType = (byte)ENMMAILTYPE.EMT_CHALLENGE_RESULT;
 		para.stMailVersion =  m_FriendChallengeList[index].stData.stResult.stMailVersion;
 		m_FriendChallengeList.RemoveAt(index);
 		

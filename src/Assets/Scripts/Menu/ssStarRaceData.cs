@@ -462,7 +462,7 @@ public class ssStarRaceData
             CSResMatchSharePara para = msg.stMsgPara.stResMatchSharePara;
             if (ssUtil.IsSuccessfulResponse(para.stResultInfo))
             {
-                if (para.wID == (ushort)ENMOPENPLATTIPSTYPE.EOPT_END_TEAM_RANK)
+                if (para.wID == (ushort)ENMOPENPLATTIPSTYPE.EOPTT_MATCH_COMMIT_SOCRE_SHARE)
                 {
                     MyInfo.dwShareCount++;
 
@@ -551,12 +551,12 @@ public class ssStarRaceData
                 MatchTaskInfoForClient taskInfo = GetTaskInfoByTaskID(para.dwTaskID);
                 if (taskInfo != null)
                 {
-                    taskInfo.stTaskInfo.bStatus = (byte)eTaskStatus.TS_RECEIVE_AWARDED;
+                    taskInfo.stTaskInfo.bStatus = (byte)ENMTASKSTATUS.ETS_ENDED;
                 }
 
                 for (int i = 0; i < para.bAwardNum; ++i)
                 {
-                    if (para.astAwardInfo[i].bContentType == (byte)AWARD_CONTENT_TYPE.ACT_MAIL)
+                    if (para.astAwardInfo[i].bContentType == (byte)ENMAWARDCONTENTTYPE.EACT_MAIL)
                     {
                         continue;
                     }

@@ -447,7 +447,7 @@ public class BossHelicopter : MotionObject, IBossBehivour
                     if (MenuComponent<MenuInGame>.HasInstance)
                     {
                         MenuInGame menu = MenuComponent<MenuInGame>.Instance;
-                        menu.Show(EnemyType.bossHelicopter, EnemyBehavor.appear, mBoss.BossCinematicConfig.HelicopterBossImageTime);
+                        menu.Show(EnemyType.bossHelicopter, EnemyBehavor.begin, mBoss.BossCinematicConfig.HelicopterBossImageTime);
                     }
                 }
             }

@@ -66,7 +66,7 @@ public class MenuPowerUp : MenuComponent<MenuPowerUp>
             
             // 点射 和 散射
             if (iSkillType == (int)ENMRACERSKILLTYPE.ERST_SCORE_BONUS_RATIO ||
-                iSkillType == (int)ENMRACERSKILLTYPE.ERST_MAX_SHOOT_RATIO)
+                iSkillType == (int)ENMRACERSKILLTYPE.ERST_EXP_BONUS_RATIO)
             {
                 _SetNextStrAndValEx(iCurUsedWidget, Localization.instance.Get(strLocKeyDesc), 
                     string.Format(Localization.instance.Get(strLocKey), iValue / 10.0));
@@ -126,7 +126,7 @@ public class MenuPowerUp : MenuComponent<MenuPowerUp>
 
         {
             const string strLocKey = "RacerLevel_PercentDes";
-            RacerSkillInfo curRacerSkillInfo = thisRacerInfo.astRacerSkillInfo[(int)ENMRACERSKILLTYPE.ERST_MAX_SHOOT_RATIO];
+            RacerSkillInfo curRacerSkillInfo = thisRacerInfo.astRacerSkillInfo[(int)ENMRACERSKILLTYPE.ERST_EXP_BONUS_RATIO];
             m_objSkill.transform.FindChild("ExpVal").GetComponent<UILabel>().text = string.Format(Localization.instance.Get(strLocKey), (curRacerSkillInfo.iPara1/10.0));
         }
 
@@ -164,7 +164,7 @@ public class MenuPowerUp : MenuComponent<MenuPowerUp>
 
             if (curRacerLevelInfo.iAddExpBonusRatio > 0)
             {
-                _SetNextStrAndVal(iCurUsedWidget++, thisRacerInfo, (int)ENMRACERSKILLTYPE.ERST_MAX_SHOOT_RATIO,
+                _SetNextStrAndVal(iCurUsedWidget++, thisRacerInfo, (int)ENMRACERSKILLTYPE.ERST_EXP_BONUS_RATIO,
                     curRacerLevelInfo.iAddExpBonusRatio, "RacerLevel_ExpBonus");
             }
 

@@ -117,7 +117,7 @@ public class ssFriendFundData
 					MenuFriend.Refresh();
 					MenuTopNav.Refresh();
 				}
-				else if(rp.stResultInfo.wID == (ushort)ENMTIPSID.TIPSID_FRIEND_FUND_INFO_EXPIRE)
+				else if(rp.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_FRIEND_FUND_NEED_UPDATE)
 				{
 					ssFriendData.RequestGetFriendList();
 				}

@@ -124,13 +124,13 @@ public class ssGameData
 					ssPlayerInfo.Instance.m_bRandItemActed = false;
 				} else {
 					SystemUtil.MTAPerfReportEnd(MTAPERFEVENT.MTAPE_START_GAME,-1);
-					if( para.stResultInfo.wID == ( ushort )ENMTIPSID.TIPSID_FORBID_BY_PRIVACY ) {
+					if( para.stResultInfo.wID == ( ushort )ENMCLIENTERRORCODE.ERR_CLIENT_FRIEND_REFUSE_CHALLENGE ) {
 						ssPlayerInfo.SetPrivacyFlag( ref ssFriendData.m_FriendList[ssPvpData.m_PvpInfo.m_OthorID].szPrivacyFlag,
 							PLAYERPRIVACYFLAGIDX.PPFI_CAN_NOT_BE_CHALLENGED,
 							true );
 						ssFriendData.RebuildSortedFriendList();
 						MenuFriend.Refresh();
-					}else if(para.stResultInfo.wID == (ushort)ENMTIPSID.TIPSID_NOT_ENOUGH_VIP_PRIVILIGE)
+					}else if(para.stResultInfo.wID == (ushort)ENMCLIENTERRORCODE.ERR_VIP_OUT_TIME)
 					{
 						ssVipData.m_VipLevel = 0;
 						ssVipData.m_VipEndTime = 0;

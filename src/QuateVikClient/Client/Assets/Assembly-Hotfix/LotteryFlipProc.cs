@@ -214,7 +214,7 @@ public class LotteryFlipProc : SimpMonoSingleton<LotteryFlipProc>
         CSResGetLotteryInfoPara validLotteryInfoPara = ssLotteryData.m_ValidLotteryInfoPara;
         int iLotteryInfoIndex = MenuLottery.ms_iSelLotteryInfoIndex;
         LotteryInfo needShowLotteryInfo = validLotteryInfoPara.astLotteryInfo[iLotteryInfoIndex];
-        if (needShowLotteryInfo.bType != (byte)ELotteryType.ELT_FriendPoint)
+        if (needShowLotteryInfo.bType != (byte)ENM_LOTTERY_TYPE.ELT_FRIEDNS_LOTTERY)
         {
             MenuComponent<MenuLottery>.Instance.SwitchLotteryPanelState(MenuLottery.ELotteryPanelState.ELS_AfterDraw);
         }

@@ -1168,7 +1168,7 @@ public class ssPlayerInfo
         ssNearPlayerData.m_NearPlayerList.Clear();
 
         ssMailData.m_MailList.Clear();
-        for (int i = 0; i < (int)ENMMAILTYPE.EMT_NONE; i++)
+        for (int i = 0; i < (int)ENMMAILTYPE.EMT_MAX; i++)
         {
             ssMailData.m_MailVersions[i] = new DataVersion();
         }
@@ -1272,7 +1272,7 @@ public class ssPlayerInfo
 	public void RequestStartTutorial()
     {
         Protocol.CSMsg req = ssProtocolUtility.BuildCSMsg(Protocol.CSMSGIDS.CS_MSG_GAME_REQ_START_GAME);
-        req.stMsgPara.stReqStartGamePara.bGameMode = (byte)Protocol.GameMode.GM_TUTORIAL;
+        req.stMsgPara.stReqStartGamePara.bGameMode = (byte)Protocol.GameMode.GM_ROOKIE_TUTORIAL;
         req.stMsgPara.stReqStartGamePara.dwClientTime = (uint)ssUtil.GetNowSecondsSinc1970();
         
         Network.Instance.SendCSMsg(ref req, ResponseStartTutorial);
@@ -1349,7 +1349,7 @@ public class ssPlayerInfo
         bool bFinishAll = true;
         foreach(Protocol.MatchTaskInfoForClient aTask in list)
         {
-            if(aTask.stTaskInfo.bStatus != (byte)Protocol.ENMTASKSTATUS.ETS_TO_GET_AWARD)
+            if(aTask.stTaskInfo.bStatus != (byte)Protocol.ENMTASKSTATUS.ETS_AWARDING)
             {
                 bFinishAll = false;
             }

@@ -39,7 +39,7 @@ public class ItemMail : MonoBehaviour {
         mailType = (ENMMAILTYPE)mail.stContent.bType;
         mailVersion = mail.stHead.stVersion;
         if (mail.stHead.dwSrcUID == 0 ||
-            mail.stContent.bType == (byte)ENMMAILTYPE.ENM_MAILTYPE_SUPERLABA_GIFT)
+            mail.stContent.bType == (byte)ENMMAILTYPE.EMT_SYSTEM_MSG)
         {
             mailSender.text = Localization.instance.Get("SpeedUpTeam");
             Portrait.enabled = false;
@@ -137,7 +137,7 @@ public class ItemMail : MonoBehaviour {
             }
 
             // 和平鸽
-            if (mail.stContent.bType == (byte)ENMMAILTYPE.ENM_MAILTYPE_SUPERLABA_GIFT
+            if (mail.stContent.bType == (byte)ENMMAILTYPE.EMT_SYSTEM_MSG
                 && mail.stContent.astAttachAward[0].stContent.stItemValue != null
                 && mail.stContent.astAttachAward[0].stContent.stItemValue.bItemType == (byte)ENMITEMTYPE.EIT_VIRTUAL)
             {

@@ -106,21 +106,21 @@ public class ItemQuest : MonoBehaviour {
         m_BG1.spriteName = "TaskTopBG1";
         m_BG2.spriteName = "TaskBottomBG1";
 
-        if (task.stTaskInfo.bStatus == (byte)TASKDONE_STATUS.UNDO)
+        if (task.stTaskInfo.bStatus == (byte)ENMTASKSTATUS.ETS_PROGRESSING)
         {
             m_Button.SetActiveRecursively(false);
             m_Button2.SetActiveRecursively(false);
             m_Mask2.SetActiveRecursively(false);
             m_ProgressObj.SetActiveRecursively(true);
         }
-        else if (task.stTaskInfo.bStatus == (byte)TASKDONE_STATUS.DONE)
+        else if (task.stTaskInfo.bStatus == (byte)ENMTASKSTATUS.ETS_AWARDING)
         {
             m_Button.SetActiveRecursively(true);
             m_Button2.SetActiveRecursively(false);
             m_Mask2.SetActiveRecursively(false);
             m_ProgressObj.SetActiveRecursively(false);
         }
-        else if (task.stTaskInfo.bStatus == (byte)TASKDONE_STATUS.AWARD_DONE)
+        else if (task.stTaskInfo.bStatus == (byte)ENMTASKSTATUS.ETS_ENDED)
         {
             m_Button.SetActiveRecursively(false);
             m_Button2.SetActiveRecursively(true);

@@ -92,15 +92,15 @@ public class ItemStarQuest : MonoBehaviour {
         m_Button.gameObject.SetActiveRecursively(true);
         m_Done.gameObject.SetActiveRecursively(false);
 
-        if (m_Status == (byte)TASKDONE_STATUS.UNDO)
+        if (m_Status == (byte)ENMTASKSTATUS.ETS_PROGRESSING)
         {
             HideButton();
         }
-        else if (m_Status == (byte)TASKDONE_STATUS.DONE)
+        else if (m_Status == (byte)ENMTASKSTATUS.ETS_AWARDING)
         {
             ShowButton();
         }
-        else if (m_Status == (byte)TASKDONE_STATUS.AWARD_DONE)
+        else if (m_Status == (byte)ENMTASKSTATUS.ETS_ENDED)
         {
             HideButton();
             SHowTaskDone();
