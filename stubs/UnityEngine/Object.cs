@@ -118,16 +118,10 @@ namespace UnityEngine
                 if (type.IsAssignableFrom(typeof(GameObject)))
                     found.Add(go);
                 foreach (Component c in go.m_Components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled))
+                    if (type.IsInstanceOfType(c))
                         found.Add(c);
             }
             return found.ToArray();
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
         }
 
         // Called at the moment of destruction (end of frame for Destroy, at once for DestroyImmediate).
