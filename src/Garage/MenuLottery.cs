@@ -595,6 +595,6 @@ public class MenuLottery : MenuComponent< MenuLottery >
 	
 	void OnAddFriend()
 	{
-		Share.SNSShareInfo(ENMOPENPLATTIPSTYPE.EOPTT_APP_RECOMMAND);
+		Share.SNSShareInfo(ENMOPENPLATTIPSTYPE.EOPTT_APP_RECOMMAND, true, false, null, 0);
 	}
 }

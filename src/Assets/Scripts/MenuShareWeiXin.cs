@@ -74,7 +74,7 @@ public class MenuShareWeiXin : FadeInOutComponent
 
             if (ssFriendData.m_FriendList.TryGetValue(uid, out friend) == true)
             {
-                Share.RequestSendOpenPlatformTips(tipsType, uid, friend.szName, friend.bLanguage);
+                Share.RequestSendOpenPlatformTips(tipsType, uid, friend.szName, friend.bLanguage, false);
             }
         }
         else

@@ -51,7 +51,7 @@ public class MenuLoading : MonoBehaviour
 		}
 	}
 	
-    public static MenuLoading Create(string text,params object[] list)
+    public static MenuLoading Create(string text = "",params object[] list)
 	{
 	    return Create (ssUtil.EmptyName, text, list);
 	}

@@ -18,7 +18,7 @@ public abstract class MenuComponent<T> : MenuComponentBase where T : MenuCompone
         get { return ms_Instance != null; }
     }
 
-    // 加载预制件（默认 UI/类型名），挂到parent下，初始隐藏（visable为true时直接显示，第一帧重建）；
+    // 加载预制件（默认 UI/类型名），挂到parent下，锚点用uiCamera，初始隐藏（visable为true时直接显示，第一帧重建）；
     // 有容器时登记到容器里，以后菜单被释放了可以用 CreateInstanceByName 重建
     public static T Create(IMenuComponentContainer container, GameObject parent, Camera uiCamera, string prefabPath = null, bool visable = false)
     {
@@ -45,6 +45,11 @@ public abstract class MenuComponent<T> : MenuComponentBase where T : MenuCompone
 
         T menu = go.GetComponent<T>();
         ms_Instance = menu;
+        menu.m_Anchor = go.GetComponentsInChildren<UIAnchor>();
+        foreach (UIAnchor anchor in menu.m_Anchor)
+        {
+            anchor.uiCamera = uiCamera;
+        }
         menu.InitVisable(visable);
         if (container != null)
         {

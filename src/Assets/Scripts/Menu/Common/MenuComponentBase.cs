@@ -15,6 +15,10 @@ public abstract class MenuComponentBase : MonoBehaviour
     // 菜单名（类型名） -> 用创建时的参数再创建一次
     protected static Dictionary<string, CreateHandler> ms_Creators = new Dictionary<string, CreateHandler>();
 
+    // 菜单里的锚点，创建时设成界面的 UI 相机
+    [HideInInspector]
+    public UIAnchor[] m_Anchor;
+
     bool m_Visable;
     bool m_Built;
 
