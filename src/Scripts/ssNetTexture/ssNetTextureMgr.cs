@@ -188,7 +188,7 @@ public class ssNetTextureMgr
 
 
             uint id = GetIDByURL(handler.url);
-			using (SortedList<uint, UITexture>.Enumerator ie = m_RefTextures.GetEnumerator())
+			using (IEnumerator<KeyValuePair<uint, UITexture>> ie = m_RefTextures.GetEnumerator())
             {
                 while (ie.MoveNext()) 
                 {
@@ -327,7 +327,7 @@ public class ssNetTextureMgr
             mStarTextures[handler.url] = tex2d;
           
             uint id = GetStarKeyByURL(handler.url);
-			using (SortedList<uint, UITexture>.Enumerator ie = m_StarRefTextures.GetEnumerator())
+			using (IEnumerator<KeyValuePair<uint, UITexture>> ie = m_StarRefTextures.GetEnumerator())
             {
                 while (ie.MoveNext())
                 {
