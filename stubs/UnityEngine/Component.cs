@@ -30,6 +30,12 @@ namespace UnityEngine
 
         // ---- the components Unity 4 reaches by name ----
 
+        public bool active
+        {
+            get { return m_GameObject.active; }
+            set { m_GameObject.active = value; }
+        }
+
         public Animation animation
         {
             get { return GetComponent<Animation>(); }

@@ -200,6 +200,11 @@ namespace UnityEngine
             get { return GetComponent<Renderer>(); }
         }
 
+        public AudioSource audio
+        {
+            get { return GetComponent<AudioSource>(); }
+        }
+
         public Rigidbody rigidbody
         {
             get { return GetComponent<Rigidbody>(); }

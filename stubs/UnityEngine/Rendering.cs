@@ -77,8 +77,21 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
+        public readonly int width;
+        public readonly int height;
+        Color[] m_Pixels;
+
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
+            this.width = width;
+            this.height = height;
+            m_Pixels = new Color[width * height];
+        }
+
+        // Nothing is drawn: the pixels stay as they were made (transparent black).
+        public Color[] GetPixels()
+        {
+            return (Color[])m_Pixels.Clone();
         }
 
         // Nothing is decoded: true if the bytes are a PNG or a JPEG.

@@ -36,6 +36,12 @@ namespace UnityEngine
             }
         }
 
+        public void DetachChildren()
+        {
+            foreach (Transform child in m_Children.ToArray())
+                child.parent = null;
+        }
+
         static float Div(float a, float b)
         {
             return b == 0f ? a : a / b;

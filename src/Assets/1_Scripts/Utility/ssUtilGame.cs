@@ -177,7 +177,7 @@ public static partial class ssUtil
     }
 
     // 限时车辆还能用多久
-    public static string GetRestTime(uint obtainTime, uint validTime)
+    public static string GetRestTime(uint obtainTime, int validTime)
     {
         long rest = (long)obtainTime + validTime - GetCurrentServerTime();
         if (rest <= 0)
