@@ -18,6 +18,7 @@ public class MenuPopUpTests
     public void PopUpShowsItsMessageAndTheTappedButtonCallsTheSender()
     {
         PlayerLoop.Reset();
+        Localization.instance.currentLanguage = "Chinese";
         GameObject uiCamera = new GameObject("UICamera");
         uiCamera.AddComponent<Camera>();
         uiCamera.tag = "UICamera";
