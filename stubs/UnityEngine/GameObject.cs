@@ -316,8 +316,15 @@ namespace UnityEngine
             return s_Objects.ToArray();
         }
 
+        // A restart: the old scene's objects are gone (a reference kept to one compares equal to null).
         internal static void Clear()
         {
+            foreach (GameObject go in s_Objects)
+            {
+                go.m_Destroyed = true;
+                foreach (Component c in go.m_Components)
+                    c.m_Destroyed = true;
+            }
             s_Objects.Clear();
         }
     }

@@ -29,4 +29,61 @@ public class RaceTests
         Assert.False(car.active);
         Assert.Same(car, pool.Alloc());
     }
+
+    // The race's scene as the player would build it: the world's root (named as in the scene, then woken) loads
+    // the player's car, the cameras and the race's UI; the count-down starts one second in.
+    static ssPlayerVehicle StartRace()
+    {
+        PlayerLoop.Reset();
+        GameObject world = (GameObject)Object.Instantiate(Resources.Load("Scenes/Game/ssGameWorld"));
+        world.name = "ssGameWorld";
+        world.SetActive(true);
+        Run(2f);
+        return ssPlayerVehicle.Instance;
+    }
+
+    static void Run(float seconds)
+    {
+        for (int frame = 0; frame < Mathf.RoundToInt(seconds * 10f); frame++)
+            PlayerLoop.RunFrame(0.1f);
+    }
+
+    // A coin laid 20 m ahead in the next lane (out of the car's reach); the coins taken once the car has passed it.
+    static int CoinsAfterPassingACoinInTheNextLane(ssPlayerVehicle car)
+    {
+        GameObject coin = ssGameWorld.Clone(ssPickupItemManager.Instance.goldenCoinCfg.pool);
+        coin.transform.localPosition = car.Position + new Vector3(10f, 0f, 20f);
+        Run(2f);
+        return ssScoreMgr.Instance.Coins;
+    }
+
+    // The magnet started on the player's car pulls the coins of the next lane while it lasts: 10 s on this car.
+    [Fact]
+    public void MagnetOnThePlayersCarPullsCoinsUntilItsTimeIsOver()
+    {
+        ssPlayerVehicle car = StartRace();
+        ssBufferMgr.Instance.ActiveBuffer(EBufferType.EBT_MAGNITUDE);
+        Assert.True(car.MagneticMode);
+        Assert.Equal(1, CoinsAfterPassingACoinInTheNextLane(car));
+
+        Run(7.5f);
+        Assert.True(ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_MAGNITUDE));
+        Run(1f);
+        Assert.False(ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_MAGNITUDE));
+        Assert.False(car.MagneticMode);
+        Assert.Equal(1, CoinsAfterPassingACoinInTheNextLane(car));
+    }
+
+    // The first gas station, laid by the pickup manager after seven tiles, is the first stage: driving through it
+    // scores 3000 x (stage + 1) for this car (no bonus for car 10040).
+    [Fact]
+    public void GasStationScoresThreeThousandTimesTheNextStage()
+    {
+        StartRace();
+        ssScoreMgr score = ssScoreMgr.Instance;
+        while (score.ReportParam.PassedCheckPointNum == 0 && Time.time < 60f)
+            Run(0.1f);
+        Assert.Equal(1, score.Level);
+        Assert.Equal(6000, score.ReportParam.Scores[(int)Protocol.ScoreType.EST_GASSTATION].Value);
+    }
 }
