@@ -63,6 +63,9 @@ namespace SSGamePlugin
                     return 0;                   // no distribution channel
                 case "WGFeedback":              // the feedback goes nowhere
                     return null;
+                case "ShowAlertDialog":         // the system's alert box: printed (title, message, button)
+                    Console.WriteLine("Alert: " + args[0] + ": " + args[1] + " [" + args[2] + "]");
+                    return null;
 
                 // sharing: the share goes out as asked
                 case "WGSendToQQPlugin":

@@ -17,7 +17,8 @@ public class ssGameWorld : MonoBehaviour {
         PLAY,
         ASK_GAS,
         AFTER_ASK_GAS,
-        GAME_REFRESHTOKEN
+        GAME_REFRESHTOKEN,
+        PRE_ASK_GAS
     }
 
     public delegate void UpdateCompassDelegate(Transform oldCompass, Transform newCompass);
@@ -1127,7 +1128,7 @@ public class ssGameWorld : MonoBehaviour {
         newVehicle.selfTransform.parent = Compass;
         newVehicle.ResetActivity();
         newVehicle.CopyStateFrom(OldVehicle, speedFactor);
-        OldVehicle.Reset();
+        OldVehicle.Reset(null);
         OldVehicle.gameObject.SetActiveRecursively(false);
         OldVehicle.selfTransform.parent = null;
         PlayerVehicleInstance = newVehicle;
