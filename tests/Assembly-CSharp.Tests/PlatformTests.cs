@@ -32,6 +32,8 @@ public class PlatformTests
     public void PurchaseStaysUnpaid()
     {
         SignIn();
+        new GameObject("ssGame").AddComponent<ssGame>();
+        Localization.instance.currentLanguage = "English";
         GameObject uiCamera = new GameObject("UICamera");
         uiCamera.AddComponent<Camera>();
         uiCamera.tag = "UICamera";
@@ -43,7 +45,8 @@ public class PlatformTests
 
         RechargeManager.Instance.BuyProduct(products[0].ProductId);
         PlayerLoop.RunFrame(0.02f);
+        PlayerLoop.RunFrame(0.02f);
         MenuPopUp failure = GameObject.Find("MenuPopUp(Clone)").GetComponent<MenuPopUp>();
-        Assert.Equal(Localization.instance.Get("WGPayPaymentFailue") + "(3)", failure.m_MsgCenter.text);
+        Assert.Equal("Payment failed(3)", failure.m_MsgLeft.text);
     }
 }
