@@ -15,18 +15,8 @@ public class MenuTests : IDisposable
 
     public MenuTests()
     {
-        UnityEngine.Object.DestroyImmediate(Network.Instance.gameObject);
-        PlayerLoop.Reset();
         listener.Start();
-        IPListInfo list = new IPListInfo();
-        list.bWorldNum = 1;
-        list.astWorldIPListInfo[0].bIDTypeNum = 1;
-        list.astWorldIPListInfo[0].astWorldIDTypeIPListInfo[0].bNetworkTypeNum = 1;
-        IPAddrArray addrs = list.astWorldIPListInfo[0].astWorldIDTypeIPListInfo[0].astNetworkIPArray[0];
-        addrs.bNum = 1;
-        addrs.astAddrInfo[0].dwIP = 0x7f000001;
-        addrs.astAddrInfo[0].wPort = (ushort)((IPEndPoint)listener.LocalEndpoint).Port;
-        WorldSvrManager.Instance.SetAndReSelectSpecifiedSvrIPList(list, 0);
+        LocalServer.Select(((IPEndPoint)listener.LocalEndpoint).Port);
         ssMailData.m_MailList.Clear();
         ssFriendData.m_FriendList.Clear();
         if (ssGame.Instance == null)

@@ -1,0 +1,365 @@
+// Stand-in of the game's server (a host): answers each request of the game's Network with its response, filled from data files.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Protocol;
+using tsf4g_tdr_csharp;
+
+namespace GameServer
+{
+    /// <summary>
+    /// Listens on 127.0.0.1. Each message is cut from the stream by the length in its head and unpacked with the
+    /// game's own CSMsg; a request (CS_MSG_..._REQ_...) gets its response (..._RES_...) with the same wMsgSeq,
+    /// uid and session, its para filled from data/&lt;response name&gt;.txt when that file exists (else all fields
+    /// zero: a success). The login answer carries the uid and session that its para names in the head, and turns
+    /// on the RC4 encryption of the connection when its dwFlag asks for it, as the game's Network expects.
+    /// </summary>
+    public class Server
+    {
+        // Network.MsgHeadLen, Network.MaxMsgLen
+        const int HeadLen = 20;
+        const int MaxMsgLen = 512 * 1024;
+
+        TcpListener mListener;
+        string mDataDir;
+
+        public Server(int port, string dataDir)
+        {
+            mListener = new TcpListener(IPAddress.Loopback, port);
+            mDataDir = dataDir;
+        }
+
+        public int Port
+        {
+            get { return ((IPEndPoint)mListener.LocalEndpoint).Port; }
+        }
+
+        public void Start()
+        {
+            mListener.Start();
+            Thread thread = new Thread(Accept);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public void Stop()
+        {
+            mListener.Stop();
+        }
+
+        void Accept()
+        {
+            try
+            {
+                while (true)
+                {
+                    Socket client = mListener.AcceptSocket();
+                    Thread thread = new Thread(delegate() { Serve(client); });
+                    thread.IsBackground = true;
+                    thread.Start();
+                }
+            }
+            catch (SocketException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        void Serve(Socket client)
+        {
+            Console.WriteLine("GameServer: " + client.RemoteEndPoint + " connected");
+            // set once a login answer asked for encryption: the rest of this connection is RC4 after the head
+            byte[] key = null;
+            try
+            {
+                byte[] data;
+                while ((data = ReadMsg(client)) != null)
+                {
+                    Crypt(data, key);
+                    CSMsg req = new CSMsg();
+                    TdrReadBuf buf = new TdrReadBuf(ref data, data.Length);
+                    TdrError.ErrorType ret = req.unpack(ref buf, 0);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR)
+                    {
+                        Console.WriteLine("GameServer: cannot unpack msg " + req.stHead.wMsgID + ": " + ret);
+                        continue;
+                    }
+
+                    CSMsg res = Answer(req);
+                    byte[] answer = res == null ? null : Pack(res);
+                    if (answer == null)
+                    {
+                        continue;
+                    }
+                    Crypt(answer, key);
+                    client.Send(answer);
+
+                    CSResLoginPara login = res.stMsgPara.stResLoginPara;
+                    if (login != null && (login.dwFlag & (1u << (int)ENMLoginFlagIdx.ELFI_NEED_ENCRYPT)) != 0)
+                    {
+                        key = CryptKey(res.stHead.dwUID, res.stHead.dwSessionID);
+                    }
+                }
+            }
+            catch (SocketException)
+            {
+            }
+            Console.WriteLine("GameServer: connection closed");
+            client.Close();
+        }
+
+        // One whole message, or null when the game closed the connection (or sent a length no head can have).
+        static byte[] ReadMsg(Socket client)
+        {
+            byte[] len = new byte[4];
+            if (!ReadFull(client, len, 0, 4))
+            {
+                return null;
+            }
+            int size = (len[0] << 24) | (len[1] << 16) | (len[2] << 8) | len[3];
+            if (size < HeadLen || size > MaxMsgLen)
+            {
+                Console.WriteLine("GameServer: bad msg length " + size);
+                return null;
+            }
+            byte[] data = new byte[size];
+            Buffer.BlockCopy(len, 0, data, 0, 4);
+            return ReadFull(client, data, 4, size - 4) ? data : null;
+        }
+
+        static bool ReadFull(Socket client, byte[] data, int offset, int count)
+        {
+            while (count > 0)
+            {
+                int n = client.Receive(data, offset, count, SocketFlags.None);
+                if (n == 0)
+                {
+                    return false;
+                }
+                offset += n;
+                count -= n;
+            }
+            return true;
+        }
+
+        CSMsg Answer(CSMsg req)
+        {
+            string reqName = ((CSMSGIDS)req.stHead.wMsgID).ToString();
+            string resName = reqName.Replace("_REQ_", "_RES_");
+            CSMSGIDS resID;
+            if (resName == reqName || !Enum.TryParse(resName, out resID))
+            {
+                Console.WriteLine("GameServer: " + reqName + " has no response");
+                return null;
+            }
+
+            CSMsg res = new CSMsg();
+            res.stHead.wMsgID = (ushort)resID;
+            res.stHead.wMsgSeq = req.stHead.wMsgSeq;
+            res.stHead.dwUID = req.stHead.dwUID;
+            res.stHead.dwSessionID = req.stHead.dwSessionID;
+            res.stHead.dwClientTime = req.stHead.dwClientTime;
+            res.stMsgPara.construct((long)resID);
+
+            string file = Path.Combine(mDataDir, resName + ".txt");
+            bool filled = File.Exists(file);
+            if (filled)
+            {
+                Fill(ParaOf(res.stMsgPara), file);
+            }
+
+            // the game's Network keeps the uid and session of the login answer's head for every later request
+            CSResLoginPara login = res.stMsgPara.stResLoginPara;
+            if (login != null)
+            {
+                res.stHead.dwUID = login.stPlayerID.dwUID;
+                res.stHead.dwSessionID = login.dwSessionID;
+            }
+            Console.WriteLine("GameServer: " + reqName + " #" + req.stHead.wMsgSeq + " -> " + resName + (filled ? " from " + file : " (default)"));
+            return res;
+        }
+
+        // The para that CSMsgPara.construct made for the message id: the one field that is set.
+        static object ParaOf(CSMsgPara para)
+        {
+            foreach (FieldInfo field in typeof(CSMsgPara).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                object value = field.GetValue(para);
+                if (value != null)
+                {
+                    return value;
+                }
+            }
+            return null;
+        }
+
+        static byte[] Pack(CSMsg msg)
+        {
+            byte[] buffer = new byte[MaxMsgLen];
+            TdrWriteBuf buf = new TdrWriteBuf(ref buffer, buffer.Length);
+            TdrError.ErrorType ret = msg.pack(ref buf, 0);
+            if (ret != TdrError.ErrorType.TDR_NO_ERROR)
+            {
+                Console.WriteLine("GameServer: cannot pack " + (CSMSGIDS)msg.stHead.wMsgID + ": " + ret);
+                return null;
+            }
+            byte[] data = new byte[buf.getUsedSize()];
+            Buffer.BlockCopy(buffer, 0, data, 0, data.Length);
+            return data;
+        }
+
+        #region Data files
+
+        // Lines "field.path = value" (# starts a comment): fields by name from the para, arrays by index
+        // (astItemInfo[0].dwItemID), a byte[] field without an index takes the text as a UTF-8 C string.
+        static void Fill(object para, string file)
+        {
+            string[] lines = File.ReadAllLines(file);
+            for (int i = 0; i < lines.Length; i++)
+            {
+                string text = lines[i].Trim();
+                int eq = text.IndexOf('=');
+                if (text.Length == 0 || text.StartsWith("#"))
+                {
+                    continue;
+                }
+                try
+                {
+                    if (eq < 0)
+                    {
+                        throw new FormatException("no '='");
+                    }
+                    Set(para, text.Substring(0, eq).Trim(), text.Substring(eq + 1).Trim());
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("GameServer: " + file + ":" + (i + 1) + ": " + e.Message);
+                }
+            }
+        }
+
+        static void Set(object target, string path, string value)
+        {
+            string[] parts = path.Split('.');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                string name = parts[i];
+                int index = -1;
+                int open = name.IndexOf('[');
+                if (open >= 0)
+                {
+                    index = int.Parse(name.Substring(open + 1, name.Length - open - 2));
+                    name = name.Substring(0, open);
+                }
+                FieldInfo field = target.GetType().GetField(name);
+                if (field == null)
+                {
+                    throw new MissingFieldException(target.GetType().Name + " has no field " + name);
+                }
+                bool last = i == parts.Length - 1;
+
+                if (index >= 0)
+                {
+                    Array array = (Array)field.GetValue(target);
+                    Type element = array.GetType().GetElementType();
+                    if (last)
+                    {
+                        array.SetValue(Parse(value, element), index);
+                        return;
+                    }
+                    object item = array.GetValue(index);
+                    if (item == null)
+                    {
+                        item = Activator.CreateInstance(element);
+                        array.SetValue(item, index);
+                    }
+                    target = item;
+                }
+                else if (last)
+                {
+                    if (field.FieldType == typeof(byte[]))
+                    {
+                        byte[] chars = (byte[])field.GetValue(target);
+                        byte[] utf8 = Encoding.UTF8.GetBytes(value);
+                        if (utf8.Length >= chars.Length)
+                        {
+                            throw new ArgumentException(name + " holds at most " + (chars.Length - 1) + " bytes");
+                        }
+                        Array.Clear(chars, 0, chars.Length);
+                        Buffer.BlockCopy(utf8, 0, chars, 0, utf8.Length);
+                    }
+                    else
+                    {
+                        field.SetValue(target, Parse(value, field.FieldType));
+                    }
+                }
+                else
+                {
+                    // a union member is made only by its construct(selector): make it here
+                    object inner = field.GetValue(target);
+                    if (inner == null)
+                    {
+                        inner = Activator.CreateInstance(field.FieldType);
+                        field.SetValue(target, inner);
+                    }
+                    target = inner;
+                }
+            }
+        }
+
+        static object Parse(string value, Type type)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, value);
+            }
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        #endregion
+
+        #region Crypt
+
+        // the key that Network.RefreshCryptKey makes: uid and session, big-endian
+        static byte[] CryptKey(uint uid, uint sessionID)
+        {
+            return new byte[] { (byte)(uid >> 24), (byte)(uid >> 16), (byte)(uid >> 8), (byte)uid,
+                (byte)(sessionID >> 24), (byte)(sessionID >> 16), (byte)(sessionID >> 8), (byte)sessionID };
+        }
+
+        // RC4 over what follows the head, a fresh stream for each message (as Network.Crypt)
+        static void Crypt(byte[] data, byte[] key)
+        {
+            if (key == null)
+            {
+                return;
+            }
+            byte[] s = new byte[256];
+            for (int i = 0; i < 256; i++)
+            {
+                s[i] = (byte)i;
+            }
+            for (int i = 0, j = 0; i < 256; i++)
+            {
+                j = (j + s[i] + key[i % key.Length]) & 0xff;
+                byte t = s[i]; s[i] = s[j]; s[j] = t;
+            }
+            for (int k = HeadLen, i = 0, j = 0; k < data.Length; k++)
+            {
+                i = (i + 1) & 0xff;
+                j = (j + s[i]) & 0xff;
+                byte t = s[i]; s[i] = s[j]; s[j] = t;
+                data[k] ^= s[(s[i] + s[j]) & 0xff];
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using Protocol;
+using UnityEngine;
+
+static class LocalServer
+{
+    // A fresh Network, and the game's server list pointed at 127.0.0.1:port (as a login answer naming a world would).
+    public static void Select(int port)
+    {
+        UnityEngine.Object.DestroyImmediate(Network.Instance.gameObject);
+        PlayerLoop.Reset();
+        IPListInfo list = new IPListInfo();
+        list.bWorldNum = 1;
+        list.astWorldIPListInfo[0].bIDTypeNum = 1;
+        list.astWorldIPListInfo[0].astWorldIDTypeIPListInfo[0].bNetworkTypeNum = 1;
+        IPAddrArray addrs = list.astWorldIPListInfo[0].astWorldIDTypeIPListInfo[0].astNetworkIPArray[0];
+        addrs.bNum = 1;
+        addrs.astAddrInfo[0].dwIP = 0x7f000001;
+        addrs.astAddrInfo[0].wPort = (ushort)port;
+        WorldSvrManager.Instance.SetAndReSelectSpecifiedSvrIPList(list, 0);
+    }
+}
