@@ -306,9 +306,10 @@ namespace UnityEngine
             s_Objects.Add(go);
         }
 
+        // By reference: a destroyed object compares equal to every other destroyed one.
         internal static void Remove(GameObject go)
         {
-            s_Objects.Remove(go);
+            s_Objects.RemoveAt(s_Objects.FindIndex(delegate(GameObject o) { return ReferenceEquals(o, go); }));
         }
 
         internal static GameObject[] Objects()

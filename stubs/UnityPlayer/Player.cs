@@ -1,5 +1,6 @@
 // Stand-in of the Unity player (a host): builds the scenes, runs the frames, follows a script of inputs.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -11,29 +12,44 @@ namespace UnityPlayer
     {
         public const float FrameTime = 1f / 30f;
 
-        // The scenes in build order. Only scene 0 so far: the scenes after it come with the issues that bring
-        // their scripts in; a load of a later level stops the player.
-        static readonly string[] Scenes = { "Entry_Clean" };
+        // The root views of each scene, in the build order of ssSceneLoader.SceneNames, as paths under
+        // Resources/Scenes/ (engine scenes are not written: the player builds their root objects from these views).
+        static readonly string[][] SceneRoots =
+        {
+            new string[] { "Entry_Clean/Entry_Clean" },         // Entry_Clean: loads level 1
+            new string[] { "Entry/ssGame", "Entry/ViewSplash" }, // Entry: the game's singleton, the splash and sign-in
+            new string[] { "Loading/LoadingScene" },             // Loading: loads the scene asked for on top of itself
+            new string[] { "Garage/ViewGarage" },                // Garage: the garage's menus
+            new string[] { "Game/ssGameWorld" },                 // Game: the race's world (it loads UI/ViewInGame)
+            new string[] { "Game/ssGameWorld" },                 // Tutorial: the same world
+        };
 
-        // Scene 0 is the start: a root object holding the Entry_Clean behaviour.
+        // As a scene loads: every root object is there (each inactive in its view, then named as in the scene)
+        // before the first of them wakes.
         static void BuildScene(int index)
         {
-            switch (index)
+            List<GameObject> roots = new List<GameObject>();
+            foreach (string path in SceneRoots[index])
             {
-                case 0:
-                    new GameObject("Entry_Clean").AddComponent<Entry_Clean>();
-                    break;
+                GameObject root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Scenes/" + path));
+                root.name = Path.GetFileName(path);
+                roots.Add(root);
             }
+            foreach (GameObject root in roots)
+                root.SetActive(true);
         }
 
         public static void Start()
         {
             // The device's Java side: the game's platform plugin answers the AndroidJNI calls.
             SSGamePlugin.SSGamePluginManager.Register();
-            PlayerLoop.SceneNames = Scenes;
+            s_ScriptQuit = false;
+            PlayerLoop.SceneNames = ssSceneLoader.SceneNames;
             PlayerLoop.SceneBuilder = BuildScene;
             BuildScene(0);
         }
+
+        static bool s_ScriptQuit;
 
         // Why the player stops, or null while the game goes on.
         public static string Stopped
@@ -42,9 +58,10 @@ namespace UnityPlayer
             {
                 if (PlayerLoop.QuitRequested)
                     return "the game quit";
-                if (PlayerLoop.RequestedLevel >= Scenes.Length)
-                    return "the game asked for level " + PlayerLoop.RequestedLevel + "; the player knows scenes up to "
-                        + (Scenes.Length - 1) + " (" + string.Join(", ", Scenes) + ") so far";
+                if (s_ScriptQuit)
+                    return "the script quit";
+                if (PlayerLoop.RequestedLevel >= SceneRoots.Length)
+                    return "the game asked for level " + PlayerLoop.RequestedLevel + ", which the player does not know";
                 return null;
             }
         }
@@ -68,7 +85,7 @@ namespace UnityPlayer
         }
 
         // Runs the script's lines, then frames until the player stops.
-        //   wait <seconds>   frames <count>   tap <object name or path>   key <KeyCode>   labels   # comment
+        //   wait <seconds>   frames <count>   tap <object name or path>   key <KeyCode>   labels   quit   # comment
         public static void Run(TextReader script, bool realTime)
         {
             Frame(realTime);
@@ -107,6 +124,9 @@ namespace UnityPlayer
                         break;
                     case "labels":
                         PrintLabels();
+                        break;
+                    case "quit":
+                        s_ScriptQuit = true;
                         break;
                     default:
                         Console.WriteLine("unknown command: " + command);

@@ -14,16 +14,12 @@ public class GameServerTests : IDisposable
     public GameServerTests()
     {
         Directory.CreateDirectory(dataDir);
-        server = new GameServer.Server(0, dataDir);
-        server.Start();
-        LocalServer.Select(server.Port);
+        server = LocalServer.Start(dataDir);
     }
 
     public void Dispose()
     {
-        Network.Instance.Reset();
-        WorldSvrManager.Instance.ClearSpecifiedSvr();
-        server.Stop();
+        LocalServer.Stop(server);
         Directory.Delete(dataDir, true);
     }
 

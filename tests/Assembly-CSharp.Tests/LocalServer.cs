@@ -18,4 +18,20 @@ static class LocalServer
         addrs.astAddrInfo[0].wPort = (ushort)port;
         WorldSvrManager.Instance.SetAndReSelectSpecifiedSvrIPList(list, 0);
     }
+
+    // The stand-in game server on a free port, answering from that folder, and the server list pointed at it.
+    public static GameServer.Server Start(string dataDir)
+    {
+        GameServer.Server server = new GameServer.Server(0, dataDir);
+        server.Start();
+        Select(server.Port);
+        return server;
+    }
+
+    public static void Stop(GameServer.Server server)
+    {
+        Network.Instance.Reset();
+        WorldSvrManager.Instance.ClearSpecifiedSvr();
+        server.Stop();
+    }
 }

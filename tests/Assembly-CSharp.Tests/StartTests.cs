@@ -1,19 +1,54 @@
+using System;
+using System.IO;
+using System.Threading;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
 
 // The engine stand-in keeps its scene in static state: its tests run one at a time.
 [Collection("engine")]
-public class StartTests
+public class StartTests : IDisposable
 {
-    [Fact]
-    public void EntryCleanAsksForLevelOne()
+    // The stand-in server with its shipped answers (the player Racer).
+    GameServer.Server server = LocalServer.Start(Path.Combine(AppContext.BaseDirectory, "data"));
+
+    public void Dispose()
     {
-        PlayerLoop.Reset();
-        Player.Start();
-        for (int frame = 0; frame < 10 && PlayerLoop.RequestedLevel < 0; frame++)
+        LocalServer.Stop(server);
+    }
+
+    // Frames, with a moment for the server's answers, until the condition holds.
+    static bool RunUntil(Func<bool> done)
+    {
+        for (int frame = 0; frame < 3000 && !done(); frame++)
+        {
             PlayerLoop.RunFrame(Player.FrameTime);
-        Assert.Equal(1, PlayerLoop.RequestedLevel);
-        Assert.NotNull(GameObject.Find("Entry_Clean"));
+            Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    // The player's tap: NGUI's OnClick to the active object of that name.
+    static void Tap(string name)
+    {
+        GameObject.Find(name).SendMessage("OnClick");
+    }
+
+    // A new player from scene 0: the splash shows the terms, agreeing shows the login buttons, the quick login signs
+    // in through the platform plugin, the game logs in to the server and goes through the Loading scene to the garage.
+    [Fact]
+    public void NewPlayerSignsInAndReachesTheGarage()
+    {
+        Player.Start();
+        Assert.True(RunUntil(delegate { return GameObject.Find("AgreeBtn") != null; }));
+        Tap("AgreeBtn");
+        Assert.True(RunUntil(delegate { return GameObject.Find("ButtonQuick") != null; }));
+        Tap("ButtonQuick");
+
+        Assert.True(RunUntil(delegate { return ViewGarage.Instance != null && GameObject.Find("LoadingScene") == null; }));
+        Assert.Equal(2, ssGame.LoginCount);             // the server's login answer: not the first login, no tutorial
+        Assert.False(ssGame.bTutorial);
+        Assert.Null(ViewSplash.Instance);               // the Entry scene is gone, the game's singleton stays
+        Assert.Equal("ssGame", ssGame.Instance.name);
     }
 }

@@ -101,15 +101,18 @@ public class ssGFXQuality : MonoBehaviour
         }
     }
 
+    // LoadingScene 进出比赛场景时调用: ssGame 也进出比赛模式 (GameWorld 只在比赛模式下找 ssGameWorld)
     public void OnEnterGameMode()
     {
         mInGameMode = true;
+        ssGame.Instance.InGameMode = true;
         RestartCheck();
     }
 
     public void OnExitGameMode()
     {
         mInGameMode = false;
+        ssGame.Instance.InGameMode = false;
     }
 
     // 暂停的时间不算帧率
