@@ -19,7 +19,7 @@ namespace UnityPlayer
             new string[] { "Entry_Clean/Entry_Clean" },         // Entry_Clean: loads level 1
             new string[] { "Entry/ssGame", "Entry/ViewSplash" }, // Entry: the game's singleton, the splash and sign-in
             new string[] { "Loading/LoadingScene" },             // Loading: loads the scene asked for on top of itself
-            new string[] { "Garage/ViewGarage" },                // Garage: the garage's menus
+            new string[] { "Garage/ViewGarage", "Garage/Garage" }, // Garage: the garage's menus and its showroom
             new string[] { "Game/ssGameWorld" },                 // Game: the race's world (it loads UI/ViewInGame)
             new string[] { "Game/ssGameWorld" },                 // Tutorial: the same world
         };
