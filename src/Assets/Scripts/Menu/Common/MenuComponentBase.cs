@@ -62,10 +62,10 @@ public abstract class MenuComponentBase : MonoBehaviour
         RebuildWidget();
     }
 
-    // 只在状态改变时起作用：显示时激活整个菜单、重建、AfterVisible；隐藏时关掉整个菜单、AfterInvisible
+    // 显示时激活整个菜单、重建、AfterVisible（已显示的也重建：界面状态变了，内容跟着变）；隐藏只在显示着时起作用：关掉整个菜单、AfterInvisible
     public void Visable(bool flag)
     {
-        if (flag == m_Visable)
+        if (!flag && !m_Visable)
         {
             return;
         }
