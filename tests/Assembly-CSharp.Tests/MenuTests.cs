@@ -115,6 +115,21 @@ public class MenuTests : IDisposable
         Assert.Equal(Localization.instance.Get("NonPlayerGift"), menu.m_MailTipsText.text);
     }
 
+    // ViewGarage shows the same menu in several states: showing a menu that is shown lays it out again from the data of now.
+    [Fact]
+    public void ShowingAShownMenuBuildsItAgain()
+    {
+        MenuMail menu = MenuComponent<MenuMail>.Create(null, new GameObject("ViewGarage"), null, "UI/MenuMail", false);
+        menu.Visable(true);
+        PlayerLoop.RunFrame(0.02f);
+        Assert.Empty(menu.m_Grid.GetComponentsInChildren<ItemMail>());
+        ssFriendData.m_FriendList[7] = new PlayerVisibleBaseInfoForFriendList();
+        AddGift(7, 1);
+        menu.Visable(true);
+        PlayerLoop.RunFrame(0.02f);
+        Assert.Single(menu.m_Grid.GetComponentsInChildren<ItemMail>());
+    }
+
     class View : MonoBehaviour, IMenuComponentContainer
     {
         public MenuComponentBase registered;
