@@ -2,6 +2,7 @@
 // the grid places its children and the draggable panel keeps its content inside the clipped area.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour
@@ -39,8 +40,9 @@ public class UIGrid : MonoBehaviour
     public bool sorted;
     public bool hideInactive = true;
 
-    // Places the children (the active ones unless hideInactive is off) in cells from the top left,
-    // in the order of the hierarchy or by name when sorted.
+    // Places the children (the active ones unless hideInactive is off) in cells from the top left, in the order
+    // of the hierarchy or, when sorted, by name: names that are numbers (the game's lists name their items by
+    // weight: score, priority) the greatest first. Each child placed gets OnOrderChange with its place (0 first).
     public void Reposition()
     {
         List<Transform> children = new List<Transform>();
@@ -48,14 +50,15 @@ public class UIGrid : MonoBehaviour
             if (!hideInactive || child.gameObject.active)
                 children.Add(child);
         if (sorted)
-            children.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
-        int x = 0, y = 0;
+            children.Sort(CompareNames);
+        int x = 0, y = 0, order = 0;
         foreach (Transform t in children)
         {
             float z = t.localPosition.z;
             t.localPosition = arrangement == Arrangement.Horizontal
                 ? new Vector3(cellWidth * x, -cellHeight * y, z)
                 : new Vector3(cellWidth * y, -cellHeight * x, z);
+            t.SendMessage("OnOrderChange", order++, SendMessageOptions.DontRequireReceiver);
             if (maxPerLine > 0 && ++x >= maxPerLine)
             {
                 x = 0;
@@ -64,6 +67,15 @@ public class UIGrid : MonoBehaviour
             else if (maxPerLine <= 0)
                 ++x;
         }
+    }
+
+    static int CompareNames(Transform a, Transform b)
+    {
+        double x, y;
+        if (double.TryParse(a.name, NumberStyles.Float, CultureInfo.InvariantCulture, out x) &&
+            double.TryParse(b.name, NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+            return y.CompareTo(x);
+        return string.CompareOrdinal(a.name, b.name);
     }
 }
 

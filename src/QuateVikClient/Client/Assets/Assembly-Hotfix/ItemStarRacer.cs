@@ -193,9 +193,9 @@ public class ItemStarRacer : MonoBehaviour
         else
         {
             if (isMyPlayer)
-                name = ((m_RacerInfo.dwMaxScore - MaxScore) * 10 + 1).ToString();
+                name = (((int)m_RacerInfo.dwMaxScore - MaxScore) * 10 + 1).ToString();
             else
-                name = ((m_RacerInfo.dwMaxScore - MaxScore) * 10).ToString();
+                name = (((int)m_RacerInfo.dwMaxScore - MaxScore) * 10).ToString();
         }
         
         m_selfTrans.FindChild("Name").GetComponent<UILabel>().text = StringUtility.UTF8BytesToString(ref m_RacerInfo.szNickName);
