@@ -35,9 +35,10 @@ public class StartTests : IDisposable
     }
 
     // A new player from scene 0: the splash shows the terms, agreeing shows the login buttons, the quick login signs
-    // in through the platform plugin, the game logs in to the server and goes through the Loading scene to the garage.
+    // in through the platform plugin, the game logs in to the server and goes through the Loading scene to the garage,
+    // which shows the player's gold from the server's answer and today's login award; receiving it adds 100.
     [Fact]
-    public void NewPlayerSignsInAndReachesTheGarage()
+    public void NewPlayerSignsInReachesTheGarageAndTakesTodaysAward()
     {
         Player.Start();
         Assert.True(RunUntil(delegate { return GameObject.Find("AgreeBtn") != null; }));
@@ -45,10 +46,13 @@ public class StartTests : IDisposable
         Assert.True(RunUntil(delegate { return GameObject.Find("ButtonQuick") != null; }));
         Tap("ButtonQuick");
 
-        Assert.True(RunUntil(delegate { return ViewGarage.Instance != null && GameObject.Find("LoadingScene") == null; }));
-        Assert.Equal(2, ssGame.LoginCount);             // the server's login answer: not the first login, no tutorial
-        Assert.False(ssGame.bTutorial);
-        Assert.Null(ViewSplash.Instance);               // the Entry scene is gone, the game's singleton stays
-        Assert.Equal("ssGame", ssGame.Instance.name);
+        Assert.True(RunUntil(delegate { return MenuLoginTask.HasInstance && MenuLoginTask.Instance.gameObject.active; }));
+        Assert.Null(ViewSplash.Instance);               // the Entry scene is gone, ssGame stays
+        Assert.NotNull(ViewGarage.Instance);
+        Assert.Equal("Racer", ssPlayerInfo.NickName);
+        Assert.Equal("5,000", MenuTopNav.Instance.m_LabelGold.text);
+
+        Tap("Receive");
+        Assert.True(RunUntil(delegate { return MenuTopNav.Instance.m_LabelGold.text == "5,100"; }));
     }
 }
