@@ -1,5 +1,6 @@
 // Stand-in of the game's server (a host): answers each request of the game's Network with its response, filled from data files.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Net;
@@ -27,6 +28,8 @@ namespace GameServer
 
         TcpListener mListener;
         string mDataDir;
+        // every request unpacked, in the order they came (what the game asked for)
+        List<CSMsg> mRequests = new List<CSMsg>();
 
         public Server(int port, string dataDir)
         {
@@ -37,6 +40,15 @@ namespace GameServer
         public int Port
         {
             get { return ((IPEndPoint)mListener.LocalEndpoint).Port; }
+        }
+
+        // The last request of that id that came in, or null.
+        public CSMsg LastRequest(CSMSGIDS id)
+        {
+            lock (mRequests)
+            {
+                return mRequests.FindLast(delegate(CSMsg msg) { return msg.stHead.wMsgID == (ushort)id; });
+            }
         }
 
         public void Start()
@@ -90,6 +102,10 @@ namespace GameServer
                     {
                         Console.WriteLine("GameServer: cannot unpack msg " + req.stHead.wMsgID + ": " + ret);
                         continue;
+                    }
+                    lock (mRequests)
+                    {
+                        mRequests.Add(req);
                     }
 
                     CSMsg res = Answer(req);
