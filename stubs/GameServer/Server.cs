@@ -1,5 +1,6 @@
 // Stand-in of the game's server (a host): answers each request of the game's Network with its response, filled from data files.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Net;
@@ -27,6 +28,8 @@ namespace GameServer
 
         TcpListener mListener;
         string mDataDir;
+        // every request unpacked, in the order it came
+        List<CSMsg> mRequests = new List<CSMsg>();
 
         public Server(int port, string dataDir)
         {
@@ -37,6 +40,15 @@ namespace GameServer
         public int Port
         {
             get { return ((IPEndPoint)mListener.LocalEndpoint).Port; }
+        }
+
+        // The requests of that id that the server got so far (what the game sent, for a test to look at).
+        public List<CSMsg> Requests(CSMSGIDS id)
+        {
+            lock (mRequests)
+            {
+                return mRequests.FindAll(delegate(CSMsg msg) { return msg.stHead.wMsgID == (ushort)id; });
+            }
         }
 
         public void Start()
@@ -92,6 +104,10 @@ namespace GameServer
                         continue;
                     }
 
+                    lock (mRequests)
+                    {
+                        mRequests.Add(req);
+                    }
                     CSMsg res = Answer(req);
                     byte[] answer = res == null ? null : Pack(res);
                     if (answer == null)
