@@ -25,6 +25,8 @@ namespace SSGamePlugin
 
         // Google Play's BILLING_RESPONSE_RESULT_BILLING_UNAVAILABLE: no payment can be made here.
         const string BillingUnavailable = "3";
+        // Seconds that a query to the store takes (a round trip on the network).
+        const float StoreDelay = 1f;
 
         // The platform of the last sign-in (WGPlatform.ePlat), 0 when none or after a logout.
         int m_LoginRecord;
@@ -86,8 +88,8 @@ namespace SSGamePlugin
                     return true;
                 case "getSkuDetails":
                     // Every product asked about is in the store, with no price of its own: the answer gives the ids
-                    // alone, so the game keeps what its IapProductData says.
-                    UnityMessages.Send(WalletObject, "GWResponseValidProductData", (string)args[0]);
+                    // alone, so the game keeps what its IapProductData says. Asking the store takes a moment.
+                    UnityMessages.Send(WalletObject, "GWResponseValidProductData", (string)args[0], StoreDelay);
                     return null;
                 case "launchGooglePlay":
                     UnityMessages.Send(WalletObject, "onIAPPayFailue", BillingUnavailable);

@@ -1,5 +1,6 @@
 // Stand-in of the Java platform plugin (SSGamePlugin): UnityPlayer.UnitySendMessage as the plugin calls it, a message
-// with a text to a game object by name, delivered by the main loop after the call that caused it (the next Update).
+// with a text to a game object by name, delivered by the main loop after the call that caused it (the next Update, or
+// the first after a delay that stands for a round trip to a store).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,16 +15,23 @@ namespace SSGamePlugin
             internal string m_Object;
             internal string m_Method;
             internal string m_Text;
+            internal float m_Due;
         }
 
         static List<Message> s_Queue = new List<Message>();
 
         internal static void Send(string objectName, string method, string text)
         {
+            Send(objectName, method, text, 0f);
+        }
+
+        internal static void Send(string objectName, string method, string text, float delay)
+        {
             Message m = new Message();
             m.m_Object = objectName;
             m.m_Method = method;
             m.m_Text = text;
+            m.m_Due = Time.realtimeSinceStartup + delay;
             s_Queue.Add(m);
             if (GameObject.Find(CarrierName) == null)
             {
@@ -40,8 +48,8 @@ namespace SSGamePlugin
 
         void Update()
         {
-            Message[] due = s_Queue.ToArray();
-            s_Queue.Clear();
+            List<Message> due = s_Queue.FindAll(delegate(Message m) { return m.m_Due <= Time.realtimeSinceStartup; });
+            s_Queue.RemoveAll(delegate(Message m) { return due.Contains(m); });
             foreach (Message m in due)
             {
                 GameObject target = GameObject.Find(m.m_Object);

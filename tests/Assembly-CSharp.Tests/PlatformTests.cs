@@ -40,7 +40,8 @@ public class PlatformTests
         RechargeManager.Instance.Init();
         ProductInfo[] products = null;
         RechargeManager.Instance.RequestProductData(delegate(ProductInfo[] p) { products = p; });
-        PlayerLoop.RunFrame(0.02f);
+        for (int frame = 0; frame < 100 && products == null; frame++)   // the store answers after a moment
+            PlayerLoop.RunFrame(0.02f);
         Assert.Equal("diamond60", products[0].ProductId);
 
         RechargeManager.Instance.BuyProduct(products[0].ProductId);
