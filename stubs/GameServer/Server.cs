@@ -28,7 +28,7 @@ namespace GameServer
 
         TcpListener mListener;
         string mDataDir;
-        // every request unpacked, in the order they came (what the game asked for)
+        // every request unpacked, in the order it came
         List<CSMsg> mRequests = new List<CSMsg>();
 
         public Server(int port, string dataDir)
@@ -42,12 +42,12 @@ namespace GameServer
             get { return ((IPEndPoint)mListener.LocalEndpoint).Port; }
         }
 
-        // The last request of that id that came in, or null.
-        public CSMsg LastRequest(CSMSGIDS id)
+        // The requests of that id that the server got so far (what the game sent, for a test to look at).
+        public List<CSMsg> Requests(CSMSGIDS id)
         {
             lock (mRequests)
             {
-                return mRequests.FindLast(delegate(CSMsg msg) { return msg.stHead.wMsgID == (ushort)id; });
+                return mRequests.FindAll(delegate(CSMsg msg) { return msg.stHead.wMsgID == (ushort)id; });
             }
         }
 
@@ -103,11 +103,11 @@ namespace GameServer
                         Console.WriteLine("GameServer: cannot unpack msg " + req.stHead.wMsgID + ": " + ret);
                         continue;
                     }
+
                     lock (mRequests)
                     {
                         mRequests.Add(req);
                     }
-
                     CSMsg res = Answer(req);
                     byte[] answer = res == null ? null : Pack(res);
                     if (answer == null)

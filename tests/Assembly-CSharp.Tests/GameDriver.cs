@@ -27,6 +27,8 @@ static class GameDriver
     // A new player from scene 0 through the terms and the quick login to the garage, which opens today's login award.
     public static void SignInToGarage()
     {
+        // as in a new process, the garage opens on its home (the state of the last test's garage is static)
+        ViewGarage.m_CurrentUIState = ViewGarage.UIState.HOME;
         Player.Start();
         Assert.True(RunUntil(delegate { return GameObject.Find("AgreeBtn") != null; }));
         Tap("AgreeBtn");

@@ -41,7 +41,7 @@ public class LotteryQuestMailTests : IDisposable
 
         GameDriver.Tap("DrawBtn0");
         Assert.True(GameDriver.RunUntil(delegate { return lottery.m_labCost.text == "5,600"; }));
-        CSReqDrawLotteryPara draw = server.LastRequest(CSMSGIDS.CS_MSG_REQ_DRAW_LOTTERY).stMsgPara.stReqDrawLotteryPara;
+        CSReqDrawLotteryPara draw = server.Requests(CSMSGIDS.CS_MSG_REQ_DRAW_LOTTERY)[0].stMsgPara.stReqDrawLotteryPara;
         Assert.Equal(1, draw.stDrawInfo.bDrawNum);
         Assert.Equal(500u, draw.stDrawInfo.dwConsumeGold);
         ItemLotteryData[] shown = lottery.GetComponentsInChildren<ItemLotteryData>();
@@ -64,7 +64,7 @@ public class LotteryQuestMailTests : IDisposable
 
         GameDriver.Tap("1001/Parent/Button");
         Assert.True(GameDriver.RunUntil(delegate { return MenuTopNav.Instance.m_LabelGold.text == "5,400"; }));
-        Assert.Equal(1001u, server.LastRequest(CSMSGIDS.CS_MSG_TASK_REQ_GET_TASK_AWARD).stMsgPara.stReqGetTaskAwardPara.dwTaskID);
+        Assert.Equal(1001u, server.Requests(CSMSGIDS.CS_MSG_TASK_REQ_GET_TASK_AWARD)[0].stMsgPara.stReqGetTaskAwardPara.dwTaskID);
         Assert.False(done.m_Button.active);
         Assert.True(done.m_Mask2.active);
     }
@@ -88,7 +88,7 @@ public class LotteryQuestMailTests : IDisposable
 
         GameDriver.Tap("GetAll");
         Assert.True(GameDriver.RunUntil(delegate { return MenuTopNav.Instance.m_LabelGold.text == "5,300"; }));
-        CSReqDeleteMailBatchPara batch = server.LastRequest(CSMSGIDS.CS_MSG_REQ_DELETE_MAIL_BATCH).stMsgPara.stReqDeleteMailBatchPara;
+        CSReqDeleteMailBatchPara batch = server.Requests(CSMSGIDS.CS_MSG_REQ_DELETE_MAIL_BATCH)[0].stMsgPara.stReqDeleteMailBatchPara;
         Assert.Equal((byte)ENMMAILTYPE.EMT_SYSTEM_MSG, batch.bType);
         Assert.Equal(1, batch.wNum);
         Assert.Equal(1u, batch.astMailVersion[0].dwMinor);
