@@ -33,10 +33,15 @@ namespace GameServer
                 }
             }
 
-            string dataDir = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(settings)), data);
-            Server server = new Server(port, dataDir);
+            // data: one folder of answers, or several separated by commas (a later one's answer replaces an earlier one's)
+            string[] dataDirs = data.Split(',');
+            for (int i = 0; i < dataDirs.Length; i++)
+            {
+                dataDirs[i] = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(settings)), dataDirs[i].Trim());
+            }
+            Server server = new Server(port, dataDirs);
             server.Start();
-            Console.WriteLine("GameServer: listening on 127.0.0.1:" + server.Port + ", answers from " + dataDir);
+            Console.WriteLine("GameServer: listening on 127.0.0.1:" + server.Port + ", answers from " + string.Join(", ", dataDirs));
             Thread.Sleep(Timeout.Infinite);
         }
     }

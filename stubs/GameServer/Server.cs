@@ -1,5 +1,6 @@
 // Stand-in of the game's server (a host): answers each request of the game's Network with its response, filled from data files.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Net;
@@ -18,6 +19,8 @@ namespace GameServer
     /// uid and session, its para filled from data/&lt;response name&gt;.txt when that file exists (else all fields
     /// zero: a success). The login answer carries the uid and session that its para names in the head, and turns
     /// on the RC4 encryption of the connection when its dwFlag asks for it, as the game's Network expects.
+    /// Several answer folders may be given: a later folder's answer replaces an earlier one's (a scene laid over the
+    /// shipped answers).
     /// </summary>
     public class Server
     {
@@ -26,17 +29,28 @@ namespace GameServer
         const int MaxMsgLen = 512 * 1024;
 
         TcpListener mListener;
-        string mDataDir;
+        string[] mDataDirs;
+        // every request unpacked, in the order it came
+        List<CSMsg> mRequests = new List<CSMsg>();
 
-        public Server(int port, string dataDir)
+        public Server(int port, params string[] dataDirs)
         {
             mListener = new TcpListener(IPAddress.Loopback, port);
-            mDataDir = dataDir;
+            mDataDirs = dataDirs;
         }
 
         public int Port
         {
             get { return ((IPEndPoint)mListener.LocalEndpoint).Port; }
+        }
+
+        // The requests of that id that the server got so far (what the game sent, for a test to look at).
+        public List<CSMsg> Requests(CSMSGIDS id)
+        {
+            lock (mRequests)
+            {
+                return mRequests.FindAll(delegate(CSMsg msg) { return msg.stHead.wMsgID == (ushort)id; });
+            }
         }
 
         public void Start()
@@ -92,6 +106,10 @@ namespace GameServer
                         continue;
                     }
 
+                    lock (mRequests)
+                    {
+                        mRequests.Add(req);
+                    }
                     CSMsg res = Answer(req);
                     byte[] answer = res == null ? null : Pack(res);
                     if (answer == null)
@@ -168,8 +186,15 @@ namespace GameServer
             res.stHead.dwClientTime = req.stHead.dwClientTime;
             res.stMsgPara.construct((long)resID);
 
-            string file = Path.Combine(mDataDir, resName + ".txt");
-            bool filled = File.Exists(file);
+            string file = null;
+            foreach (string dir in mDataDirs)
+            {
+                if (File.Exists(Path.Combine(dir, resName + ".txt")))
+                {
+                    file = Path.Combine(dir, resName + ".txt");
+                }
+            }
+            bool filled = file != null;
             if (filled)
             {
                 Fill(ParaOf(res.stMsgPara), file);

@@ -19,10 +19,11 @@ static class LocalServer
         WorldSvrManager.Instance.SetAndReSelectSpecifiedSvrIPList(list, 0);
     }
 
-    // The stand-in game server on a free port, answering from that folder, and the server list pointed at it.
-    public static GameServer.Server Start(string dataDir)
+    // The stand-in game server on a free port, answering from those folders (a later one's answers first), and the
+    // server list pointed at it.
+    public static GameServer.Server Start(params string[] dataDirs)
     {
-        GameServer.Server server = new GameServer.Server(0, dataDir);
+        GameServer.Server server = new GameServer.Server(0, dataDirs);
         server.Start();
         Select(server.Port);
         return server;
