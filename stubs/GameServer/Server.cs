@@ -30,7 +30,7 @@ namespace GameServer
 
         TcpListener mListener;
         string[] mDataDirs;
-        // every request unpacked, in the order it came
+        // every request unpacked, in the order they came (what the game asked for)
         List<CSMsg> mRequests = new List<CSMsg>();
 
         public Server(int port, params string[] dataDirs)
@@ -44,12 +44,12 @@ namespace GameServer
             get { return ((IPEndPoint)mListener.LocalEndpoint).Port; }
         }
 
-        // The requests of that id that the server got so far (what the game sent, for a test to look at).
-        public List<CSMsg> Requests(CSMSGIDS id)
+        // The last request of that id that came in, or null.
+        public CSMsg LastRequest(CSMSGIDS id)
         {
             lock (mRequests)
             {
-                return mRequests.FindAll(delegate(CSMsg msg) { return msg.stHead.wMsgID == (ushort)id; });
+                return mRequests.FindLast(delegate(CSMsg msg) { return msg.stHead.wMsgID == (ushort)id; });
             }
         }
 
@@ -105,11 +105,11 @@ namespace GameServer
                         Console.WriteLine("GameServer: cannot unpack msg " + req.stHead.wMsgID + ": " + ret);
                         continue;
                     }
-
                     lock (mRequests)
                     {
                         mRequests.Add(req);
                     }
+
                     CSMsg res = Answer(req);
                     byte[] answer = res == null ? null : Pack(res);
                     if (answer == null)

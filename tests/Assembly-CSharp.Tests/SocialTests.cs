@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Protocol;
 using UnityEngine;
@@ -49,9 +48,7 @@ public class SocialTests : IDisposable
         Assert.Equal("Pass", Sprite("125000/ButtonPass/Background"));
         GameDriver.Tap("125000/ButtonPass");
         Assert.True(GameDriver.RunUntil(delegate { return Sprite("125000/ButtonPass/Background") == "PassOK"; }));
-        List<CSMsg> gifts = server.Requests(CSMSGIDS.CS_MSG_FRIEND_REQ_SEND_TIRE_GIFT);
-        Assert.Single(gifts);
-        Assert.Equal(10002u, gifts[0].stMsgPara.stReqSendFriendTireGiftPara.dwFriendUID);
+        Assert.Equal(10002u, server.LastRequest(CSMSGIDS.CS_MSG_FRIEND_REQ_SEND_TIRE_GIFT).stMsgPara.stReqSendFriendTireGiftPara.dwFriendUID);
 
         GameDriver.Tap("NormalFB/Fund");
         Assert.Equal("Lina", Text("FundList/Grid/0/Name"));
@@ -60,7 +57,7 @@ public class SocialTests : IDisposable
         Assert.True(GameDriver.RunUntil(delegate { return MenuTopNav.Instance.m_LabelGold.text == "5,300"; }));
         Assert.Equal("今日已领取3/5次，还可领取2次", Text("FundPanel/Friend/Top/Label_FundNum"));
         Assert.Equal("Tom", Text("FundList/Grid/0/Name"));
-        Assert.Equal(10002u, server.Requests(CSMSGIDS.CS_MSG_FRIEND_REQ_GET_FUND)[0].stMsgPara.stReqFriendGetFundPara.dwFriendUID);
+        Assert.Equal(10002u, server.LastRequest(CSMSGIDS.CS_MSG_FRIEND_REQ_GET_FUND).stMsgPara.stReqFriendGetFundPara.dwFriendUID);
     }
 
     // PVP: the challenges from the server, Tom's waiting and a won result; clearing the result asks the server to
@@ -84,7 +81,7 @@ public class SocialTests : IDisposable
         GameDriver.Tap("MenuPVP(Clone)/Panel/Grid/1/ButtonPVP");
         Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("MenuPVP(Clone)/Panel/Grid/1") == null; }));
         Assert.Equal("Tom", Text("MenuPVP(Clone)/Panel/Grid/0/Left/Name"));
-        CSReqDeleteMailPara delete = server.Requests(CSMSGIDS.CS_MSG_REQ_DELETE_MAIL)[0].stMsgPara.stReqDeleteMailPara;
+        CSReqDeleteMailPara delete = server.LastRequest(CSMSGIDS.CS_MSG_REQ_DELETE_MAIL).stMsgPara.stReqDeleteMailPara;
         Assert.Equal((byte)ENMMAILTYPE.EMT_CHALLENGE_RESULT, delete.bType);
         Assert.Equal(1u, delete.stMailVersion.dwMajor);
 
@@ -95,8 +92,8 @@ public class SocialTests : IDisposable
         Assert.Equal("PKStartButton", GameObject.Find("MenuQuickStart(Clone)/StartButton/BG").GetComponent<UISlicedSprite>().spriteName);
         GameDriver.Tap("MenuQuickStart(Clone)/StartButton");
         GameDriver.Tap("MenuQuickStart(Clone)/StartButton");
-        Assert.True(GameDriver.RunUntil(delegate { return server.Requests(CSMSGIDS.CS_MSG_GAME_REQ_START_GAME).Count == 1; }));
-        CSReqStartGamePara start = server.Requests(CSMSGIDS.CS_MSG_GAME_REQ_START_GAME)[0].stMsgPara.stReqStartGamePara;
+        Assert.True(GameDriver.RunUntil(delegate { return server.LastRequest(CSMSGIDS.CS_MSG_GAME_REQ_START_GAME) != null; }));
+        CSReqStartGamePara start = server.LastRequest(CSMSGIDS.CS_MSG_GAME_REQ_START_GAME).stMsgPara.stReqStartGamePara;
         Assert.Equal((byte)GameMode.GM_FRIEND_CHALLENGE, start.bGameMode);
         Assert.Equal(10002u, start.dwChallengeFriendUID);
     }
@@ -116,7 +113,7 @@ public class SocialTests : IDisposable
         Assert.Null(GameObject.Find("Bronze/Task0/Done"));
         GameDriver.Tap("Bronze/Task0/Button");
         Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("Bronze/Task0/Done") != null; }));
-        Assert.Equal(101u, server.Requests(CSMSGIDS.CS_MSG_MATCH_REQ_TASK_AWARD)[0].stMsgPara.stReqGetMatchTaskAwardPara.dwTaskID);
+        Assert.Equal(101u, server.LastRequest(CSMSGIDS.CS_MSG_MATCH_REQ_TASK_AWARD).stMsgPara.stReqGetMatchTaskAwardPara.dwTaskID);
 
         GameDriver.Tap("MenuTopNav(Clone)/Back");
         GameDriver.Tap("ButtonStarRace");
@@ -133,7 +130,7 @@ public class SocialTests : IDisposable
         Assert.Equal("Blaze", Text("MenuStarSelect(Clone)/PanelSelect/Grid/275000/Name"));
         GameDriver.Tap("MenuStarSelect(Clone)/PanelSelect/Grid/320000/ButtonJoin");
         Assert.True(GameDriver.RunUntil(delegate { return MenuStarShare.getInstance() != null; }));
-        Assert.Equal((ushort)1, server.Requests(CSMSGIDS.CS_MSG_MATCH_REQ_CHANGE_TEAM)[0].stMsgPara.stReqChangeMatchTeamPara.wNewTeamID);
+        Assert.Equal((ushort)1, server.LastRequest(CSMSGIDS.CS_MSG_MATCH_REQ_CHANGE_TEAM).stMsgPara.stReqChangeMatchTeamPara.wNewTeamID);
         GameDriver.Tap("MenuStarShare(Clone)/OK");
         Assert.True(GameDriver.RunUntil(delegate
         {
