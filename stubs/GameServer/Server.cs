@@ -19,6 +19,8 @@ namespace GameServer
     /// uid and session, its para filled from data/&lt;response name&gt;.txt when that file exists (else all fields
     /// zero: a success). The login answer carries the uid and session that its para names in the head, and turns
     /// on the RC4 encryption of the connection when its dwFlag asks for it, as the game's Network expects.
+    /// Several answer folders may be given: a later folder's answer replaces an earlier one's (a scene laid over the
+    /// shipped answers).
     /// </summary>
     public class Server
     {
@@ -27,14 +29,14 @@ namespace GameServer
         const int MaxMsgLen = 512 * 1024;
 
         TcpListener mListener;
-        string mDataDir;
+        string[] mDataDirs;
         // every request unpacked, in the order it came
         List<CSMsg> mRequests = new List<CSMsg>();
 
-        public Server(int port, string dataDir)
+        public Server(int port, params string[] dataDirs)
         {
             mListener = new TcpListener(IPAddress.Loopback, port);
-            mDataDir = dataDir;
+            mDataDirs = dataDirs;
         }
 
         public int Port
@@ -184,8 +186,15 @@ namespace GameServer
             res.stHead.dwClientTime = req.stHead.dwClientTime;
             res.stMsgPara.construct((long)resID);
 
-            string file = Path.Combine(mDataDir, resName + ".txt");
-            bool filled = File.Exists(file);
+            string file = null;
+            foreach (string dir in mDataDirs)
+            {
+                if (File.Exists(Path.Combine(dir, resName + ".txt")))
+                {
+                    file = Path.Combine(dir, resName + ".txt");
+                }
+            }
+            bool filled = file != null;
             if (filled)
             {
                 Fill(ParaOf(res.stMsgPara), file);
