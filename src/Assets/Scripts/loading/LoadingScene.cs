@@ -143,7 +143,7 @@ public class LoadingScene : MonoBehaviour
         yield return Resources.UnloadUnusedAssets();
 
         yield return Application.LoadLevelAdditiveAsync(ssSceneLoader.SceneToLoad);
-        ssGame.Instance.SetPause(true);
+        ssGame.Instance.PauseImmediatelly(true);
         // 执行回调
         OnCustomLoading customLoadingCallback = ssSceneLoader.CustomLoadingCallback;
         if (customLoadingCallback != null)
@@ -156,7 +156,7 @@ public class LoadingScene : MonoBehaviour
         {
             yield return null;
         }
-        ssGame.Instance.SetPause(false);
+        ssGame.Instance.PauseImmediatelly(false);
 
         // Fade In
         if (ssSceneLoader.FadeInTime > 0.0f)
