@@ -65,18 +65,20 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
 
+        // The box of the eight corners: the world centre and the world images of the three half edges (the transform is
+        // affine), each corner being the centre plus or minus each of them.
         internal override void Bounds(out Vector3 min, out Vector3 max)
         {
             Transform t = transform;
-            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-            max = -min;
-            for (int i = 0; i < 8; i++)
-            {
-                Vector3 corner = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-                Vector3 p = t.TransformPoint(corner);
-                min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
-                max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
-            }
+            Vector3 half = size * 0.5f;
+            Vector3 c = t.TransformPoint(center);
+            Vector3 ex = t.TransformPoint(center + new Vector3(half.x, 0f, 0f)) - c;
+            Vector3 ey = t.TransformPoint(center + new Vector3(0f, half.y, 0f)) - c;
+            Vector3 ez = t.TransformPoint(center + new Vector3(0f, 0f, half.z)) - c;
+            Vector3 extent = new Vector3(Math.Abs(ex.x) + Math.Abs(ey.x) + Math.Abs(ez.x),
+                Math.Abs(ex.y) + Math.Abs(ey.y) + Math.Abs(ez.y), Math.Abs(ex.z) + Math.Abs(ey.z) + Math.Abs(ez.z));
+            min = c - extent;
+            max = c + extent;
         }
     }
 
@@ -104,8 +106,15 @@ namespace UnityEngine
             {
                 if (c.gameObject == gameObject)
                     continue;
+                // as Unity's, a sweep does not report a collider that the box already overlaps where it starts
+                Vector3 cmin, cmax;
+                c.Bounds(out cmin, out cmax);
+                cmin -= half;
+                cmax += half;
+                if (origin.x > cmin.x && origin.x < cmax.x && origin.y > cmin.y && origin.y < cmax.y && origin.z > cmin.z && origin.z < cmax.z)
+                    continue;
                 RaycastHit hit;
-                if (Physics.RayBox(origin, dir, distance, c, half, out hit))
+                if (Physics.RayBox(origin, dir, distance, c, cmin, cmax, out hit))
                     hits.Add(hit);
             }
             return hits.ToArray();
@@ -124,7 +133,9 @@ namespace UnityEngine
             foreach (Collider c in Colliders(layerMask))
             {
                 RaycastHit hit;
-                if (RayBox(origin, dir, distance, c, Vector3.zero, out hit) && (!found || hit.distance < hitInfo.distance))
+                Vector3 min, max;
+                c.Bounds(out min, out max);
+                if (RayBox(origin, dir, distance, c, min, max, out hit) && (!found || hit.distance < hitInfo.distance))
                 {
                     hitInfo = hit;
                     found = true;
@@ -158,27 +169,22 @@ namespace UnityEngine
             return list;
         }
 
-        // A ray (or a box of half size `grow` moving along it) against a collider's bounds: the slab test.
-        internal static bool RayBox(Vector3 origin, Vector3 dir, float distance, Collider c, Vector3 grow, out RaycastHit hit)
+        // Where the ray from origin along dir (unit) enters the box min..max within distance (slab test).
+        internal static bool RayBox(Vector3 origin, Vector3 dir, float distance, Collider c, Vector3 min, Vector3 max, out RaycastHit hit)
         {
             hit = new RaycastHit();
-            Vector3 min, max;
-            c.Bounds(out min, out max);
-            min -= grow;
-            max += grow;
             float enter = 0f, exit = distance;
             int axis = -1;
-            float[] o = { origin.x, origin.y, origin.z }, d = { dir.x, dir.y, dir.z };
-            float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
             for (int i = 0; i < 3; i++)
             {
-                if (Math.Abs(d[i]) < 1e-8f)
+                float o = Axis(origin, i), d = Axis(dir, i), lo = Axis(min, i), hi = Axis(max, i);
+                if (Math.Abs(d) < 1e-8f)
                 {
-                    if (o[i] < lo[i] || o[i] > hi[i])
+                    if (o < lo || o > hi)
                         return false;
                     continue;
                 }
-                float t0 = (lo[i] - o[i]) / d[i], t1 = (hi[i] - o[i]) / d[i];
+                float t0 = (lo - o) / d, t1 = (hi - o) / d;
                 if (t0 > t1)
                 {
                     float swap = t0;
@@ -197,21 +203,27 @@ namespace UnityEngine
             hit.distance = enter;
             hit.point = origin + dir * enter;
             hit.collider = c;
-            float[] n = new float[3];
-            if (axis >= 0)
-                n[axis] = d[axis] > 0 ? -1f : 1f;
-            hit.normal = new Vector3(n[0], n[1], n[2]);
+            float face = axis >= 0 && Axis(dir, axis) > 0 ? -1f : 1f;
+            hit.normal = new Vector3(axis == 0 ? face : 0f, axis == 1 ? face : 0f, axis == 2 ? face : 0f);
             return true;
+        }
+
+        static float Axis(Vector3 v, int i)
+        {
+            return i == 0 ? v.x : i == 1 ? v.y : v.z;
         }
 
         // Called once a frame by the frame loop.
         internal static void Step()
         {
             List<Collider> all = Colliders(-1);
+            Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
+            for (int i = 0; i < all.Count; i++)
+                all[i].Bounds(out min[i], out max[i]);
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
-                    if (all[i].gameObject != all[j].gameObject && Overlap(all[i], all[j]))
+                    if (Overlap(min[i], max[i], min[j], max[j]) && all[i].gameObject != all[j].gameObject)
                         now.Add(new KeyValuePair<Collider, Collider>(all[i], all[j]));
             foreach (KeyValuePair<Collider, Collider> pair in now)
                 Tell(pair.Key, pair.Value, s_Touching.Contains(pair) ? "Stay" : "Enter");
@@ -221,11 +233,8 @@ namespace UnityEngine
             s_Touching = now;
         }
 
-        static bool Overlap(Collider a, Collider b)
+        static bool Overlap(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
         {
-            Vector3 amin, amax, bmin, bmax;
-            a.Bounds(out amin, out amax);
-            b.Bounds(out bmin, out bmax);
             return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z;
         }
 

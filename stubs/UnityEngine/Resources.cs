@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine (UnityEngine): Resources.Load reads views (.view, see View.cs), text assets (.txt,
-// .bytes, …) and placeholders of art and sound (.png, .wav, … : any content) from Assets/Resources, that is
+// .bytes, …) and placeholders of art, animation and sound (.png, .anim, .wav, … : any content) from Assets/Resources, that is
 // src/Assets/Resources copied beside the assemblies by the build.
 using System;
 using System.Collections.Generic;
@@ -13,6 +13,7 @@ namespace UnityEngine
         static readonly string[] TextExtensions = { ".txt", ".bytes", ".xml", ".json", ".csv", ".html", ".htm", ".yaml" };
         static readonly string[] ImageExtensions = { ".png", ".jpg", ".tga", ".psd" };
         static readonly string[] SoundExtensions = { ".wav", ".ogg", ".mp3" };
+        static readonly string[] AnimationExtensions = { ".anim" };
 
         internal static string Root
         {
@@ -58,6 +59,8 @@ namespace UnityEngine
                 return new Texture2D(4, 4, TextureFormat.RGB24, false);
             if (Array.IndexOf(SoundExtensions, ext) >= 0)
                 return new AudioClip();
+            if (Array.IndexOf(AnimationExtensions, ext) >= 0)
+                return new AnimationClip();
             throw new NotSupportedException("Resources.Load: no reader for " + file);
         }
 

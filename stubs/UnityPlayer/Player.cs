@@ -21,22 +21,15 @@ namespace UnityPlayer
             new string[] { "Loading/LoadingScene" },             // Loading: loads the scene asked for on top of itself
             new string[] { "Garage/ViewGarage", "Garage/Garage" }, // Garage: the garage's menus and its showroom
             new string[] { "Game/ssGameWorld" },                 // Game: the race's world (it loads UI/ViewInGame)
-            null,                                                // Tutorial: its tutorial menus are not written yet
+            new string[] { "Tutorial/ssGameWorld" },             // Tutorial: the race's world on the tutorial's track
         };
 
-        // A scene the game loaded whose roots the player does not know: the player stops there.
-        static string s_UnknownScene;
         static bool s_ScriptQuit;
 
         // As a scene loads: every root object is there (each inactive in its view, then named as in the scene)
         // before the first of them wakes.
         static void BuildScene(int index)
         {
-            if (SceneRoots[index] == null)
-            {
-                s_UnknownScene = ssSceneLoader.SceneNames[index];
-                return;
-            }
             List<GameObject> roots = new List<GameObject>();
             foreach (string path in SceneRoots[index])
             {
@@ -53,7 +46,6 @@ namespace UnityPlayer
             // The device's Java side: the game's platform plugin answers the AndroidJNI calls.
             SSGamePlugin.SSGamePluginManager.Register();
             s_ScriptQuit = false;
-            s_UnknownScene = null;
             PlayerLoop.SceneNames = ssSceneLoader.SceneNames;
             PlayerLoop.SceneBuilder = BuildScene;
             BuildScene(0);
@@ -68,8 +60,6 @@ namespace UnityPlayer
                     return "the game quit";
                 if (s_ScriptQuit)
                     return "the script quit";
-                if (s_UnknownScene != null)
-                    return "the game loaded the scene " + s_UnknownScene + ", whose root views the player does not know yet";
                 if (PlayerLoop.RequestedLevel >= SceneRoots.Length)
                     return "the game asked for level " + PlayerLoop.RequestedLevel + ", which the player does not know";
                 return null;
@@ -122,7 +112,13 @@ namespace UnityPlayer
                         if (target == null)
                             Console.WriteLine("tap: no active object named " + arg);
                         else
+                        {
+                            // NGUI's touch: the press, a frame later the release and the click
+                            target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                            Frame(realTime);
+                            target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
                             target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                        }
                         Frame(realTime);
                         break;
                     case "key":

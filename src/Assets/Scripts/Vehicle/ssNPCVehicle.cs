@@ -256,9 +256,10 @@ public class ssNPCVehicle : ssVehicle
 	#endregion
 
 	#region 更新
+	// 比赛结束或暂停 (gameWorld.IsGameOver，新手引导弹出提示框时也是) 时与玩家车辆一样停住
 	protected override void Update()
 	{
-		if (Time.deltaTime <= 0f || !bInRace)
+		if (Time.deltaTime <= 0f || !bInRace || gameWorld.IsGameOver)
 		{
 			return;
 		}
