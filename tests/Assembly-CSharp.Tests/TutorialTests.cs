@@ -57,7 +57,7 @@ public class TutorialTests : IDisposable
     }
 
     // A new player's first login leads to the tutorial: the server starts the rookie's game, its race goes through the
-    // panels on coins, passing a car on the right and one on the left, two more passes on the hints alone, jumping over
+    // panels on coins, passing a car on the right and one on the left, two more passes on the hints alone, the jump at
     // a truck, and running out of gas; its end counted by the server shows the coins earned, and the player goes on to
     // the garage.
     [Fact]
@@ -81,7 +81,7 @@ public class TutorialTests : IDisposable
         Assert.Equal(0, ssPlayerVehicle.Instance.TargetSubTrack);
         ReadPanel("Step4Capture", 1);
         FollowHint("Jump");
-        // the car lands beyond the truck and drives on until the little gas that the tutorial leaves it is out
+        // the car drives on until the little gas that the tutorial leaves it is out
         ReadPanel("Step5Oil", 1);
 
         UntilShown("Step6Static/Garage");
