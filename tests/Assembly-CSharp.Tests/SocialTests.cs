@@ -60,6 +60,22 @@ public class SocialTests : IDisposable
         Assert.Equal(10002u, server.Requests(CSMSGIDS.CS_MSG_FRIEND_REQ_GET_FUND)[0].stMsgPara.stReqFriendGetFundPara.dwFriendUID);
     }
 
+    // A fund taken past the day's limit (data/FundLimit): the server's refusal, tip 5051, shows its text in the
+    // game's popup and no gold is added.
+    [Fact]
+    public void FundPastTheDaysLimitShowsTheTipsText()
+    {
+        server = LocalServer.Start(Data, Path.Combine(Data, "FundLimit"));
+        GameDriver.SignInToGarage();
+        GameDriver.Tap("Receive");
+        Assert.True(GameDriver.RunUntil(delegate { return MenuTopNav.Instance.m_LabelGold.text == "5,100"; }));
+        GameDriver.Tap("NormalFB/Fund");
+        GameDriver.Tap("FundList/Grid/0/ButtonGet");
+        Assert.True(GameDriver.RunUntil(delegate { return MenuPopUp.IsShow && Text("MenuPopUp(Clone)/MsgLeft") != ""; }));
+        Assert.Equal("今天领取好友资助的次数已经用完了。", Text("MenuPopUp(Clone)/MsgLeft"));
+        Assert.Equal("5,100", MenuTopNav.Instance.m_LabelGold.text);
+    }
+
     // PVP: the challenges from the server, Tom's waiting and a won result; clearing the result asks the server to
     // delete it. Challenging Lina takes the player to the garage's start with her as the rival, and the start of
     // the race names her to the server.

@@ -5,7 +5,8 @@ using Xunit;
 [Collection("engine")]
 public class TipsTests
 {
-    // A server's answer shows as the menus' popups show it: the tip's format with the server's arguments.
+    // A server's answer shows as the menus' popups show it: the tip's format with the server's arguments. A tip that
+    // the tips' table marks a success (a newer client exists, 5090) counts as a success.
     [Fact]
     public void TipShowsItsFormatFilledWithTheServersArguments()
     {
@@ -21,6 +22,8 @@ public class TipsTests
         Assert.Equal("Not enough gold: 300 needed.", ssUtil.GetTipsString(info));
         Assert.False(ssUtil.IsSuccessfulResponse(info));
         info.wID = 0;
+        Assert.True(ssUtil.IsSuccessfulResponse(info));
+        info.wID = (ushort)ENMCLIENTERRORCODE.ERR_CLIENT_HAS_NEW_CLIENT_VERSION;
         Assert.True(ssUtil.IsSuccessfulResponse(info));
     }
 }

@@ -1030,7 +1030,7 @@ public class ssPlayerInfo
                                      ChargeGold();
                                  },
                                  null,
-                                 Localization.instance.Get("NotEnoughGold"));
+                                 Localization.instance.Get("NotEnoughGold"), para.stResultInfo.stArgs.astArgs[0].stValue.dwUintValue, Gold);
             }
             else
             {
@@ -1082,7 +1082,7 @@ public class ssPlayerInfo
                                      ChargeGold();
                                  },
                                  null,
-                                 Localization.instance.Get("NotEnoughGold"));
+                                 Localization.instance.Get("NotEnoughGold"), para.stResultInfo.stArgs.astArgs[0].stValue.dwUintValue, Gold);
             }
             else
             {
