@@ -1,15 +1,20 @@
 // Stand-in of the Java platform plugin's location service (com/tencent/game/infiniteracer/LocationService) and of
-// java/util/ArrayList, the kind of its lists: a machine with no GPS, no cell and no Wi-Fi. Locating fails (no GPS),
-// the position is 0, 0 and the lists are empty, so no CellIDInfo or WifiInfo is ever handed out.
+// java/util/ArrayList, the kind of its lists: a machine whose GPS finds the position of its setting, with no cell and
+// no Wi-Fi. Locating succeeds (GPS data) at the position that the environment's SSGAMEPLUGIN_POSITION names
+// ("latitude,longitude" in degrees), else at a default; the cell and Wi-Fi lists are empty, so no CellIDInfo
+// or WifiInfo is ever handed out.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace SSGamePlugin
 {
     internal sealed class LocationService : IJavaClass
     {
-        const string ErrorNotOpenGps = "0";   // WGPlatform.ERROR_NOT_OPEN_GPS
+        const string HasGpsData = "1";        // WGPlatform.RET_CODE_HAS_GPS_DATA
+        const string PositionSetting = "SSGAMEPLUGIN_POSITION";
+        const string DefaultPosition = "22.5431,113.9344";   // latitude, longitude found when the setting names none
 
         public object Call(object instance, string method, string signature, object[] args)
         {
@@ -18,11 +23,12 @@ namespace SSGamePlugin
                 case "getInstance":
                     return this;
                 case "startLocating":
-                    UnityMessages.Send(SSGamePluginManager.PlatformObject, "LocationServiceOnFail", ErrorNotOpenGps);
+                    UnityMessages.Send(SSGamePluginManager.PlatformObject, "LocationServiceOnSuccess", HasGpsData);
                     return null;
-                case "getLongitude":
                 case "getLatitude":
-                    return 0.0;
+                    return Found(0);
+                case "getLongitude":
+                    return Found(1);
                 case "getCellInfoList":
                 case "getWifiInfoList":
                     return new List<object>();
@@ -33,6 +39,15 @@ namespace SSGamePlugin
         public object GetField(object instance, string field, string signature)
         {
             throw new MissingFieldException("LocationService", field);
+        }
+
+        // Part 0 (latitude) or 1 (longitude) of the position found.
+        static double Found(int part)
+        {
+            string setting = Environment.GetEnvironmentVariable(PositionSetting);
+            if (string.IsNullOrEmpty(setting))
+                setting = DefaultPosition;
+            return double.Parse(setting.Split(',')[part], CultureInfo.InvariantCulture);
         }
     }
 

@@ -176,7 +176,7 @@ public class MenuWeekResult : MenuComponent<MenuWeekResult>
 				uint id = (uint)scores[i].ID;
 				FillFriend(id,i,scores[i].Score);
 			}
-			FillSelf(lastSelfRank,self1.Score);		
+			FillSelf(lastSelfRank-1,self1.Score);		
 		}
 		else if(lastSelfRank == 0)
 		{
