@@ -228,7 +228,8 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        // Calls the method on every script of this (active) object; true if one had it.
+        // Calls the method on every script of this (active) object; true if one had it. An effect's placeholder (its
+        // Animation or ParticleSystem standing for the art's own player) answers Play.
         internal bool Deliver(string methodName, object value)
         {
             if (!activeInHierarchy || m_Destroyed)
@@ -236,6 +237,15 @@ namespace UnityEngine
             bool received = false;
             foreach (Component c in m_Components.ToArray())
             {
+                if (methodName == "Play" && value == null && (c is Animation || c is ParticleSystem))
+                {
+                    if (c is Animation)
+                        ((Animation)c).Play();
+                    else
+                        ((ParticleSystem)c).Play();
+                    received = true;
+                    continue;
+                }
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null || mb.m_Destroyed)
                     continue;

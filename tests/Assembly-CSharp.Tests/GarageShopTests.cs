@@ -65,4 +65,24 @@ public class GarageShopTests : IDisposable
         Assert.Equal(18u, buys[0].stMsgPara.stReqBuyCommodityPara.dwCommodityID);
         Assert.Equal((byte)ENMPAYTYPE.EPT_PAY_GOLD, buys[0].stMsgPara.stReqBuyCommodityPara.bPayType);
     }
+
+    // The shop's random card (300 gold) shows its default text; buying it shows the server's item (25: gold +10% in
+    // the next race) and its 4,700 gold left in the top bar.
+    [Fact]
+    public void TheRandomCardShowsTheItemAndTheGoldLeft()
+    {
+        GameDriver.SignInToGarage();
+        GameDriver.Tap("MenuQuickStart(Clone)/Garage");
+        GameDriver.Tap("MenuQuickStart(Clone)/StartButton");
+        Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("MenuShop2(Clone)/Panel/Grid/-1000") != null; }));
+        Assert.Equal("300", Label("MenuShop2(Clone)/Panel/Grid/-1000/Cost").text);
+        Assert.NotNull(GameObject.Find("MenuShop2(Clone)/Panel/Grid/-1000/Detail_Default"));
+
+        GameDriver.Tap("MenuShop2(Clone)/Panel/Grid/-1000/ButtonBuy");
+        string item = string.Format(Localization.instance.Get("RandItemV2_GOLD_BONUS"), 10);
+        Assert.True(GameDriver.RunUntil(delegate { return Label("MenuShop2(Clone)/Panel/Grid/-1000/Detail").text == item; }));
+        Assert.Equal("4,700", MenuTopNav.Instance.m_LabelGold.text);
+        Assert.Null(GameObject.Find("MenuShop2(Clone)/Panel/Grid/-1000/Detail_Default"));
+        Assert.Single(server.Requests(CSMSGIDS.CS_MSG_REQ_GET_RANDOM_ITEM));
+    }
 }
