@@ -20,18 +20,23 @@ namespace GameServer
     /// zero: a success). The login answer carries the uid and session that its para names in the head, and turns
     /// on the RC4 encryption of the connection when its dwFlag asks for it, as the game's Network expects.
     /// Several answer folders may be given: a later folder's answer replaces an earlier one's (a scene laid over the
-    /// shipped answers).
+    /// shipped answers). An answer file may name notifications to send after its answer (notify = CS_MSG_NTY_...):
+    /// sequence 0, the session's uid, each para filled from its own file as the answers are.
     /// </summary>
     public class Server
     {
         // Network.MsgHeadLen, Network.MaxMsgLen
         const int HeadLen = 20;
         const int MaxMsgLen = 512 * 1024;
+        // CSNtyMsgSegmentPara.szData: a notification packed longer than this goes out in segments
+        const int SegmentLen = 1024;
 
         TcpListener mListener;
         string[] mDataDirs;
         // every request unpacked, in the order it came
         List<CSMsg> mRequests = new List<CSMsg>();
+        // dwSequenceID of the last segmented notification
+        int mSegmentSeq = 0;
 
         public Server(int port, params string[] dataDirs)
         {
@@ -110,7 +115,8 @@ namespace GameServer
                     {
                         mRequests.Add(req);
                     }
-                    CSMsg res = Answer(req);
+                    List<string> notices = new List<string>();
+                    CSMsg res = Answer(req, notices);
                     byte[] answer = res == null ? null : Pack(res);
                     if (answer == null)
                     {
@@ -123,6 +129,15 @@ namespace GameServer
                     if (login != null && (login.dwFlag & (1u << (int)ENMLoginFlagIdx.ELFI_NEED_ENCRYPT)) != 0)
                     {
                         key = CryptKey(res.stHead.dwUID, res.stHead.dwSessionID);
+                    }
+
+                    foreach (string notice in notices)
+                    {
+                        foreach (byte[] msg in Notice(notice, res.stHead))
+                        {
+                            Crypt(msg, key);
+                            client.Send(msg);
+                        }
                     }
                 }
             }
@@ -167,7 +182,7 @@ namespace GameServer
             return true;
         }
 
-        CSMsg Answer(CSMsg req)
+        CSMsg Answer(CSMsg req, List<string> notices)
         {
             string reqName = ((CSMSGIDS)req.stHead.wMsgID).ToString();
             string resName = reqName.Replace("_REQ_", "_RES_");
@@ -186,18 +201,11 @@ namespace GameServer
             res.stHead.dwClientTime = req.stHead.dwClientTime;
             res.stMsgPara.construct((long)resID);
 
-            string file = null;
-            foreach (string dir in mDataDirs)
-            {
-                if (File.Exists(Path.Combine(dir, resName + ".txt")))
-                {
-                    file = Path.Combine(dir, resName + ".txt");
-                }
-            }
+            string file = DataFile(resName);
             bool filled = file != null;
             if (filled)
             {
-                Fill(ParaOf(res.stMsgPara), file);
+                notices.AddRange(Fill(ParaOf(res.stMsgPara), file));
             }
 
             // the game's Network keeps the uid and session of the login answer's head for every later request
@@ -209,6 +217,79 @@ namespace GameServer
             }
             Console.WriteLine("GameServer: " + reqName + " #" + req.stHead.wMsgSeq + " -> " + resName + (filled ? " from " + file : " (default)"));
             return res;
+        }
+
+        // The last answer folder's file of that name (.txt), or null.
+        string DataFile(string name)
+        {
+            string file = null;
+            foreach (string dir in mDataDirs)
+            {
+                if (File.Exists(Path.Combine(dir, name + ".txt")))
+                {
+                    file = Path.Combine(dir, name + ".txt");
+                }
+            }
+            return file;
+        }
+
+        // The notification that an answer file names: CS_MSG_NTY_X (its para from CS_MSG_NTY_X.txt), or CS_MSG_NTY_X.more
+        // (from CS_MSG_NTY_X.more.txt, another of that id); sequence 0 and the uid and session of the answer's head.
+        // Packed longer than a segment holds, it goes out cut in CS_MSG_NTY_MSG_SEGMENT notifications, which the game joins.
+        List<byte[]> Notice(string name, CSMsgHead head)
+        {
+            List<byte[]> msgs = new List<byte[]>();
+            int dot = name.IndexOf('.');
+            CSMSGIDS id;
+            if (!Enum.TryParse(dot < 0 ? name : name.Substring(0, dot), out id))
+            {
+                Console.WriteLine("GameServer: no notification " + name);
+                return msgs;
+            }
+            CSMsg ntf = NewNotice(id, head);
+            string file = DataFile(name);
+            if (file != null)
+            {
+                Fill(ParaOf(ntf.stMsgPara), file);
+            }
+            byte[] data = Pack(ntf);
+            if (data == null)
+            {
+                return msgs;
+            }
+            if (data.Length <= SegmentLen)
+            {
+                msgs.Add(data);
+                Console.WriteLine("GameServer: -> " + name + (file != null ? " from " + file : " (default)"));
+                return msgs;
+            }
+
+            int total = (data.Length + SegmentLen - 1) / SegmentLen;
+            uint seq = (uint)Interlocked.Increment(ref mSegmentSeq);
+            for (int i = 0; i < total; i++)
+            {
+                CSMsg seg = NewNotice(CSMSGIDS.CS_MSG_NTY_MSG_SEGMENT, head);
+                CSNtyMsgSegmentPara para = seg.stMsgPara.stNtyMsgSegmentPara;
+                para.dwSequenceID = seq;
+                para.bTotalNum = (byte)total;
+                para.bCurIdx = (byte)i;
+                para.dwDataLen = (uint)Math.Min(SegmentLen, data.Length - i * SegmentLen);
+                Buffer.BlockCopy(data, i * SegmentLen, para.szData, 0, (int)para.dwDataLen);
+                msgs.Add(Pack(seg));
+            }
+            Console.WriteLine("GameServer: -> " + name + " in " + total + " segments" + (file != null ? " from " + file : ""));
+            return msgs;
+        }
+
+        static CSMsg NewNotice(CSMSGIDS id, CSMsgHead head)
+        {
+            CSMsg ntf = new CSMsg();
+            ntf.stHead.wMsgID = (ushort)id;
+            ntf.stHead.wMsgSeq = 0;
+            ntf.stHead.dwUID = head.dwUID;
+            ntf.stHead.dwSessionID = head.dwSessionID;
+            ntf.stMsgPara.construct((long)id);
+            return ntf;
         }
 
         // The para that CSMsgPara.construct made for the message id: the one field that is set.
@@ -243,9 +324,11 @@ namespace GameServer
         #region Data files
 
         // Lines "field.path = value" (# starts a comment): fields by name from the para, arrays by index
-        // (astItemInfo[0].dwItemID), a byte[] field without an index takes the text as a UTF-8 C string.
-        static void Fill(object para, string file)
+        // (astItemInfo[0].dwItemID), a byte[] field without an index takes the text as a UTF-8 C string. Lines
+        // "notify = <notification>" are not fields: the notifications to send after this answer, returned in order.
+        static List<string> Fill(object para, string file)
         {
+            List<string> notices = new List<string>();
             string[] lines = File.ReadAllLines(file);
             for (int i = 0; i < lines.Length; i++)
             {
@@ -261,6 +344,11 @@ namespace GameServer
                     {
                         throw new FormatException("no '='");
                     }
+                    if (text.Substring(0, eq).Trim() == "notify")
+                    {
+                        notices.Add(text.Substring(eq + 1).Trim());
+                        continue;
+                    }
                     Set(para, text.Substring(0, eq).Trim(), text.Substring(eq + 1).Trim());
                 }
                 catch (Exception e)
@@ -268,6 +356,7 @@ namespace GameServer
                     Console.WriteLine("GameServer: " + file + ":" + (i + 1) + ": " + e.Message);
                 }
             }
+            return notices;
         }
 
         static void Set(object target, string path, string value)
