@@ -24,7 +24,7 @@ public class RaceFromGarageTests : IDisposable
         Directory.Delete(after, true);
     }
 
-    static int Number(UILabel label)
+    internal static int Number(UILabel label)
     {
         return label.text.Length == 0 ? 0 : int.Parse(label.text.Replace(",", ""));
     }

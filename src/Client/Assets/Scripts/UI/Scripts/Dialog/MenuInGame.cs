@@ -353,8 +353,7 @@ public class MenuInGame : MenuComponent<MenuInGame>
 	
 	public void OnPause()
 	{
-		if (ssGameWorld.Instance.m_GameTimeLineState != ssGameWorld.GameTimelineState.PLAY
-			&& ssGameWorld.Instance.m_GameTimeLineState != ssGameWorld.GameTimelineState.AFTER_ASK_GAS
+		if (ssGameWorld.Instance.m_GameTimeLineState != ssGameWorld.GameTimelineState.AFTER_ASK_GAS
 			&& ssGameWorld.Instance.m_GameTimeLineState != ssGameWorld.GameTimelineState.ASK_GAS
 			|| ssGame.bTutorial)
 			ssGame.Instance.SetPause(true);
