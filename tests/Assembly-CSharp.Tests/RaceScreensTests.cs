@@ -69,7 +69,7 @@ public class RaceScreensTests : IDisposable
 
     // With the tank empty, the gas offered for gold (the player's 5,100, the price 1,000) is bought from the server:
     // the tank has the server's 4 l, the gold drops by the price and the race goes on. Empty again, the gas is offered
-    // for diamonds, which the player has none of: the game's message says so.
+    // for diamonds, more than the player's 100: the game's message says so.
     [Fact]
     public void EmergencyGasBoughtWithGoldRefillsTheTankAndTheRaceGoesOn()
     {
