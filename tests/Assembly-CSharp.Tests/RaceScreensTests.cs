@@ -62,6 +62,7 @@ public class RaceScreensTests : IDisposable
 
         GameDriver.Tap("Pause");
         GameDriver.Tap("Home");
+        Assert.True(GameDriver.RunUntil(delegate { return server.Requests(CSMSGIDS.CS_MSG_GAME_REQ_END_GAME).Count > 0; }));
         Assert.Equal((byte)CLIENTENDGAMEREASON.ECEGR_QUIT_GAME_ACTIVE,
             server.Requests(CSMSGIDS.CS_MSG_GAME_REQ_END_GAME)[0].stMsgPara.stReqEndGamePara.bEndGameReason);
         Assert.True(GameDriver.RunUntil(delegate { return server.Requests(CSMSGIDS.CS_MSG_PLAYERINFO_REQ_PLAYERINFO).Count == 2; }));
