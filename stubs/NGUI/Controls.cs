@@ -48,9 +48,28 @@ public class UIButtonMessage : MonoBehaviour
     }
 }
 
+// A text field: it holds the text typed on the keyboard (the player types it) and shows it on its label
+// (the child label when none is set), at most maxChars characters when that is set.
 public class UIInput : MonoBehaviour
 {
+    public UILabel label;
     public int maxChars;
+    string mText = "";
+
+    public string text
+    {
+        get { return mText; }
+        set
+        {
+            mText = value ?? "";
+            if (maxChars > 0 && mText.Length > maxChars)
+                mText = mText.Substring(0, maxChars);
+            if (label == null)
+                label = GetComponentInChildren<UILabel>();
+            if (label != null)
+                label.text = mText;
+        }
+    }
 }
 
 public class UISlider : MonoBehaviour

@@ -3,6 +3,7 @@
 // UnitySendMessage to the object that waits. Sign-in checks nothing: every login is the local test account.
 // Billing answers unpaid: no purchase is ever paid here.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace SSGamePlugin
@@ -28,6 +29,9 @@ namespace SSGamePlugin
         // Seconds that a query to the store takes (a round trip on the network).
         const float StoreDelay = 1f;
 
+        // The feedbacks sent since the start, as "tag: text".
+        public static readonly List<string> Feedbacks = new List<string>();
+
         // The platform of the last sign-in (WGPlatform.ePlat), 0 when none or after a logout.
         int m_LoginRecord;
 
@@ -36,6 +40,7 @@ namespace SSGamePlugin
         public static void Register()
         {
             UnityMessages.Clear();
+            Feedbacks.Clear();
             AndroidJNI.RegisterClass("com/tencent/game/infiniteracer/SSGamePluginManager", new SSGamePluginManager());
             AndroidJNI.RegisterClass("com/tencent/game/infiniteracer/LocationService", new LocationService());
             AndroidJNI.RegisterClass("java/util/ArrayList", new JavaArrayList());
@@ -63,7 +68,9 @@ namespace SSGamePlugin
                 case "WGGetChannelID":
                 case "WGGetRegisterChannelID":
                     return 0;                   // no distribution channel
-                case "WGFeedback":              // the feedback goes nowhere
+                case "WGFeedback":              // the feedback (tag, text): printed and kept
+                    Feedbacks.Add(args[0] + ": " + args[1]);
+                    Console.WriteLine("Feedback: " + args[0] + ": " + args[1]);
                     return null;
                 case "ShowAlertDialog":         // the system's alert box: printed (title, message, button)
                     Console.WriteLine("Alert: " + args[0] + ": " + args[1] + " [" + args[2] + "]");

@@ -85,7 +85,8 @@ namespace UnityPlayer
         }
 
         // Runs the script's lines, then frames until the player stops.
-        //   wait <seconds>   frames <count>   tap <object name or path>   key <KeyCode>   labels   quit   # comment
+        //   wait <seconds>   frames <count>   tap <object name or path>   type <object name or path> <text>
+        //   key <KeyCode>   labels   quit   # comment
         public static void Run(TextReader script, bool realTime)
         {
             Frame(realTime);
@@ -119,6 +120,18 @@ namespace UnityPlayer
                             target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
                             target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         }
+                        Frame(realTime);
+                        break;
+                    case "type":
+                        // the keyboard's text into the object's input field
+                        int cut = arg.IndexOf(' ');
+                        string field = cut < 0 ? arg : arg.Substring(0, cut);
+                        GameObject typed = GameObject.Find(field);
+                        UIInput input = typed == null ? null : typed.GetComponent<UIInput>();
+                        if (input == null)
+                            Console.WriteLine("type: no active object named " + field + " with an input field");
+                        else
+                            input.text = cut < 0 ? "" : arg.Substring(cut + 1);
                         Frame(realTime);
                         break;
                     case "key":

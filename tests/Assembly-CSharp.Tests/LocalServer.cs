@@ -8,6 +8,12 @@ static class LocalServer
     {
         UnityEngine.Object.DestroyImmediate(Network.Instance.gameObject);
         PlayerLoop.Reset();
+        PointAt(port);
+    }
+
+    // The server list pointed at 127.0.0.1:port again (a login that starts over goes back to the game's own list).
+    public static void PointAt(int port)
+    {
         IPListInfo list = new IPListInfo();
         list.bWorldNum = 1;
         list.astWorldIPListInfo[0].bIDTypeNum = 1;

@@ -56,19 +56,9 @@ public class TutorialTests : IDisposable
         GameDriver.Press(button + "Button");
     }
 
-    // A new player's first login leads to the tutorial: the server starts the rookie's game, its race goes through the
-    // panels on coins, passing a car on the right and one on the left, two more passes on the hints alone, the jump at
-    // a truck, and running out of gas; its end counted by the server shows the coins earned, and the player goes on to
-    // the garage.
-    [Fact]
-    public void FirstLoginGoesThroughTheTutorialToTheGarage()
+    // The tutorial's steps, from its first panel to the end of its gas.
+    static void PlaySteps()
     {
-        GameDriver.SignIn();
-        Assert.True(GameDriver.RunUntil(delegate { return MenuToturialStart.HasInstance; }));
-        Assert.Equal((byte)GameMode.GM_ROOKIE_TUTORIAL,
-            server.Requests(CSMSGIDS.CS_MSG_GAME_REQ_START_GAME)[0].stMsgPara.stReqStartGamePara.bGameMode);
-        Assert.True(ssGame.bTutorial);
-
         ReadPanel("Step1GetCoin", 3);
         ReadPanel("Step2GetPass", 1);
         FollowHint("Right");
@@ -83,6 +73,22 @@ public class TutorialTests : IDisposable
         FollowHint("Jump");
         // the car drives on until the little gas that the tutorial leaves it is out
         ReadPanel("Step5Oil", 1);
+    }
+
+    // A new player's first login leads to the tutorial: the server starts the rookie's game, its race goes through the
+    // panels on coins, passing a car on the right and one on the left, two more passes on the hints alone, the jump at
+    // a truck, and running out of gas; its end counted by the server shows the coins earned, and the player goes on to
+    // the garage.
+    [Fact]
+    public void FirstLoginGoesThroughTheTutorialToTheGarage()
+    {
+        GameDriver.SignIn();
+        Assert.True(GameDriver.RunUntil(delegate { return MenuToturialStart.HasInstance; }));
+        Assert.Equal((byte)GameMode.GM_ROOKIE_TUTORIAL,
+            server.Requests(CSMSGIDS.CS_MSG_GAME_REQ_START_GAME)[0].stMsgPara.stReqStartGamePara.bGameMode);
+        Assert.True(ssGame.bTutorial);
+
+        PlaySteps();
 
         UntilShown("Step6Static/Garage");
         CSReqEndGamePara end = server.Requests(CSMSGIDS.CS_MSG_GAME_REQ_END_GAME)[0].stMsgPara.stReqEndGamePara;
@@ -97,5 +103,28 @@ public class TutorialTests : IDisposable
         Assert.True(GameDriver.RunUntil(delegate { return MenuTopNav.HasInstance && MenuTopNav.Instance.m_LabelGold.text == "5,140"; }));
         Assert.NotNull(ViewGarage.Instance);
         Assert.False(MenuToturialStart.HasInstance);
+    }
+
+    // After the tutorial, the first login's garage: the login award taken, the entry tasks go on to the news of the
+    // player and friends, which Done closes; the next task, the star race's quests, follows (a star race in progress).
+    [Fact]
+    public void NewsShowsAfterTheTutorialAndTheNextEntryTaskFollows()
+    {
+        foreach (string answer in Directory.GetFiles(Path.Combine(Data, "StarRace")))
+            File.Copy(answer, Path.Combine(after, Path.GetFileName(answer)));
+        GameDriver.SignIn();
+        PlaySteps();
+        UntilShown("Step6Static/Garage");
+        GameDriver.Tap("Garage");
+        Assert.True(GameDriver.RunUntil(delegate { return MenuLoginTask.HasInstance && MenuLoginTask.Instance.gameObject.active; }));
+        Assert.Null(GameObject.Find("MenuNews(Clone)"));
+
+        GameDriver.Tap("Receive");
+        Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("MenuNews(Clone)") != null; }));
+        Assert.Contains(GameObject.Find("MenuNews(Clone)/Star/Name0").GetComponent<UILabel>().text, new string[] { "Racer", "Lina", "Tom" });
+        Assert.True(GameDriver.RunUntil(delegate { return ViewGarage.m_CurrentUIState == ViewGarage.UIState.STARQUEST; }));
+        GameDriver.Tap("MenuNews(Clone)/Done");
+        PlayerLoop.RunFrame(UnityPlayer.Player.FrameTime);
+        Assert.Null(GameObject.Find("MenuNews(Clone)"));
     }
 }
