@@ -45,6 +45,9 @@ namespace UnityPlayer
         {
             // The device's Java side: the game's platform plugin answers the AndroidJNI calls.
             SSGamePlugin.SSGamePluginManager.Register();
+            // A new process: no delayed call of the game's waits (CoroutineManager's are static; a race's start that a test
+            // left would load the race over the next sign-in).
+            CoroutineManager.Clear();
             s_ScriptQuit = false;
             PlayerLoop.SceneNames = ssSceneLoader.SceneNames;
             PlayerLoop.SceneBuilder = BuildScene;

@@ -80,6 +80,8 @@ public class LotteryQuestMailTests : IDisposable
         PlayerLoop.RunFrame(UnityPlayer.Player.FrameTime);  // its Start: the gifts' tab first
         GameDriver.Tap("SysMail");
         MenuMail menu = MenuMail.Instance;
+        // the mails that the garage asked for come on the network's own time (today's award is taken without the server)
+        Assert.True(GameDriver.RunUntil(delegate { return menu.m_Grid.GetComponentsInChildren<ItemMail>().Length > 0; }));
         ItemMail[] items = menu.m_Grid.GetComponentsInChildren<ItemMail>();
         Assert.Single(items);
         Assert.Equal(Localization.instance.Get("SpeedUpTeam"), items[0].mailSender.text);
