@@ -113,6 +113,8 @@ public class NetworkTests : IDisposable
     }
 }
 
+// CoroutineManager is static, and the game that the engine's tests run drives it (ssGame): one at a time with them.
+[Collection("engine")]
 public class CoroutineManagerTests
 {
     [Fact]
