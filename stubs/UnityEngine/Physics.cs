@@ -1,7 +1,7 @@
 // Stand-in of the Unity engine (UnityEngine): plain physics on colliders' axis-aligned bounds; no forces.
 // Each frame the bounds are tested: OnTriggerEnter/Stay/Exit (a trigger is involved) or OnCollisionEnter
 // go to both objects when two start to overlap, go on overlapping, stop. Raycast, OverlapSphere and
-// SweepTestAll test the same bounds.
+// SweepTestAll (which passes through triggers, as the engine's sweeps) test the same bounds.
 using System;
 using System.Collections.Generic;
 
@@ -104,7 +104,8 @@ namespace UnityEngine
             Vector3 dir = direction.normalized;
             foreach (Collider c in Physics.Colliders(-1))
             {
-                if (c.gameObject == gameObject)
+                // as the engine's sweeps, it passes through triggers
+                if (c.gameObject == gameObject || c.isTrigger)
                     continue;
                 // as Unity's, a sweep does not report a collider that the box already overlaps where it starts
                 Vector3 cmin, cmax;

@@ -55,7 +55,7 @@ namespace UnityEngine
             get { return s_RequestedLevel; }
         }
 
-        // Runs one frame: Start, Update, delayed calls, coroutines, LateUpdate, end of frame, destruction, level load.
+        // Runs one frame: Start, Update, delayed calls, coroutines, animation, LateUpdate, end of frame, destruction, level load.
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -72,6 +72,7 @@ namespace UnityEngine
                     Lifecycle.Send(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
+            Animation.Step(Time.deltaTime);
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (Runs(mb) && mb.m_Started)
                     Lifecycle.Send(mb, "LateUpdate");
@@ -193,6 +194,7 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.DeleteAll();
             Physics.Reset();
+            Animation.Reset();
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine (UnityEngine): Resources.Load reads views (.view, see View.cs), text assets (.txt,
-// .bytes, …) and placeholders of art, animation and sound (.png, .anim, .wav, … : any content) from Assets/Resources, that is
+// .bytes, …), animation clips (.anim: keys and events, else a placeholder, see Animation.cs) and placeholders of art and
+// sound (.png, .wav, … : any content) from Assets/Resources, that is
 // src/Assets/Resources copied beside the assemblies by the build.
 using System;
 using System.Collections.Generic;
@@ -60,7 +61,7 @@ namespace UnityEngine
             if (Array.IndexOf(SoundExtensions, ext) >= 0)
                 return new AudioClip();
             if (Array.IndexOf(AnimationExtensions, ext) >= 0)
-                return new AnimationClip();
+                return AnimationClip.Read(File.ReadAllText(file));
             throw new NotSupportedException("Resources.Load: no reader for " + file);
         }
 

@@ -31,50 +31,58 @@ public class RaceTests
     }
 
     // The race's scene as the player would build it: the world's root (named as in the scene, then woken) loads
-    // the player's car, the cameras and the race's UI; the count-down starts one second in.
-    static ssPlayerVehicle StartRace()
+    // the player's car, the cameras and the race's UI; the count-down starts one second in. Without items, the track
+    // lays no terrain objects and no random item boxes (the pickups that give buffers).
+    internal static ssPlayerVehicle StartRace(bool items = true)
     {
         PlayerLoop.Reset();
         GameObject world = (GameObject)Object.Instantiate(Resources.Load("Scenes/Game/ssGameWorld"));
         world.name = "ssGameWorld";
+        foreach (ssTrackManager.TrackElement element in world.GetComponent<ssTrackManager>().TilesLayout)
+        {
+            element.trackElementOption.pickupOption.EnableTerrainObject = items;
+            element.trackElementOption.pickupOption.EnableRandomItem = items;
+        }
         world.SetActive(true);
         Run(2f);
         return ssPlayerVehicle.Instance;
     }
 
-    static void Run(float seconds)
+    internal static void Run(float seconds)
     {
         for (int frame = 0; frame < Mathf.RoundToInt(seconds * 10f); frame++)
             PlayerLoop.RunFrame(0.1f);
     }
 
-    // A coin laid 20 m ahead in the next lane (out of the car's reach); the coins taken once the car has passed it.
-    static int CoinsAfterPassingACoinInTheNextLane(ssPlayerVehicle car)
+    // A coin laid 20 m ahead in the next lane (out of the car's reach), not from the pool (a coin taken is gone): whether
+    // the car has taken it once it has passed it (the track's own coins may be taken meanwhile).
+    static bool TakesACoinInTheNextLane(ssPlayerVehicle car)
     {
-        GameObject coin = ssGameWorld.Clone(ssPickupItemManager.Instance.goldenCoinCfg.pool);
+        GameObject coin = ssGameWorld.Clone(ssPickupItemManager.Instance.goldenCoinCfg.template);
         coin.transform.localPosition = car.Position + new Vector3(10f, 0f, 20f);
         Run(2f);
-        return ssScoreMgr.Instance.Coins;
+        return coin == null;
     }
 
-    // The magnet started on the player's car pulls the coins of the next lane while it lasts: 10 s on this car.
+    // The magnet started on the player's car pulls the coins of the next lane while it lasts: 10 s on this car (no
+    // pickup on the track gives it again).
     [Fact]
     public void MagnetOnThePlayersCarPullsCoinsUntilItsTimeIsOver()
     {
-        ssPlayerVehicle car = StartRace();
+        ssPlayerVehicle car = StartRace(false);
         ssBufferMgr.Instance.ActiveBuffer(EBufferType.EBT_MAGNITUDE);
         Assert.True(car.MagneticMode);
-        Assert.Equal(1, CoinsAfterPassingACoinInTheNextLane(car));
+        Assert.True(TakesACoinInTheNextLane(car));
 
         Run(7.5f);
         Assert.True(ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_MAGNITUDE));
         Run(1f);
         Assert.False(ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_MAGNITUDE));
         Assert.False(car.MagneticMode);
-        Assert.Equal(1, CoinsAfterPassingACoinInTheNextLane(car));
+        Assert.False(TakesACoinInTheNextLane(car));
     }
 
-    // The first gas station, laid by the pickup manager after seven tiles, is the first stage: driving through it
+    // The first gas station, laid by the pickup manager on the first tile ahead, is the first stage: driving through it
     // scores 3000 x (stage + 1) for this car (no bonus for car 10040).
     [Fact]
     public void GasStationScoresThreeThousandTimesTheNextStage()

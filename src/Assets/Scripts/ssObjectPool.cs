@@ -10,6 +10,9 @@ public class ssObjectPool : MonoBehaviour
     [System.NonSerialized]
     public GameObject PrefabObj;
 
+    // 池里预先备好的实例个数 (NPC 管理器只从池里还有空闲实例的车种里选车)
+    public int PreAllocCount = 0;
+
     // 实例所属的池
     private ssObjectPool mOwner;
     private List<GameObject> mFreeObjects = new List<GameObject>();
@@ -49,7 +52,7 @@ public class ssObjectPool : MonoBehaviour
         return mFreeObjects.Count;
     }
 
-    // 换了场景: 实例都已销毁
+    // 换了场景: 实例都已销毁, 重新备好预先放在池里的实例
     private void CheckPoolRoot()
     {
         if (!mPoolRoot)
@@ -57,6 +60,15 @@ public class ssObjectPool : MonoBehaviour
             mFreeObjects.Clear();
             mAllocatedCount = 0;
             mPoolRoot = new GameObject(RuntimePool.PrefabObj.name + "_Pool");
+            for (int i = 0; i < PreAllocCount; i++)
+            {
+                GameObject go = Instantiate(PrefabObj) as GameObject;
+                go.name = PrefabObj.name;
+                go.GetComponent<ssObjectPool>().mOwner = this;
+                go.SetActive(false);
+                go.transform.parent = mPoolRoot.transform;
+                mFreeObjects.Add(go);
+            }
         }
     }
 
@@ -88,6 +100,7 @@ public class ssObjectPool : MonoBehaviour
             go = mFreeObjects[mFreeObjects.Count - 1];
             mFreeObjects.RemoveAt(mFreeObjects.Count - 1);
         }
+        bool reused = go != null;
         if (go == null)
         {
             go = Instantiate(PrefabObj) as GameObject;
@@ -97,6 +110,11 @@ public class ssObjectPool : MonoBehaviour
         go.transform.parent = null;
         go.SetActive(true);
         mAllocatedCount++;
+        // 再用的实例回到初始状态 (道具的 Reset(), NPC 的 Reset(模板))
+        if (reused)
+        {
+            go.SendMessage("Reset", PrefabObj, SendMessageOptions.DontRequireReceiver);
+        }
         return go;
     }
 

@@ -33,12 +33,25 @@ public class ssTrackTilePool : ssObjectPool
 	[System.NonSerialized]
 	public bool bNearGasStation = false;
 
-	// 从对象池重新取出（激活）时清除上一次在赛道上的状态
+	// 从对象池重新取出（激活）时清除上一次在赛道上的状态：上一次放在这一块上、还没有回收的NPC和道具回到各自的池里
 	void OnEnable()
 	{
 		bNearCorner = false;
 		bGenerateCarAndItems = false;
 		Index = 0;
 		bNearGasStation = false;
+		foreach (ssNPCVehicle npc in GetComponentsInChildren<ssNPCVehicle>())
+		{
+			// 这一块此时是根节点，不是NPC的罗盘
+			npc.transform.parent = null;
+			npc.Recycle();
+		}
+		foreach (ssObjectPool item in GetComponentsInChildren<ssObjectPool>())
+		{
+			if (item != this)
+			{
+				item.Recycle();
+			}
+		}
 	}
 }

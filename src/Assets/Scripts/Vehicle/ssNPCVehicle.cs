@@ -190,7 +190,7 @@ public class ssNPCVehicle : ssVehicle
 		}
 	}
 
-	// 离开赛道（回收、被抢夺）：不再计入NPC数量，风驰停止，漂移中的弯道根节点还给弯道
+	// 离开赛道（回收、被抢夺）：不再计入NPC数量，风驰停止，漂移中的弯道根节点销毁
 	private void LeaveRace()
 	{
 		if (!bInRace)
@@ -200,7 +200,8 @@ public class ssNPCVehicle : ssVehicle
 		bInRace = false;
 		if (RootMotionObject)
 		{
-			DriftCfg.Recycle();
+			// 根运动还在播放（漂移没有走完），不还给弯道：别的车再用它时不会重新开始播放
+			Destroy(RootMotionObject);
 			RootMotionObject = null;
 			rootMotion = null;
 		}
@@ -227,6 +228,10 @@ public class ssNPCVehicle : ssVehicle
 		bPrepareDestroied = false;
 		HP = 100;
 		mEnableCollision = 1;
+		if (collider != null)
+		{
+			collider.enabled = true;
+		}
 		mGhostMode = false;
 		mBeInProtectedState = false;
 		ControlMode = EPlayerVehicleControlMode.PVCM_Normal;
@@ -402,9 +407,14 @@ public class ssNPCVehicle : ssVehicle
 		rootMotion.Play(Velocity.z / DriftCfg.NPCDriftSpeed * 0.5f + 0.5f, startPos);
 	}
 
-	// 漂移结束：在弯道出口建立自己的罗盘继续行驶
+	// 漂移结束：在弯道出口建立自己的罗盘继续行驶；玩家已经过了弯道（赛道换了方向）时这辆车落在后面，回收
 	public override void OnRootMotionEnd()
 	{
+		if (ssTrackManager.Instance.CornerRoot == null)
+		{
+			Recycle();
+			return;
+		}
 		GameObject compass = GameObjectPool.Instance.Allocate("Compass" + GetInstanceID());
 		Transform cornerRoot = ssTrackManager.Instance.CornerRoot.transform;
 		compass.transform.position = cornerRoot.position;
@@ -478,6 +488,8 @@ public class ssNPCVehicle : ssVehicle
 		}
 		bNormalDestroied = true;
 		ForceDisableCollision();
+		// 翻倒的车不再挡住后面的车
+		collider.enabled = false;
 		if (type == DestroyType.EDT_ENERGY_BOMB)
 		{
 			GameDataStaticMgr.AddGain(BufferGainType.BGT_ENERGYBOMB_DESTROY_CAR, 1);

@@ -49,7 +49,8 @@ public class ssPickupItem : CommonMethodInterface {
 
 	// Update is called once per frame
 	protected virtual void Update () {
-		if (ssGame.Paused)
+		// 比赛结束后与车辆一样停住（跑在后面的道具盒不再追上停住的车）
+		if (ssGame.Paused || GameWorld.IsGameOver)
 			return;
 		if (!bVisible &&  Time.frameCount % 5 == 0
 			&& Vector3.SqrMagnitude(playerTrans.position - selfTrans.position) < sqrVisibleDistance) {
