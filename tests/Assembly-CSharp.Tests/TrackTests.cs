@@ -11,7 +11,7 @@ public class TrackTests
         get { return ssScoreMgr.Instance.ReportParam; }
     }
 
-    static void RunUntil(System.Func<bool> done, float seconds)
+    internal static void RunUntil(System.Func<bool> done, float seconds)
     {
         for (float t = 0f; t < seconds && !done(); t += 0.1f)
             RaceTests.Run(0.1f);
@@ -54,7 +54,7 @@ public class TrackTests
     [Fact]
     public void CornerDriftsTheCarAlongItsLaneThroughItsRubies()
     {
-        ssPlayerVehicle car = RaceTests.StartRace();
+        ssPlayerVehicle car = RaceTests.StartRace(false);
         ssTrackManager track = ssTrackManager.Instance;
         RunUntil(delegate { return track.CornerRoot != null; }, 40f);
         int lane = ssPickupItemManager.Instance.rubyCfg.RubyChannel;
@@ -79,7 +79,7 @@ public class TrackTests
     [Fact]
     public void CrashIntoATruckAheadSlowsTheCarAndPushesTheTruck()
     {
-        ssPlayerVehicle car = RaceTests.StartRace();
+        ssPlayerVehicle car = RaceTests.StartRace(false);
         RaceTests.Run(6f);
         RunUntil(delegate { return !car.bHasShield; }, 10f);
         GameObject template = Resources.Load("Race/NPC/Truck") as GameObject;

@@ -1284,6 +1284,7 @@ public class ssPlayerVehicle : ssVehicle
 	
 	#region FlyModeToggle
 	private Vector3 m_OrigPlayerColliderSize;
+	private float m_OrigPlayerColliderCenterY;
 	
 	private GameObject m_LeftWind;
 	private GameObject m_RightWind;
@@ -1337,7 +1338,7 @@ public class ssPlayerVehicle : ssVehicle
 		bHasShield = false;
 		
 		Vector3 Center = PickupTesterCollider.center;
-		Center.y = -8;
+		Center.y = m_OrigPlayerColliderCenterY;
 		PickupTesterCollider.size = m_OrigPlayerColliderSize;
 		PickupTesterCollider.center = Center;
 		
@@ -2570,6 +2571,7 @@ public class ssPlayerVehicle : ssVehicle
 			PickupTester = (selfTransform.Find("PickupTester").gameObject).rigidbody;
 			PickupTesterCollider = selfTransform.Find("PickupTester").gameObject.GetComponent<BoxCollider>();
 			m_OrigPlayerColliderSize = PickupTesterCollider.size;
+			m_OrigPlayerColliderCenterY = PickupTesterCollider.center.y;
 			CutTesterRB = selfTransform.Find("CutTester").gameObject.rigidbody;
 			SuperNo2GameObj = selfTransform.Find("SuperNo2Tester").gameObject;
 			SuperNo2GameObj.SetActiveRecursively(mInNo2Mod > 0);
