@@ -127,6 +127,38 @@ public class RaceScreensTests : IDisposable
         Assert.Equal(ViewGarage.UIState.HOME, ViewGarage.m_CurrentUIState);
     }
 
+    // The score boost bought in the shop before the race is used by itself at its start: its notice shows (the
+    // race's buttons and score board hidden meanwhile), then goes, the buttons and the score board come back, seen
+    // again, and the race goes on.
+    [Fact]
+    public void ScoreBoostBroughtIntoTheRaceShowsItsNoticeThenTheButtonsComeBack()
+    {
+        server = LocalServer.Start(Data);
+        GameDriver.SignInToGarage();
+        GameDriver.Tap("Receive");
+        Assert.True(GameDriver.RunUntil(delegate { return MenuTopNav.Instance.m_LabelGold.text == "5,100"; }));
+        GameDriver.Tap("StartButton");
+        GameDriver.Tap("StartButton");
+        GameDriver.Tap("MenuShop2(Clone)/Panel/Grid/18/ButtonBuy");
+        Assert.True(GameDriver.RunUntil(delegate { return ssPlayerInfo.Instance.GetItemCount(18) == 1; }));
+        GameDriver.Tap("StartButton");
+
+        string notice = Localization.instance.Get("NotifyBuffer_SCORE_ENHANCER");
+        Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("NotifyBuffer/Item0/Label") != null && Text("NotifyBuffer/Item0/Label") == notice; }));
+        Assert.Null(GameObject.Find("NotifyBuffer/Item1"));
+        Assert.True(ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_SCORE_ENHANCER));
+        MenuInGame menu = MenuInGame.Instance;
+        Assert.False(menu.m_inputBtns[0].active);
+        Assert.False(menu.m_gameRecord.active);
+
+        Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("ViewInGame(Clone)/NotifyBuffer") == null; }));
+        Assert.True(menu.m_inputBtns[0].active && menu.m_inputBtns[2].active && menu.m_gameRecord.active);
+        UILabel title = menu.m_gameRecord.transform.Find("TitleNext").GetComponent<UILabel>();
+        Assert.True(GameDriver.RunUntil(delegate { return title.alpha == 1f; }));
+        int score = RaceFromGarageTests.Number(Score());
+        Assert.True(GameDriver.RunUntil(delegate { return RaceFromGarageTests.Number(Score()) > score + 50; }));
+    }
+
     // A medal won in the race (data/PvP's end: the bronze of the best score in one race) grows in on the exp step
     // with its icon and its text.
     [Fact]

@@ -29,14 +29,14 @@ public class MultiTweenAlpha : UITweener
         }
     }
 
-    // 记下树里新出现的控件原来的透明度
+    // 记下树里新出现的控件原来的透明度（先被直接设成 0 的控件按不透明记，整体透明度才能把它淡入回来）
     void CollectWidgets()
     {
         foreach (UIWidget w in GetComponentsInChildren<UIWidget>())
         {
             if (!mBaseAlpha.ContainsKey(w))
             {
-                mBaseAlpha[w] = w.alpha;
+                mBaseAlpha[w] = w.alpha > 0f ? w.alpha : 1f;
             }
         }
     }
