@@ -8,19 +8,6 @@ using Xunit;
 [Collection("engine")]
 public class RaceModesTests
 {
-    static VehicleReportParam Report
-    {
-        get { return ssScoreMgr.Instance.ReportParam; }
-    }
-
-    // An item of the pickup manager's pool laid 30 m ahead in the car's lane.
-    static GameObject LayAhead(ssObjectPool pool, ssPlayerVehicle car)
-    {
-        GameObject item = ssGameWorld.Clone(pool);
-        item.transform.localPosition = car.Position + new Vector3(0f, 0f, 30f);
-        return item;
-    }
-
     // The boss comes as its stretch is laid: it follows the car, flies in ahead (MenuInGame's warning; no mileage
     // counted, no gas used), then lays its waves of boom targets with the weapons; two weapons laid in the car's lane
     // once it fights (the car may be held up behind the traffic and miss those of its waves), whose missiles hit the
@@ -38,12 +25,12 @@ public class RaceModesTests
         Assert.Equal(0f, car.GasConsumeSpeed);
         TrackTests.RunUntil(delegate { return !bosses.CurrentBoss.IsCinematicTime(); }, 10f);
         ssObjectPool weapons = ssPickupItemManager.Instance.weaponMissileCfg.pool;
-        LayAhead(weapons, car);
-        LayAhead(weapons, car).transform.localPosition += new Vector3(0f, 0f, 30f);
+        TrackTests.LayAhead(weapons, car);
+        TrackTests.LayAhead(weapons, car).transform.localPosition += new Vector3(0f, 0f, 30f);
         TrackTests.RunUntil(delegate { return bosses.CurrentBoss == null; }, 20f);
         Assert.Null(bosses.CurrentBoss);
         Assert.True(ssBossManager.PickMissileItemCountThisTurn >= 2);
-        Assert.Equal(50000, Report.Scores[(int)Protocol.ScoreType.EST_BOSSBONUS].Value);
+        Assert.Equal(50000, TrackTests.Report.Scores[(int)Protocol.ScoreType.EST_BOSSBONUS].Value);
         Assert.False(bosses.ExcludeMileage());
         Assert.True(car.GasConsumeSpeed > 0f);
     }
@@ -60,8 +47,8 @@ public class RaceModesTests
         Assert.Equal(0f, car.GasConsumeSpeed);
         TrackTests.RunUntil(delegate { return System.Array.Exists(MenuInGame.Instance.rockDodge, delegate(GameObject shown) { return shown.active; }); }, 60f);
         Assert.False(ssPlayerVehicle.InRockFallMode);
-        Assert.True(Report.Scores[(int)Protocol.ScoreType.EST_ROCK_DODGE].Value > 0);
-        Assert.True(Report.Scores[(int)Protocol.ScoreType.EST_ROCK_PREFECT_DODGE].Value > 0);
+        Assert.True(TrackTests.Report.Scores[(int)Protocol.ScoreType.EST_ROCK_DODGE].Value > 0);
+        Assert.True(TrackTests.Report.Scores[(int)Protocol.ScoreType.EST_ROCK_PREFECT_DODGE].Value > 0);
         Assert.True(car.GasConsumeSpeed > 0f);
     }
 
@@ -74,10 +61,10 @@ public class RaceModesTests
         ssPlayerVehicle car = RaceTests.StartRace(false);
         RaceTests.Run(3f);
         FlyItemConfig fly = ssPickupItemManager.Instance.FlyItemCfg;
-        LayAhead(fly.pool, car);
+        TrackTests.LayAhead(fly.pool, car);
         TrackTests.RunUntil(delegate { return car.FlyStatus; }, 5f);
         Assert.True(car.FlyStatus);
-        int coins = Report.TotalCoinCount;
+        int coins = TrackTests.Report.TotalCoinCount;
         RaceTests.Run(1f);
 
         Dictionary<int, char[]> rows = new Dictionary<int, char[]>();
@@ -96,7 +83,7 @@ public class RaceModesTests
         foreach (char[] row in rows.Values)
             Assert.Contains(new string(row), file);
         RaceTests.Run(2f);
-        Assert.True(Report.TotalCoinCount > coins);
+        Assert.True(TrackTests.Report.TotalCoinCount > coins);
 
         TrackTests.RunUntil(delegate { return !car.FlyStatus; }, 5f);
         Assert.False(car.FlyStatus);
@@ -116,7 +103,7 @@ public class RaceModesTests
     {
         ssPlayerVehicle car = RaceTests.StartRace(false);
         RaceTests.Run(3f);
-        LayAhead(ssPickupItemManager.Instance.m_RewardLevelCfg.pool, car);
+        TrackTests.LayAhead(ssPickupItemManager.Instance.m_RewardLevelCfg.pool, car);
         TrackTests.RunUntil(delegate { return ssPlayerVehicle.InAwardLevelStatus; }, 5f);
         Assert.True(MenuInGame.Instance.AwardlevelAnim.active);
         float z = car.Position.z;

@@ -6,9 +6,17 @@ using Xunit;
 [Collection("engine")]
 public class TrackTests
 {
-    static VehicleReportParam Report
+    internal static VehicleReportParam Report
     {
         get { return ssScoreMgr.Instance.ReportParam; }
+    }
+
+    // An item of the pickup manager's pool laid 30 m ahead in the car's lane.
+    internal static GameObject LayAhead(ssObjectPool pool, ssPlayerVehicle car)
+    {
+        GameObject item = ssGameWorld.Clone(pool);
+        item.transform.localPosition = car.Position + new Vector3(0f, 0f, 30f);
+        return item;
     }
 
     internal static void RunUntil(System.Func<bool> done, float seconds)
@@ -35,8 +43,7 @@ public class TrackTests
     {
         ssPlayerVehicle car = RaceTests.StartRace(false);
         RaceTests.Run(3f);
-        GameObject box = ssGameWorld.Clone(ssPickupItemManager.Instance.randomItemCfg.pool);
-        box.transform.localPosition = car.Position + new Vector3(0f, 0f, 30f);
+        LayAhead(ssPickupItemManager.Instance.randomItemCfg.pool, car);
         ssBufferMgr buffers = ssBufferMgr.Instance;
         RunUntil(delegate { return buffers.IsBufferActive(EBufferType.EBT_BIGBOOST); }, 10f);
         Assert.Equal(1, ssPickupItemManager.Instance.TotalPickedRandomBox);

@@ -62,14 +62,21 @@ public class ssObjectPool : MonoBehaviour
             mPoolRoot = new GameObject(RuntimePool.PrefabObj.name + "_Pool");
             for (int i = 0; i < PreAllocCount; i++)
             {
-                GameObject go = Instantiate(PrefabObj) as GameObject;
-                go.name = PrefabObj.name;
-                go.GetComponent<ssObjectPool>().mOwner = this;
+                GameObject go = NewInstance();
                 go.SetActive(false);
                 go.transform.parent = mPoolRoot.transform;
                 mFreeObjects.Add(go);
             }
         }
+    }
+
+    // 这个池的一个新实例
+    private GameObject NewInstance()
+    {
+        GameObject go = Instantiate(PrefabObj) as GameObject;
+        go.name = PrefabObj.name;
+        go.GetComponent<ssObjectPool>().mOwner = this;
+        return go;
     }
 
     // 销毁池里空闲的实例
@@ -103,9 +110,7 @@ public class ssObjectPool : MonoBehaviour
         bool reused = go != null;
         if (go == null)
         {
-            go = Instantiate(PrefabObj) as GameObject;
-            go.name = PrefabObj.name;
-            go.GetComponent<ssObjectPool>().mOwner = this;
+            go = NewInstance();
         }
         go.transform.parent = null;
         go.SetActive(true);
