@@ -88,8 +88,8 @@ namespace UnityPlayer
         }
 
         // Runs the script's lines, then frames until the player stops.
-        //   wait <seconds>   frames <count>   tap <object name or path>   type <object name or path> <text>
-        //   key <KeyCode>   labels   quit   # comment
+        //   wait <seconds>   waitfor <object name or path> [seconds]   frames <count>   tap <object name or path>
+        //   type <object name or path> <text>   key <KeyCode>   labels   quit   # comment
         public static void Run(TextReader script, bool realTime)
         {
             Frame(realTime);
@@ -107,6 +107,9 @@ namespace UnityPlayer
                 {
                     case "wait":
                         Frames((int)Math.Ceiling(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) / FrameTime), realTime);
+                        break;
+                    case "waitfor":
+                        WaitFor(arg, realTime);
                         break;
                     case "frames":
                         Frames(int.Parse(arg), realTime);
@@ -158,6 +161,28 @@ namespace UnityPlayer
             while (Stopped == null)
                 Frame(realTime);
             Console.WriteLine("player stopped: " + Stopped);
+        }
+
+        // Frames until the object is active, at most the seconds given (60 when none), else says that it did not come.
+        static void WaitFor(string arg, bool realTime)
+        {
+            string name = arg;
+            float seconds = 60f;
+            int cut = arg.LastIndexOf(' ');
+            if (cut > 0 && float.TryParse(arg.Substring(cut + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                name = arg.Substring(0, cut).Trim();
+            else
+                seconds = 60f;
+            int frames = 0;
+            while (Stopped == null && GameObject.Find(name) == null && frames * FrameTime < seconds)
+            {
+                Frame(realTime);
+                frames++;
+            }
+            if (GameObject.Find(name) == null)
+                Console.WriteLine("waitfor: " + name + " did not come in " + seconds + " s");
+            else
+                Console.WriteLine("waitfor: " + name + " came after " + (frames * FrameTime).ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " s");
         }
 
         // The texts of the active UI labels (NGUI's UILabel), with their objects' paths.
