@@ -85,4 +85,24 @@ public class GarageShopTests : IDisposable
         Assert.Null(GameObject.Find("MenuShop2(Clone)/Panel/Grid/-1000/Detail_Default"));
         Assert.Single(server.Requests(CSMSGIDS.CS_MSG_REQ_GET_RANDOM_ITEM));
     }
+
+    // The top bar's "+" of the diamonds opens the store on its diamonds tab: the billing store's six packs. Closed and
+    // opened again, the packs come at once from the billing's cache while the tab still fades in, hidden: the same six,
+    // each button sending to the new store.
+    [Fact]
+    public void TheDiamondsTabOpenedTwiceListsTheSixPacks()
+    {
+        GameDriver.SignInToGarage();
+        for (int opening = 0; opening < 2; opening++)
+        {
+            GameDriver.Tap("MenuTopNav(Clone)/Diamond/Add");
+            Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("MenuShopGold(Clone)/Diamonds/Grid/1") != null; }));
+            MenuShopGold store = MenuShopGold.Instance;
+            Assert.Equal(6, store.m_GridDiamond.GetComponentsInChildren<UIButtonMessage>().Length);
+            foreach (UIButtonMessage button in store.m_GridDiamond.GetComponentsInChildren<UIButtonMessage>())
+                Assert.Same(store.gameObject, button.target);
+            GameDriver.Tap("MenuShopGold(Clone)/Close");
+            PlayerLoop.RunFrame(UnityPlayer.Player.FrameTime);
+        }
+    }
 }

@@ -114,12 +114,12 @@ public class MenuShopGold : FadeInOutComponent
 				ProductInfo info = data[i];
 				GameObject go = (Instantiate(Resources.Load("UI/ItemBuyDiamond"))) as UnityEngine.GameObject;
 				go.name = (i + 1).ToString();
+				go.GetComponentInChildren<UIButtonMessage>().target = m_Current.gameObject;
 				go.transform.parent = m_Current.m_GridDiamond.transform;
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = Vector3.zero;
 				go.transform.Find("Label").GetComponent<UILabel>().text = "x" + ssUtil.FmtNum(int.Parse(info.Money));
 				go.transform.Find("LabelQB").GetComponent<UILabel>().text = info.Price;
-				go.GetComponentInChildren<UIButtonMessage>().target = m_Current.gameObject;
 			}
 			m_Current.m_GridDiamond.Reposition();
 		}
