@@ -55,7 +55,8 @@ namespace UnityEngine
             get { return s_RequestedLevel; }
         }
 
-        // Runs one frame: Start, Update, delayed calls, coroutines, animation, LateUpdate, end of frame, destruction, level load.
+        // Runs one frame: Start, Update, delayed calls, coroutines, animation, LateUpdate, culling (the renderers' visibility
+        // messages), end of frame, destruction, level load.
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -76,6 +77,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (Runs(mb) && mb.m_Started)
                     Lifecycle.Send(mb, "LateUpdate");
+            Renderer.Cull();
             RunCoroutines(true);
             foreach (AsyncOperation op in s_EndOfFrameOps)
                 op.m_IsDone = true;
@@ -195,6 +197,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Physics.Reset();
             Animation.Reset();
+            Renderer.Reset();
         }
     }
 }

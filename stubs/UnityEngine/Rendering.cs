@@ -1,4 +1,7 @@
 // Stand-in of the Unity engine (UnityEngine): renderers, materials, textures and cameras hold what is set and draw nothing.
+// As the engine culls, once a frame (after LateUpdate) an enabled renderer on an active object whose position comes
+// into the view of an enabled camera (in front between its clip planes, within its field of view; no occlusion) gets
+// OnBecameVisible sent to its object's scripts, and OnBecameInvisible once no camera sees it.
 using System;
 using System.Collections.Generic;
 
@@ -25,6 +28,35 @@ namespace UnityEngine
         {
             get { return (Material[])m_Materials.Clone(); }
             set { m_Materials = (Material[])value.Clone(); }
+        }
+
+        static HashSet<Renderer> s_Visible = new HashSet<Renderer>();
+
+        // Called once a frame by the frame loop.
+        internal static void Cull()
+        {
+            Camera[] cameras = Camera.allCameras;
+            HashSet<Renderer> now = new HashSet<Renderer>();
+            foreach (GameObject go in Scene.Objects())
+                if (go.activeInHierarchy)
+                    foreach (Component c in go.m_Components)
+                    {
+                        Renderer r = c as Renderer;
+                        if (r != null && r.enabled && Array.Exists(cameras, delegate(Camera cam) { return cam.Sees(r.transform.position); }))
+                            now.Add(r);
+                    }
+            foreach (Renderer r in now)
+                if (!s_Visible.Contains(r))
+                    r.gameObject.Deliver("OnBecameVisible", null);
+            foreach (Renderer r in s_Visible)
+                if (!now.Contains(r) && r)
+                    r.gameObject.Deliver("OnBecameInvisible", null);
+            s_Visible = now;
+        }
+
+        internal static void Reset()
+        {
+            s_Visible.Clear();
         }
     }
 
@@ -147,6 +179,7 @@ namespace UnityEngine
     {
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public float fieldOfView = 60f;
+        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         public int cullingMask = -1;
         public float depth;
@@ -200,6 +233,7 @@ namespace UnityEngine
         {
             clearFlags = other.clearFlags;
             fieldOfView = other.fieldOfView;
+            nearClipPlane = other.nearClipPlane;
             farClipPlane = other.farClipPlane;
             cullingMask = other.cullingMask;
             depth = other.depth;
@@ -213,6 +247,15 @@ namespace UnityEngine
         float Focal
         {
             get { return Screen.height * 0.5f / (float)Math.Tan(fieldOfView * Math.PI / 360.0); }
+        }
+
+        // Whether a point is in the camera's frustum: in front between the clip planes, within the field of view (vertical,
+        // the horizontal one by the screen's aspect).
+        internal bool Sees(Vector3 position)
+        {
+            Vector3 p = transform.InverseTransformDirection(position - transform.position);
+            float half = p.z * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+            return p.z >= nearClipPlane && p.z <= farClipPlane && Math.Abs(p.y) <= half && Math.Abs(p.x) <= half * Screen.width / Screen.height;
         }
 
         // Perspective projection: x, y in pixels, z the depth in front of the camera.

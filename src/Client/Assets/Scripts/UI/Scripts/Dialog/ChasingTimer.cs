@@ -58,11 +58,11 @@ public class ChasingTimer : MonoBehaviour
 		ShowTimer(false);
 	}
 
-	// 挑衅车已经不在赛道上了（界面刷新时检查）
+	// 没有追逐，或挑衅车已经不在赛道上了（界面刷新时检查：菜单显示时整个激活，没在倒计时的标签也要藏起来）
 	public void ClearTimerIfNotLive()
 	{
 		ssNPCVehicleManager npcMgr = ssNPCVehicleManager.Instance;
-		if (restTime > 0f && (npcMgr == null || npcMgr.vehiclesCfg.provocativeVehicle.pool == null
+		if (restTime <= 0f || (npcMgr == null || npcMgr.vehiclesCfg.provocativeVehicle.pool == null
 			|| npcMgr.vehiclesCfg.provocativeVehicle.pool.AllocatedCount < 1))
 		{
 			ClearTimer();
