@@ -167,7 +167,7 @@ namespace UnityPlayer
         static void WaitFor(string arg, bool realTime)
         {
             string name = arg;
-            float seconds = 60f;
+            float seconds;
             int cut = arg.LastIndexOf(' ');
             if (cut > 0 && float.TryParse(arg.Substring(cut + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
                 name = arg.Substring(0, cut).Trim();
