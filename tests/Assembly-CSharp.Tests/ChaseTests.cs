@@ -18,17 +18,37 @@ public class ChaseTests
         ssVehicle.Layer = 1 << LayerMask.NameToLayer("Car");
         foreach (ssTrackManager.TrackElement element in ssTrackManager.Instance.TilesLayout)
             element.trackElementOption.EnableNPC = false;
+        ssPickupItemManager.Instance.FlyItemCfg.m_AppearGasStationIndex.Clear();
+        ssPickupItemManager.Instance.m_RewardLevelCfg.m_AppearGasStationIndex.Clear();
         UILabel time = MenuInGame.Instance.transform.Find("ChasingTimer/Time").GetComponent<UILabel>();
         Assert.False(time.gameObject.active);
-        TrackTests.RunUntil(delegate { return time.gameObject.active; }, 90f);
-        Assert.Equal("30", time.text);
-        RaceTests.Run(2f);
+        // The race's course varies (the count-down's end comes on real time): a provocative car may never overtake, or
+        // show only at the edge of the view as it falls back, judged at once; the chase followed is the first that runs
+        // 2 s, each count-down starting at 30.
+        float seen = -1f;
+        int won = 0, pointsBefore = 0;
+        TrackTests.RunUntil(delegate
+        {
+            if (!time.gameObject.active)
+            {
+                seen = -1f;
+                return false;
+            }
+            if (seen < 0f)
+            {
+                Assert.Equal("30", time.text);
+                seen = Time.time;
+                won = TrackTests.Report.WinProvocativeCarNum;
+                pointsBefore = TrackTests.Report.Scores[(int)Protocol.ScoreType.EST_SUCCESSPASS_PROVOCATIVEVEHICLE].Value;
+            }
+            return Time.time - seen >= 1.95f;
+        }, 200f);
         Assert.Equal("28", time.text);
         TrackTests.RunUntil(delegate { return !time.gameObject.active; }, 30f);
         Assert.False(time.gameObject.active);
-        int points = TrackTests.Report.Scores[(int)Protocol.ScoreType.EST_SUCCESSPASS_PROVOCATIVEVEHICLE].Value;
+        int points = TrackTests.Report.Scores[(int)Protocol.ScoreType.EST_SUCCESSPASS_PROVOCATIVEVEHICLE].Value - pointsBefore;
         Assert.True(points > 0);
-        Assert.Equal(1, TrackTests.Report.WinProvocativeCarNum);
+        Assert.Equal(won + 1, TrackTests.Report.WinProvocativeCarNum);
         Assert.True(MenuInGame.Instance.SuccessScore.gameObject.active);
         Assert.Equal(ssUtil.FmtNum(points), MenuInGame.Instance.SuccessScore.text);
     }
