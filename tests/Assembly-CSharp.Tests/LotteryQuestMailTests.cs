@@ -50,7 +50,7 @@ public class LotteryQuestMailTests : IDisposable
         Assert.True(lottery.m_objDrawAgainBtn.active);
     }
 
-    // The quests' button lists the server's two quests; the award of the one done, 300 gold, is taken and it shows taken.
+    // The quests' button lists the server's four quests; the award of the one done, 300 gold, is taken and it shows taken.
     [Fact]
     public void QuestDoneGivesItsAward()
     {
@@ -61,6 +61,7 @@ public class LotteryQuestMailTests : IDisposable
         Assert.Equal("First Race", done.m_TaskName.text);
         Assert.Equal("x300", done.m_ItemNum.text);
         Assert.Equal("1/3", GameObject.Find("Grid/1002").GetComponent<ItemQuest>().m_ProgressLabel.text);
+        Assert.Equal("Good Friend", GameObject.Find("Grid/1004").GetComponent<ItemQuest>().m_TaskName.text);
 
         GameDriver.Tap("1001/Parent/Button");
         Assert.True(GameDriver.RunUntil(delegate { return MenuTopNav.Instance.m_LabelGold.text == "5,400"; }));

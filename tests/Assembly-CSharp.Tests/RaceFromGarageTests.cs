@@ -69,4 +69,27 @@ public class RaceFromGarageTests : IDisposable
         Assert.True(GameDriver.RunUntil(delegate { return server.Requests(CSMSGIDS.CS_MSG_REQ_REFILL_TIRE).Count == 3; }));
         Assert.Equal("5,140", MenuTopNav.Instance.m_LabelGold.text);
     }
+
+    // The server's player has a task for one race (a score of 10,000, for 100 gold): the shop step shows it, and the
+    // race counts the score on its label in thousands, then shows the task done (with its effect).
+    [Fact]
+    public void RaceCountsTheSingleTaskToItsCompletion()
+    {
+        GameDriver.SignInToGarage();
+        GameDriver.Tap("StartButton");
+        Assert.True(GameDriver.RunUntil(delegate { return ViewGarage.m_CurrentUIState == ViewGarage.UIState.GARAGE; }));
+        GameDriver.Tap("StartButton");
+        Assert.True(GameDriver.RunUntil(delegate { return ViewGarage.m_CurrentUIState == ViewGarage.UIState.SHOP; }));
+        Assert.Equal("本局得分达到10,000 奖励：100金币", GameObject.Find("SingleTask/Objective").GetComponent<UILabel>().text);
+        GameDriver.Tap("StartButton");
+
+        Assert.True(GameDriver.RunUntil(delegate { return MenuInGame.HasInstance && MenuInGame.Instance.m_CountDown != null; }));
+        UILabel task = MenuInGame.Instance.m_SingleTaskLabel;
+        Assert.True(GameDriver.RunUntil(delegate { return task.text == "得分 0千/10千"; }));
+        Assert.True(GameDriver.RunUntil(delegate { return task.text != "得分 0千/10千"; }));
+        Assert.Matches("^得分 [1-9]千/10千$", task.text);
+        Assert.True(GameDriver.RunUntil(delegate { return task.text == "单局任务完成：得分！"; }));
+        Assert.True(MenuInGame.Instance.wordAnim.gameObject.active);
+        Assert.True(ssScoreMgr.Instance.Score >= 10000);
+    }
 }
