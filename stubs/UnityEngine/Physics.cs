@@ -198,7 +198,8 @@ namespace UnityEngine
                     axis = i;
                 }
                 exit = Math.Min(exit, t1);
-                if (enter > exit)
+                // a ray from the box's face away from it (or from its edge, out of it) leaves it: no hit
+                if (enter > exit || exit <= 0f)
                     return false;
             }
             hit.distance = enter;

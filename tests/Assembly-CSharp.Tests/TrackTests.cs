@@ -98,4 +98,32 @@ public class TrackTests
         Assert.True(car.Velocity.z < speed);
         Assert.True(truck.Velocity.z > truck.InitialSpeed);
     }
+
+    // A car's move (ssVehicle.Move) sweeps its box from a check width (1 m) behind it: a car of the traffic 1 m ahead
+    // of the one behind it in its lane sweeps from that one's front face, away from it, and meets nothing (it drives on;
+    // met there, neither car moved again: the race stood still behind them); the one behind, sweeping on, meets it.
+    [Fact]
+    public void CarOneCheckWidthAheadOfAnotherSweepsAwayFromItFreely()
+    {
+        PlayerLoop.Reset();
+        GameObject behind = new GameObject("Behind");
+        behind.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
+        Rigidbody behindBody = behind.AddComponent<Rigidbody>();
+        GameObject ahead = new GameObject("Ahead");
+        ahead.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
+        Rigidbody aheadBody = ahead.AddComponent<Rigidbody>();
+        ahead.transform.position = new Vector3(0f, 0f, 5.5f);
+
+        ahead.transform.position -= Vector3.forward;
+        RaycastHit[] hits = aheadBody.SweepTestAll(Vector3.forward, 2f + 1f);
+        ahead.transform.position += Vector3.forward;
+        Assert.Empty(hits);
+
+        behind.transform.position -= Vector3.forward;
+        hits = behindBody.SweepTestAll(Vector3.forward, 2f + 1f);
+        behind.transform.position += Vector3.forward;
+        Assert.Single(hits);
+        Assert.Same(ahead.GetComponent<BoxCollider>(), hits[0].collider);
+        Assert.Equal(2f, hits[0].distance, 3);
+    }
 }
