@@ -99,31 +99,23 @@ public class TrackTests
         Assert.True(truck.Velocity.z > truck.InitialSpeed);
     }
 
-    // A car's move (ssVehicle.Move) sweeps its box from a check width (1 m) behind it: a car of the traffic 1 m ahead
-    // of the one behind it in its lane sweeps from that one's front face, away from it, and meets nothing (it drives on;
-    // met there, neither car moved again: the race stood still behind them); the one behind, sweeping on, meets it.
+    // A car's move (ssVehicle.Move) sweeps its box from a check width (1 m) behind it: a car of the traffic 1 m ahead of
+    // one standing in its lane sweeps from that one's front face, away from it, and drives on (met there at 0 m, it
+    // stood still for good, and the cars behind it, the player's too: the long race stood still).
     [Fact]
-    public void CarOneCheckWidthAheadOfAnotherSweepsAwayFromItFreely()
+    public void TrafficCarOneCheckWidthAheadOfAStandingOneDrivesOn()
     {
-        PlayerLoop.Reset();
-        GameObject behind = new GameObject("Behind");
-        behind.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
-        Rigidbody behindBody = behind.AddComponent<Rigidbody>();
-        GameObject ahead = new GameObject("Ahead");
-        ahead.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
-        Rigidbody aheadBody = ahead.AddComponent<Rigidbody>();
-        ahead.transform.position = new Vector3(0f, 0f, 5.5f);
-
-        ahead.transform.position -= Vector3.forward;
-        RaycastHit[] hits = aheadBody.SweepTestAll(Vector3.forward, 2f + 1f);
-        ahead.transform.position += Vector3.forward;
-        Assert.Empty(hits);
-
-        behind.transform.position -= Vector3.forward;
-        hits = behindBody.SweepTestAll(Vector3.forward, 2f + 1f);
-        behind.transform.position += Vector3.forward;
-        Assert.Single(hits);
-        Assert.Same(ahead.GetComponent<BoxCollider>(), hits[0].collider);
-        Assert.Equal(2f, hits[0].distance, 3);
+        ssPlayerVehicle car = RaceTests.StartRace(false);
+        GameObject tile = ssTrackManager.Instance.GetTileByZ(car.Position.z);
+        ssObjectPool pool = (Resources.Load("Race/NPC/Car") as GameObject).GetComponent<ssObjectPool>().RuntimePool;
+        int lane = car.CurrentSubTrack > -2 ? -2 : 2;
+        ssNPCVehicle standing = ssNPCVehicleManager.Instance.GenerateSpecNpc(tile, 60f, lane, pool).GetComponent<ssNPCVehicle>();
+        ssNPCVehicle ahead = ssNPCVehicleManager.Instance.GenerateSpecNpc(tile, 60f, lane, pool).GetComponent<ssNPCVehicle>();
+        standing.enabled = false;
+        float z = Mathf.RoundToInt(standing.Position.z);
+        standing.Position = new Vector3(standing.Position.x, standing.Position.y, z);
+        ahead.Position = new Vector3(ahead.Position.x, ahead.Position.y, z + 4.5f + 1f);
+        RaceTests.Run(1f);
+        Assert.True(ahead.Position.z > z + 15f);
     }
 }
