@@ -10,7 +10,9 @@ public class ChaseTests
     // that its detector sees ahead (the cars' layer, as ssGame sets it at the game's start) and overtakes; once the
     // camera sees it, MenuInGame's ChasingTimer counts its 30 s of escape down. It runs ahead and slows down; the
     // player's car (no traffic laid in its way) passes it, the camera loses it behind: the chase ends with its points,
-    // shown on ChaseSuccess, and the count-down is hidden.
+    // shown on ChaseSuccess, and the count-down is hidden. No big barriers either: the provocative car, gone to a side
+    // lane to overtake, stops before one for good (its collisions handle only cars), and no other comes in the test's
+    // time (1 run in 8 failed).
     [Fact]
     public void ProvocativeCarSeenStartsTheCountDownAndPassingItEndsTheChaseWithItsPoints()
     {
@@ -18,6 +20,7 @@ public class ChaseTests
         ssVehicle.Layer = 1 << LayerMask.NameToLayer("Car");
         foreach (ssTrackManager.TrackElement element in ssTrackManager.Instance.TilesLayout)
             element.trackElementOption.EnableNPC = false;
+        ssPickupItemManager.Instance.trafficBarrierBigCfg.probality = 0;
         ssPickupItemManager.Instance.FlyItemCfg.m_AppearGasStationIndex.Clear();
         ssPickupItemManager.Instance.m_RewardLevelCfg.m_AppearGasStationIndex.Clear();
         UILabel time = MenuInGame.Instance.transform.Find("ChasingTimer/Time").GetComponent<UILabel>();
