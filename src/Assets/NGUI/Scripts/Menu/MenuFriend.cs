@@ -305,8 +305,8 @@ public class MenuFriend : MenuComponent<MenuFriend>
 
     public void GotoSelfPage()
     {
-        int selfPage = ssFriendData.GetSelfRank() / MenuFriend.maxCountPerFriendPage;
-        NextPage(selfPage);
+        int selfPage = Mathf.Max((ssFriendData.GetSelfRank() - 1) / MenuFriend.maxCountPerFriendPage, 0);
+        NextPage(selfPage - this.curFriendPage);
     }
 
     bool NextPage(int pageIndex = 1)
