@@ -138,7 +138,7 @@ public class CommonMethodInterface : MonoBehaviour
 			if( _player == null || _player.CachedGameObject.active == false )
 			{
 				_player = ssPlayerVehicle.Instance;
-				_playerTrans = player.selfTransform;
+				if( _player != null ) _playerTrans = _player.selfTransform;
 			}
 			return _player;
 		}

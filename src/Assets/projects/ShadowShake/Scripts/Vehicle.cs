@@ -684,7 +684,7 @@ public class ssVehicle : MonoBehaviour, IMotionable
             if (_player == null || !_player.CachedGameObject.active)
             {
                 _player = ssPlayerVehicle.Instance;
-                _playerTrans = _player.selfTransform;
+                if (_player != null) _playerTrans = _player.selfTransform;
             }
             return _player; 
         }
