@@ -34,7 +34,7 @@ public class SortNPCCompare : IComparer<SortNPC>
             ssNPCVehicle x_npc = x.npc;
             ssNPCVehicle y_npc = y.npc;
 
-            if (x_npc.InCorner)
+            if (x_npc.InCorner || y_npc.InCorner)
             {
                 if (x_npc.DriftBehavor > y_npc.DriftBehavor)
                 {
