@@ -84,8 +84,7 @@ public class MenuLoading : MonoBehaviour
 		loading.maxLoadingTime = 0.0f;
 		loading.id = id;
 		Reference++;
-		string str = string.Format(text, list);
-		loading.SetLabel(str);
+		loading.SetLabel(text, list);
 		return loading;
 	}
 	
