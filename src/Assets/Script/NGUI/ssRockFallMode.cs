@@ -183,10 +183,10 @@ public class ssRockFallMode : CommonMethodInterface
                         if (randt > 30)
                         {
                             RandomGenerateRock(playerTrans, vehicle);
-                            if (randt > 70)
+                            if (randt > 70 && CurRockNum < MaxVisibleRock.Value)
                             {
                                 RandomGenerateRock(playerTrans, vehicle, 20);
-                                if (randt > 98)
+                                if (randt > 98 && CurRockNum < MaxVisibleRock.Value)
                                     RandomGenerateRock(playerTrans, vehicle, 50);
                             }
                         }
