@@ -103,6 +103,23 @@ public class PlayerCardTests : IDisposable
         Assert.Equal("4", Text("MenuWeekResult(Clone)/Panel/Grid/90001/Rank"));
     }
 
+    // Fourth last week with only Lina scored besides the player: the ranking lists the two of them, the player with
+    // rank 4, and Confirm comes.
+    [Fact]
+    public void WeekResultBelowTheFirstThreeWithFewerScoresShowsThePlayersRank()
+    {
+        string list = "CS_MSG_FRIEND_RES_GET_FRIEND_LIST.txt";
+        File.WriteAllText(Path.Combine(over, list), File.ReadAllText(Path.Combine(WeekResult, list))
+            .Replace("wLastWeekRank = 3", "wLastWeekRank = 4").Replace("LastWeek = 8000", "LastWeek = 0")
+            .Replace("LastWeek = 11000", "LastWeek = 0"));
+        server = LocalServer.Start(Data, WeekResult, over);
+        GameDriver.SignIn();
+        Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("MenuWeekResult(Clone)/Confirm") != null; }));
+        Assert.Equal(2, GameObject.Find("MenuWeekResult(Clone)/Panel/Grid").transform.childCount);
+        Assert.Equal("1", Text("MenuWeekResult(Clone)/Panel/Grid/150000/Rank"));
+        Assert.Equal("4", Text("MenuWeekResult(Clone)/Panel/Grid/90001/Rank"));
+    }
+
     // A WeChat login (offered when the preference EnableWeChat is 1) shows Location among the friends' buttons: the
     // plugin's stand-in finds the position, the game reports it and lists the two players near by with their
     // distance, and the player last.

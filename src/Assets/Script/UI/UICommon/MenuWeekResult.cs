@@ -171,9 +171,14 @@ public class MenuWeekResult : MenuComponent<MenuWeekResult>
 				ssLogger.LogWarning("What's wrong!!");
 			}
 				
-			for(int i = 0;i<3;++i)
+			int top = Mathf.Min(3,scores.Count);
+			for(int i = 0;i<top;++i)
 			{
 				uint id = (uint)scores[i].ID;
+				if(id == ssPlayerInfo.ID)
+				{
+					continue;
+				}
 				FillFriend(id,i,scores[i].Score);
 			}
 			FillSelf(lastSelfRank-1,self1.Score);		
