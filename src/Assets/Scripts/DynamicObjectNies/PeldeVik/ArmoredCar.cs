@@ -47,7 +47,7 @@ public class ssArmoredCar : ssNPCVehicle{
 			int remainValue = totalValue;
 			for(int i = 0; i < BanknoteKind - 1 && remainValue > 0; i++)
 			{
-				Banknotes[i].count = (int)(totalValue * Banknotes[i].Value * Banknotes[i].Rate)/Banknotes[i].Value;
+				Banknotes[i].count = (int)(totalValue * Banknotes[i].Rate)/Banknotes[i].Value;
 				remainValue -= Banknotes[i].count * Banknotes[i].Value;
 			}
 			Banknotes[BanknoteKind-1].count = remainValue;
