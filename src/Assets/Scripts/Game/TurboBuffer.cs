@@ -18,7 +18,7 @@ public class TurboBuffer : BufferItem
     protected override void Update()
     {
         base.Update();
-        if (BActive && (Target.HasCollision || Target.Velocity.z > Target.MaxSpeed - 1) || !Target.HasGas)
+        if (BActive && (Target.HasCollision || Target.Velocity.z > Target.MaxSpeed - 1 || !Target.HasGas))
         {
             StopEffects();
             MenuInGame.Refresh();
