@@ -468,7 +468,7 @@ public class VehicleReportParam
 	/// <param name="Score"></param>
 	public void AddScore(ScoreType type, int Score)
 	{
-		Scores[(int)type].Value = Score;
+		Scores[(int)type].Value += Score;
 		this.Score += Score;
 		if (type == ScoreType.EST_GASSTATION)
 		{
