@@ -297,6 +297,7 @@ public class Garage : MonoBehaviour
 			CoroutineManager.Invoke(this, "SetMoveFlag", 0.55f);
 		}
 				
+		if (ShowCarCount == 0) return;
 		m_OldCar = m_CurrentCar;
 		m_CurrentIndex += dir;
 		m_CurrentIndex = (m_CurrentIndex % ShowCarCount + ShowCarCount) % ShowCarCount;
