@@ -207,6 +207,7 @@ public class MenuPowerUp : MenuComponent<MenuPowerUp>
 
             UInt32 iUpgradeGold = curRacerLevelInfo.dwUpgradeGold;
             
+            m_objNextSkill.transform.FindChild("ButtonUpgrade").gameObject.SetActiveRecursively(true);
             m_objNextSkill.transform.FindChild("ButtonUpgrade").FindChild("LabelVal").GetComponent<UILabel>().text = ssUtil.FmtNum((int)iUpgradeGold);
         }
         else
