@@ -53,7 +53,8 @@ public class MenuShareWeiXin : FadeInOutComponent
 
     void OnDestroy()
     {
-        ReleaseObject();
+        if (m_Current == this)
+            ReleaseObject();
     }
 
     public static void ReleaseObject(float delay = 0)
