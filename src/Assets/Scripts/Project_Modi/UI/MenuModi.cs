@@ -126,6 +126,8 @@ public class MenuModi : MenuComponent<MenuModi>
                     m_Items[i].transform.Find("Button").gameObject.SetActiveRecursively(true);
 
                     m_Gold[i].text = ssUtil.FmtNum(data.EnhanceGold[vlvl[i]]);
+                    if(data.bOpenRefitSuccessRate == 1)
+                        m_RefitRate[i].GetComponentInChildren<UILabel>().text = data.SuccessRate[vlvl[i]].ToString();
                     m_Km2[i].gameObject.active = true;
                     m_Km2Arrow[i].active = true;
                 }
@@ -135,6 +137,7 @@ public class MenuModi : MenuComponent<MenuModi>
                     m_Items[i].transform.Find("Button").gameObject.SetActiveRecursively(false);
 
                     m_Gold[i].text = Localization.instance.Get ("FullLevel");
+                    m_RefitRate[i].SetActiveRecursively(false);
                     m_Km2[i].gameObject.active = false;
                     m_Km2Arrow[i].active = false;
                 }
