@@ -212,11 +212,7 @@ public class FriendFundProc : SimpMonoSingleton<FriendFundProc>
 
 	public static int _FuncFundUinSort(STUinFundData a, STUinFundData b)
 	{
-		if (a.m_iSortPara <= b.m_iSortPara)
-		{
-			return 1;
-		}
-		return -1;
+		return b.m_iSortPara.CompareTo(a.m_iSortPara);
 	}
 
 	private void _ResetFund(ref List<STUinFundData> fundUinList, ref List<GameObject> fundObjList)
