@@ -206,7 +206,7 @@ public class ssGameData
             para.bHasEndGameData = 1;
 
 			VehicleReportParam scoreMgr = ssScoreMgr.Instance.ReportParam;
-			para.bEndGameReason = 0;
+			para.bEndGameReason = (byte)reason;
             var stGameData = para.stEndGameData;
 
             var singleton = GameDataStaticMgr.Instance;
