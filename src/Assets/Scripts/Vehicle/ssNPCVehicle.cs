@@ -158,7 +158,7 @@ public class ssNPCVehicle : ssVehicle
 		selfTransform.position = WorldPos;
 		selfTransform.eulerAngles = WorldEuler;
 		EnterRace(Tile, Channel);
-		DriftTrack = Mathf.Abs(Channel);
+		DriftTrack = Mathf.Abs(Channel - 2);
 		StartDrift(len);
 	}
 
