@@ -120,6 +120,22 @@ public class PlayerCardTests : IDisposable
         Assert.Equal("4", Text("MenuWeekResult(Clone)/Panel/Grid/90001/Rank"));
     }
 
+    // A card with no cars shown (the server's answer lists none) opens with the player's name and score.
+    [Fact]
+    public void CardWithNoCarsOpens()
+    {
+        string card = "CS_MSG_PLAYERINFO_RES_GET_VISIBLE_INFO.txt";
+        File.WriteAllText(Path.Combine(over, card), File.ReadAllText(Path.Combine(Data, card))
+            .Replace("wVehicleRefitNum = 1", "wVehicleRefitNum = 0"));
+        server = LocalServer.Start(Data, over);
+        GameDriver.SignInToGarage();
+        GameDriver.Tap("Receive");
+        GameDriver.Tap("FriendList/Grid/125000");
+        Assert.True(GameDriver.RunUntil(delegate { return ViewGarage.m_CurrentUIState == ViewGarage.UIState.PLAYER_INFO; }));
+        Assert.Equal("Lina", Text("MenuPlayerInfo(Clone)/Name"));
+        Assert.Equal("12,500", Text("MenuPlayerInfo(Clone)/Score"));
+    }
+
     // A WeChat login (offered when the preference EnableWeChat is 1) shows Location among the friends' buttons: the
     // plugin's stand-in finds the position, the game reports it and lists the two players near by with their
     // distance, and the player last.

@@ -84,6 +84,11 @@ public class MenuPlayerInfo : MenuComponent<MenuPlayerInfo>
 
     void RefreshVehicle()
     {
+        if (m_CarListSort.Count <= m_CurrentCarIndex)
+        {
+            ssLogger.Log("CarIndex = " + m_CurrentCarIndex + " do not exist!!!");
+            return;
+        }
         uint id = m_CarListSort[m_CurrentCarIndex];
         bool isNew = !ssPlayerProfile.Instance.m_ThingData.ContainsKey(id);
         m_TipsNewVersion.SetActiveRecursively(isNew);
@@ -205,7 +210,7 @@ public class MenuPlayerInfo : MenuComponent<MenuPlayerInfo>
 
     protected override void AfterVisible()
     {
-        if (m_PlayerInfo != null)
+        if (m_PlayerInfo != null && m_CarListSort.Count > 0)
         {
             Garage.Instance.ShowSketchCar(m_CarListSort[0]);
         }
