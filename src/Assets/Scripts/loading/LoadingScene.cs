@@ -73,6 +73,7 @@ public class LoadingScene : MonoBehaviour
 
             float posX = 92.0f;
             float posY = -380.0f;
+            int shownCnt = 0;
 
             // 显示LOADING的任务
             for (int cnt = 0; cnt < ssTaskData.m_TaskList.Count; cnt++)
@@ -83,7 +84,8 @@ public class LoadingScene : MonoBehaviour
                     GameObject label = Instantiate(Resources.Load("UI/ItemLoadingTask")) as GameObject;
                     label.transform.parent = m_TipsRootObj.transform;
                     label.transform.localScale = Vector3.one;
-                    label.transform.localPosition = new Vector3(posX, posY - cnt * 50, 0.0f);
+                    label.transform.localPosition = new Vector3(posX, posY - shownCnt * 50, 0.0f);
+                    shownCnt++;
                     label.GetComponentInChildren<UILabel>().text = StringUtility.UTF8BytesToString(ref ssTaskData.m_TaskList[cnt].stDescInfo.szBriefDesc) +
                                                      " (" + ssTaskData.m_TaskList[cnt].stTaskInfo.dwProgress.ToString() + "/" +
                                                      ssTaskData.m_TaskList[cnt].stDescInfo.dwTotalProgress.ToString() + ")";
