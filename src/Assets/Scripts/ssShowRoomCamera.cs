@@ -40,7 +40,7 @@ public class ssShowRoomCamera : MonoBehaviour
 	
 	public GameObject GetNextCar( int dir = 1 )
 	{
-		if( InSwitchCarAnim || showCarTemplates == null || showCarTemplates.Length <= 1 ) return null;
+		if( InSwitchCarAnim || showCarTemplates == null || showCarTemplates.Length == 0 || ( showCarTemplates.Length == 1 && curShowCar != null ) ) return null;
 		
 		CurHorAngle     = 0f; 
 		CurVertAngle    = 0f;
