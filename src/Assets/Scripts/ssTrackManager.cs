@@ -913,7 +913,7 @@ public class ssTrackManager:MonoBehaviour {
 		    {
 			    Samples[i].Channel = UnityEngine.Random.Range(-2,3); 
 			    Samples[i].len = UnityEngine.Random.Range(0, num * 2)/(num*2f);
-			    Samples[i].Position = cfg.SampleSubTrackPoint(i,Samples[i].len,out Samples[i].Euler);
+			    Samples[i].Position = cfg.SampleSubTrackPoint(Samples[i].Channel,Samples[i].len,out Samples[i].Euler);
 		    }
 		    return true;
 	    }

@@ -280,7 +280,7 @@ public class ssNPCVehicleManager : MonoBehaviour
 		{
 			for (int i = 0; i < NPCCount; i++)
 			{
-				int num = i - 2;
+				int num = array[i].Channel;
 				Vector3 position = array[i].Position;
 				Vector3 euler = array[i].Euler;
 				ssObjectPool nputemplatePool = this.vehiclesCfg.GetNPCTemplatePool(this.mLevel, TrackType.track_corner, false, false);
