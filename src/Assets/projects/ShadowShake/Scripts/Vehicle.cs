@@ -2007,8 +2007,11 @@ public class ssVehicle : MonoBehaviour, IMotionable
                     }
                 }
             }
-            int animIndex = (int)(Mathf.Floor(UnityEngine.Random.Range(0f, (float)animJumpName.Count)));
-            PlayAnimation(animJumpName[animIndex].ToString(), 1, Speed:1);
+            if (animJumpName.Count > 0)
+            {
+                int animIndex = UnityEngine.Random.Range(0, animJumpName.Count);
+                PlayAnimation(animJumpName[animIndex].ToString(), 1, Speed:1);
+            }
             PlayVehicleSound(VehicleSoundType.jumpSound, false, 1f, true);
         }
     }
