@@ -62,7 +62,7 @@ public class ItemMail : MonoBehaviour {
         {
             sysMsgContent.text = StringUtility.UTF8BytesToString(ref con.stData.stSTSystemMsgInfo.szContent);
         }
-        else
+        else if (sysMsgContent != null)
         {
             sysMsgContent.text = Localization.instance.Get("ItemMailContent");
         }
