@@ -544,6 +544,8 @@ public class GameDataStaticMgr : CommonMethodInterface
 
         MaxSingleRockTime = 0f;
         RockModeMinDistance = MinValue;
+        RockModeMaxDodgeCountOnce = 0;
+        RockModeMaxHitCountOnce = 0;
 
         FlyModePickGoldNum = 0;
         FlyModePickRubyNum = 0;
