@@ -250,7 +250,7 @@ public class MenuMail : MenuComponent<MenuMail>
                 foreach (GameObject obj in m_ItemList)
                 {
                     ItemMail itemMail = obj.GetComponent<ItemMail>();
-                    if ((int)itemMail.mailType == wsInfo.bType)
+                    if ((int)itemMail.mailType == wsInfo.bType && !itemMail.m_GiftVersionError)
                     {
                         deleteMailKeys.Add(
                             string.Format("{0},{1}", itemMail.mailVersion.dwMajor, itemMail.mailVersion.dwMinor));
