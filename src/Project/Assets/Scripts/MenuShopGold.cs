@@ -128,6 +128,10 @@ public class MenuShopGold : FadeInOutComponent
 
 	void OnDestroy()
 	{
+		if (m_Current != null && m_Current != this)
+		{
+			return;
+		}
 		ReleaseObject(0f);
 
 		if (ViewGarage.Instance != null)
