@@ -158,6 +158,14 @@ public class ItemStarRacer : MonoBehaviour
             m_uiPortrait.mainTexture = m_defaultPortrait;
         }
         portraitStatus = PortraitStatus.PortraitNone;
+        if (ChildrenActiveStatus != null && !bChildrenActive)
+        {
+            int ChildCount = Mathf.Min(ChildrenActiveStatus.Length, m_selfTrans.GetChildCount());
+            for (int i = 0; i < ChildCount; ++i)
+            {
+                m_selfTrans.GetChild(i).gameObject.active = ChildrenActiveStatus[i];
+            }
+        }
         ChildrenActiveStatus = null;
         bChildrenActive = false;
         bFirstUpdate = true;

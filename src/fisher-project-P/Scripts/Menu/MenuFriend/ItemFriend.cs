@@ -321,6 +321,14 @@ public class ItemFriend : MonoBehaviour
             this.uiPortrait.mainTexture = this.defaultPortrait;
         }
 		this.portraitStatus = PortraitStatus.PortraitNone;
+		if (this.ChildrenActiveStatus != null && !this.bChildrenActive)
+		{
+			int childCount = Mathf.Min(this.ChildrenActiveStatus.Length, this.selfTrans.GetChildCount());
+			for (int i = 0; i < childCount; i++)
+			{
+				selfTrans.GetChild(i).gameObject.active = this.ChildrenActiveStatus[i];
+			}
+		}
 		this.ChildrenActiveStatus = null;
 		this.bChildrenActive = false;
 		this.bFirstUpdate = true;
