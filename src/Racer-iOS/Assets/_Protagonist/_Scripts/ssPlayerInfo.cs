@@ -421,6 +421,7 @@ public class ssPlayerInfo
         if (result == CSMsgResult.Done)
         {
             ssPlayerInfo.m_RacerList.Clear();
+            ssPlayerInfo.m_astRacerInfo.Clear();
             ssVehicleData.m_VehicleList.Clear();
             ssItemData.m_ItemList.Clear();
             Protocol.CSResPlayerInfoPara para = msg.stMsgPara.stResPlayerInfoPara;
@@ -842,6 +843,10 @@ public class ssPlayerInfo
 				{
 					FinishCurrentTask();
 				}				
+			}
+			else
+			{
+				FinishCurrentTask();
 			}
 		}
 		else
