@@ -59,6 +59,7 @@ public class BridgeMisc : TrackMisc
         bridgePickup.Init();
 
 		ssGameWorld.ActiveChildren(selfTrans, false);
+		bVisible = false;
 	}
 
     protected override void OnDestroy()
