@@ -24,7 +24,7 @@ public class Barrier : ssPickupItem {
         base.Start();
     }
     protected void PlayRandomAnim(ref List<AnimationState> anims) {
-        if (anims.Count <= 0)
+        if (anims.Count <= 1)
             return;
 
         float weight = animWeight.Evaluate(player.Velocity.z);
