@@ -49,8 +49,9 @@ public class Bomb : ssPickupItem {
             }
         }
         LifeTime -= DeltaTime;
-        if (LifeTime < 0) {
+        if (LifeTime < 0 && bAlive) {
             Explorer();
+            bAlive = false;
         }
     }
     protected void Explorer() {
