@@ -834,6 +834,31 @@ public class ssPlayerProfile
 
     private void OnDownloadFailed(WWWRequestHandle handler)
     {
+        NetTask task;
+        if (netTasks.TryGetValue(handler.url, out task))
+        {
+            netTasks.Remove(handler.url);
+            DownloadCfg cfg;
+            if (mDownloadConfigs.TryGetValue(task.type.ToString(), out cfg) && !LoadDataLocal(cfg))
+            {
+                if (task.type == NetTaskType.commodity)
+                {
+                    LoadCommodity();
+                }
+                else if (task.type == NetTaskType.vehicleParam)
+                {
+                    LoadVehicleParam();
+                }
+                else if (task.type == NetTaskType.androidadaptcfg)
+                {
+                    LoadAndroidAdaptCfg();
+                }
+                else if (task.type == NetTaskType.racerLevel)
+                {
+                    LoadRacerLevel();
+                }
+            }
+        }
         handler.Release();
     }
 
