@@ -169,6 +169,14 @@ public partial class Network : MonoBehaviour
         mSendQueue.Clear();
         foreach (RequestInfo req in queue)
         {
+            if (!mConnected)
+            {
+                if (req.callback != null)
+                {
+                    req.callback(mLastError, req.msg);
+                }
+                continue;
+            }
             SendRequest(req);
         }
 
