@@ -165,6 +165,7 @@ public class WorldSvrManager
         mAddrIndex = 0;
         PlayerPrefs.SetString(CurSvrKey, name);
         mResolvedDomains.Clear();
+        mResolving.Clear();
         if (mUsingDNSSvr)
         {
             ResolveDomains();
@@ -253,6 +254,7 @@ public class WorldSvrManager
         }
         SaveAddrs(DomainListKey, mDomains);
         mResolvedDomains.Clear();
+        mResolving.Clear();
         if (mUsingDNSSvr)
         {
             ResolveDomains();
