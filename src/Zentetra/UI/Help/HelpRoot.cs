@@ -71,20 +71,20 @@ public class HelpRoot : MonoBehaviour
     //不暂停游戏，返回执行状况
     public bool HelpNoPause(string helpName)
     {
+        GameObject noPauseHelp = null;
         foreach (Transform tempTrans in thisTrans)
         {
             if (tempTrans.name == helpName)
             {
-                activeHelp = tempTrans.gameObject;
+                noPauseHelp = tempTrans.gameObject;
 
                 PlayerPrefs.SetInt(helpName, 1);
             }
         }
         //如果存在有效值
-        if (null != activeHelp)
+        if (null != noPauseHelp)
         {
-            Destroy(activeHelp);
-            activeHelp = null;
+            Destroy(noPauseHelp);
             helpCount--;
             if (HelpCount <= 0)
             {
