@@ -44,6 +44,7 @@ public class LandMniboostCheckBuffer : BufferItem
                 BufferLife = 1;
                 CanJudgeLandMiniBoost = true;
             }
+            lastJumpStatus = Target.IsJumping;
 
             if (!CanJudgeLandMiniBoost)
             {
