@@ -352,7 +352,7 @@ public class ssNPCVehicleManager : MonoBehaviour
 		Vector3 zero = ssUtil.ZeroVect;
 		int num = 0;
 		int num2 = 0;
-		num = this.vehiclesCfg.MaxNPCCountWithLevel[(this.mLevel <= this.vehiclesCfg.MaxNPCCountWithLevel.Length) ? 0 : (this.vehiclesCfg.MaxNPCCountWithLevel.Length - 1)];
+		num = this.vehiclesCfg.MaxNPCCountWithLevel[(this.mLevel < this.vehiclesCfg.MaxNPCCountWithLevel.Length) ? this.mLevel : (this.vehiclesCfg.MaxNPCCountWithLevel.Length - 1)];
 		if (ssPlayerVehicle.InRockFallMode)
 		{
 			num = (int)((float)num * ssRockFallMode.Instance.rockSetting.npcCoef);
