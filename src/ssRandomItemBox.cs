@@ -219,8 +219,6 @@ public class ssRandomItemBox : ssPickupItem
         PickupItemManager.TotalPickedRandomBox++;
         if (actBufferType != -1)
         {
-            AddBufferCount((EBufferType)actBufferType);
-
             GameDataStaticMgr.AddPickRandomBox((EBufferType)actBufferType);
             ssScoreMgr.Instance.ReportParam.AddPickUpItem(actBufferType);
 
