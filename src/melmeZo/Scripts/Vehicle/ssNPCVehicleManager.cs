@@ -280,7 +280,7 @@ public class ssNPCVehicleManager : MonoBehaviour
 		{
 			for (int i = 0; i < NPCCount; i++)
 			{
-				int num = i - 2;
+				int num = array[i].Channel;
 				Vector3 position = array[i].Position;
 				Vector3 euler = array[i].Euler;
 				ssObjectPool nputemplatePool = this.vehiclesCfg.GetNPCTemplatePool(this.mLevel, TrackType.track_corner, false, false);
@@ -352,7 +352,7 @@ public class ssNPCVehicleManager : MonoBehaviour
 		Vector3 zero = ssUtil.ZeroVect;
 		int num = 0;
 		int num2 = 0;
-		num = this.vehiclesCfg.MaxNPCCountWithLevel[(this.mLevel <= this.vehiclesCfg.MaxNPCCountWithLevel.Length) ? 0 : (this.vehiclesCfg.MaxNPCCountWithLevel.Length - 1)];
+		num = this.vehiclesCfg.MaxNPCCountWithLevel[(this.mLevel < this.vehiclesCfg.MaxNPCCountWithLevel.Length) ? this.mLevel : (this.vehiclesCfg.MaxNPCCountWithLevel.Length - 1)];
 		if (ssPlayerVehicle.InRockFallMode)
 		{
 			num = (int)((float)num * ssRockFallMode.Instance.rockSetting.npcCoef);
