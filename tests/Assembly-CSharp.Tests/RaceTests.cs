@@ -82,6 +82,18 @@ public class RaceTests
         Assert.False(TakesACoinInTheNextLane(car));
     }
 
+    // The coin that a gold car carries (its view's GoldenCoin) gives its value once, as the other coins do.
+    [Fact]
+    public void FollowCoinCreditsItsValueOnce()
+    {
+        ssPlayerVehicle car = StartRace(false);
+        ssScoreMgr score = ssScoreMgr.Instance;
+        int coins = score.Coins;
+        GameObject coin = ssGameWorld.Clone((GameObject)Resources.Load("Race/Pickups/FollowCoin"));
+        coin.GetComponent<ssFollowCoin>().PickedUpBy(car);
+        Assert.Equal(coins + 10, score.Coins);
+    }
+
     // The first gas station, laid by the pickup manager on the first tile ahead, is the first stage: driving through it
     // scores 3000 x (stage + 1) for this car (no bonus for car 10040).
     [Fact]

@@ -33,6 +33,5 @@ public class ssFollowCoin : ssGoldCoin {
         }
         Target = null;
         base.Affect(TheVehicle);
-        ssGameWorld.Instance.ScoreMgr.AddCoins(CoinValue, selfTrans.position);
     }
 }
