@@ -89,18 +89,18 @@ public class ItemFriendBonus : MonoBehaviour
 							break;
 						}
 					}
+				}
 					
-					_award.bAwardStatus = 2;
-					this.canGetBk.SetActiveRecursively(false);
-					this.alreadyGotBk.SetActiveRecursively(true);
-					this.lockedBK.SetActiveRecursively(false);
+				_award.bAwardStatus = 2;
+				this.canGetBk.SetActiveRecursively(false);
+				this.alreadyGotBk.SetActiveRecursively(true);
+				this.lockedBK.SetActiveRecursively(false);
 
-                    MenuTopNav.Refresh();
-				}
-				else
-				{
-					MenuPopUp.Create(MenuPopUp.eStyle.Done, null, string.Empty, string.Empty, ssUtil.GetTipsString(para.stResultInfo));
-				}
+                MenuTopNav.Refresh();
+			}
+			else
+			{
+				MenuPopUp.Create(MenuPopUp.eStyle.Done, null, string.Empty, string.Empty, ssUtil.GetTipsString(para.stResultInfo));
 			}
 			
 		}

@@ -76,6 +76,30 @@ public class SocialTests : IDisposable
         Assert.Equal("5,100", MenuTopNav.Instance.m_LabelGold.text);
     }
 
+    // The award for inviting 2 friends refused by the server (tip 5070): its text shows in the game's popup and the
+    // award can still be taken; taken (the shipped answer), it shows as taken.
+    [Fact]
+    public void InvitationAwardRefusedShowsTheTipsTextThenTaken()
+    {
+        string refused = Directory.CreateTempSubdirectory("invitation").FullName;
+        string answer = Path.Combine(refused, "CS_MSG_FRIEND_RES_GET_INVITATION_AWARD.txt");
+        File.WriteAllText(answer, "stResultInfo.wID = 5070\n");
+        server = LocalServer.Start(Data, refused);
+        GameDriver.SignInToGarage();
+        GameDriver.Tap("Receive");
+        Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("FriendBG/Bonus/Button2") != null; }));
+        GameDriver.Tap("FriendBG/Bonus/Button2");
+        GameDriver.Tap("Grid/ItemFriendBonus(Clone)");
+        Assert.True(GameDriver.RunUntil(delegate { return MenuPopUp.IsShow && Text("MenuPopUp(Clone)/MsgCenter") != ""; }));
+        Assert.Equal("邀请好友的奖励已经关闭。", Text("MenuPopUp(Clone)/MsgCenter"));
+        Assert.NotNull(GameObject.Find("Grid/ItemFriendBonus(Clone)/CanGet"));
+
+        File.Delete(answer);
+        GameDriver.Tap("Grid/ItemFriendBonus(Clone)");
+        Assert.True(GameDriver.RunUntil(delegate { return GameObject.Find("Grid/ItemFriendBonus(Clone)/AlreadyGot") != null; }));
+        Directory.Delete(refused);
+    }
+
     // PVP: the challenges from the server, Tom's waiting and a won result; clearing the result asks the server to
     // delete it. Challenging Lina takes the player to the garage's start with her as the rival, and the start of
     // the race names her to the server.
